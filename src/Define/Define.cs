@@ -54,6 +54,39 @@ namespace Define
     }
 
     /// <summary>
+    /// The native SYSTEMTIME layout that SetLocalTime and GetLocalTime fill in place.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct SystemTime
+    {
+        public ushort wYear;
+        public ushort wMonth;
+        public ushort wDayOfWeek;
+        public ushort wDay;
+        public ushort wHour;
+        public ushort wMinute;
+        public ushort wSecond;
+        public ushort wMilliseconds;
+
+        public static DateTime ToDateTime(SystemTime time)
+        {
+            return new DateTime(time.wYear, time.wMonth, time.wDay, time.wHour, time.wMinute, time.wSecond, time.wMilliseconds);
+        }
+
+        public void FromDateTime(DateTime time)
+        {
+            wYear = (ushort)time.Year;
+            wMonth = (ushort)time.Month;
+            wDayOfWeek = (ushort)time.DayOfWeek;
+            wDay = (ushort)time.Day;
+            wHour = (ushort)time.Hour;
+            wMinute = (ushort)time.Minute;
+            wSecond = (ushort)time.Second;
+            wMilliseconds = (ushort)time.Millisecond;
+        }
+    }
+
+    /// <summary>
     /// Constant holder that cannot be instantiated. The codes below are strings, so comparisons are
     /// by exact text and leading zeros are part of the value: "0001" and "1" differ.
     /// </summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using PDAVII;
-using PDAVII.Class_Frm;
+using static PDAVII.Class_Frm;
 using Define;
 using Tool;
 

@@ -1282,7 +1282,7 @@ namespace PDAVII
 				this.canPrint = false;
 				this.comboBox3.Focus();
 			}
-			else if (this.comboBox3.Enabled && keyCode == "Return")
+			else if (this.comboBox3.Enabled && keyCode == Keys.Return.ToString())
 			{
 				int temptype = type;
 				// mainShe is reset so a later 予備 press first queries the applied warehouse.
@@ -1422,7 +1422,7 @@ namespace PDAVII
 				{
 					selectNo = -1;
 				}
-				if (keyCode == "Return")
+				if (keyCode == Keys.Return.ToString())
 				{
 					int temptype = type;
 					string itemcode;
@@ -2419,7 +2419,7 @@ namespace PDAVII
 			{
 				Class_Frm.dataLayer.rePrint();
 			}
-			else if ((this.txt_OrderNo.Text.Length > 0)&& keyCode == "Return")
+			else if ((this.txt_OrderNo.Text.Length > 0)&& keyCode == Keys.Return.ToString())
 			{
 
 				// GetOrderNOProcess passes cf.self_no to the lookup, so cf must exist and start at
@@ -3696,7 +3696,7 @@ namespace PDAVII
 				this.canPrint = false;
 				CheckTextBox.Focus();
 			}
-			else if (KeyCode == "Return")
+			else if (KeyCode == Keys.Return.ToString())
 			{
 				AddIWAIJ13(CheckTextBox);
 				string tempStr;
@@ -3916,7 +3916,7 @@ namespace PDAVII
 		/// </summary>
 		private void txt_MasterCode_KeyDown(object sender, KeyEventArgs e)
 		{
-			if (e.KeyCode.ToString() == "Return")
+			if (e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				string tempCode = this.txt_MasterCode.Text.Trim();
 				MasterItem = Class_Frm.dataLayer.GetMasterItem(tempCode);

@@ -325,7 +325,7 @@ namespace PDAVII
 		private void txt_ProCode_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			//原料コード
-			if( e.KeyCode.ToString() != "Return" || txt_ProCode.Text.Trim() == "" )
+			if( e.KeyCode.ToString() != Keys.Return.ToString() || txt_ProCode.Text.Trim() == "" )
 				return;
 			
 			//ハンディ実績書き込み
@@ -375,7 +375,7 @@ namespace PDAVII
 		private void txt_OrderNo_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			//製番
-			if( e.KeyCode.ToString() != "Return" || txt_OrderNo.Text.Trim() == "" )
+			if( e.KeyCode.ToString() != Keys.Return.ToString() || txt_OrderNo.Text.Trim() == "" )
 				return;
 			//スペックデータをとる
 			ProcessInfo	= Class_Frm.dataLayer.GetProcessInfo( txt_OrderNo.Text.Trim() );

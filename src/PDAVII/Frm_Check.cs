@@ -5,6 +5,11 @@ using HTdevProj;
 using Define;
 
 namespace PDAVII {
+	/// <summary>BaseForm / DataLinkLayer の処理番号</summary>
+	public enum processIndex { shipPicking = 2, shipping = 3, shipCheck = 4 }
+	/// <summary>SearchShipArray の検索種別</summary>
+	public enum serchShipArr { name = 1, code = 2 }
+
 	/// <summary>
 	/// Frm_Check の概要の説明です。
 	/// </summary>
@@ -156,7 +161,7 @@ namespace PDAVII {
 
 		private void txt_OriCode_KeyDown(object sender, KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString()=="Return"&&this.txt_OriCode.Text.Length>0)
+			if(e.KeyCode.ToString()==Keys.Return.ToString()&&this.txt_OriCode.Text.Length>0)
 			{
 				AddIWAIJ13(txt_OriCode);
 
@@ -177,7 +182,7 @@ namespace PDAVII {
 
 		private void txt_CheckOut_KeyDown(object sender, KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString()=="Return"&&this.txt_CheckOut.Text.Length>0)
+			if(e.KeyCode.ToString()==Keys.Return.ToString()&&this.txt_CheckOut.Text.Length>0)
 			{
 				AddIWAIJ13(txt_CheckOut);
 
@@ -235,7 +240,7 @@ namespace PDAVII {
 
 		private void txt_OrderNo_KeyDown(object sender, KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString()=="Return")
+			if(e.KeyCode.ToString()==Keys.Return.ToString())
 			{
 				if(this.txt_Reason.Visible && this.txt_Reason.Text.Trim() == "")
 				{
@@ -274,7 +279,7 @@ namespace PDAVII {
 				{
 					Class_Frm.dataLayer.ReadInWrongPlace(this.comboBox2);	
 				}
-				if (e.KeyCode.ToString()=="Return")
+				if (e.KeyCode.ToString()==Keys.Return.ToString())
 				{
 					if (this.txt_Case.Enabled)
 					{
@@ -304,7 +309,7 @@ namespace PDAVII {
 					this.txt_Reason.Visible = false;
 					this.comboBox1.Visible = true;
 				}
-				if(e.KeyCode.ToString()=="Return")
+				if(e.KeyCode.ToString()==Keys.Return.ToString())
 				{
 					if(Class_Frm.dataLayer.SearchShipArray(this.txt_Reason.Text,(int)serchShipArr.code)==null)
 					{
@@ -362,7 +367,7 @@ namespace PDAVII {
 						}
 						else
 						{
-							if (e.KeyCode.ToString()== "Return")
+							if (e.KeyCode.ToString()== Keys.Return.ToString())
 							{
 								if(this.txt_ConNum.Enabled)
 								{
@@ -401,7 +406,7 @@ namespace PDAVII {
 					this.txt_Reason.Visible = true;
 					this.txt_Reason.Focus();
 				}
-				if ((e.KeyCode.ToString() == "Return")|e.KeyCode.ToString()=="Down")
+				if ((e.KeyCode.ToString() == Keys.Return.ToString())|e.KeyCode.ToString()=="Down")
 				{
 					SetOrderInfo();
 					if ((this.txt_OrderNo.Text.Trim() == ""))
@@ -472,7 +477,7 @@ namespace PDAVII {
 							}
 							else
 							{
-								if (e.KeyCode.ToString()== "Return")
+								if (e.KeyCode.ToString()== Keys.Return.ToString())
 								{
 									if(this.comboBox2.Enabled)
 									{

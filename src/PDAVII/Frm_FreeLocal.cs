@@ -667,7 +667,7 @@ namespace PDAVII
                 txt_period.SelectAll();
                 return;
             }
-            else if (e.KeyCode.ToString() == "Return")
+            else if (e.KeyCode.ToString() == Keys.Return.ToString())
             {
                 if (txt_Case.Enabled == true)
                 {
@@ -750,7 +750,7 @@ namespace PDAVII
                     }
                 }
             }
-            else if (e.KeyCode.ToString() == "Return")
+            else if (e.KeyCode.ToString() == Keys.Return.ToString())
             {
                 if (txt_Case.Enabled == true)
                 {
@@ -807,7 +807,7 @@ namespace PDAVII
                     return;
                 }
             }
-            else if (e.KeyCode.ToString()=="Return")
+            else if (e.KeyCode.ToString()==Keys.Return.ToString())
             {
                 if (txt_Shelf.ReadOnly == false)
                 {
@@ -905,7 +905,7 @@ namespace PDAVII
                 txt_period.SelectAll();
                 return;
             }
-            else if (e.KeyCode.ToString()=="Return")
+            else if (e.KeyCode.ToString()==Keys.Return.ToString())
             {
                 if (txt_Case.Enabled == true)
                 {
@@ -972,7 +972,7 @@ namespace PDAVII
                 txt_Case.SelectAll();
                 return;
             }
-            else if (e.KeyCode.ToString()=="Return")
+            else if (e.KeyCode.ToString()==Keys.Return.ToString())
             {
                 if (txt_Lot.ReadOnly == false)
                 {
@@ -1050,7 +1050,7 @@ namespace PDAVII
                 txt_ConNum.SelectAll();
                 return;
             }
-            else if (e.KeyCode.ToString()=="Return")
+            else if (e.KeyCode.ToString()==Keys.Return.ToString())
             {
                 if (txt_ConNum.Enabled == true)
                 {

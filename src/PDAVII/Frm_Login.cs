@@ -5,7 +5,7 @@ using HTdevProj;
 using Define;
 
 
-using Class_Frm = HTdevProj.Class_Frm;
+using Class_Frm = PDAVII.Class_Frm;
 
 namespace PDAVII
 {
@@ -123,7 +123,7 @@ namespace PDAVII
 		{
             string keyEventStr = e.KeyCode.ToString();
 
-            if (keyEventStr == "Return")
+            if (keyEventStr == Keys.Return.ToString())
             {
                 txtSaGyouMei.Focus();
                 txtSaGyouMei.SelectAll();
@@ -138,7 +138,7 @@ namespace PDAVII
 		private void txtSaGyouMei_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
             string keyEventStr = e.KeyCode.ToString();
-            if (keyEventStr == "Return")
+            if (keyEventStr == Keys.Return.ToString())
             {
                 CheckLogin();
             }

@@ -530,7 +530,7 @@ namespace PDAVII
 					cmb_Lot.Focus();
 				}
 			}
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				if(txt_Lot.Text.Trim() != "")
 				{		
@@ -578,7 +578,7 @@ namespace PDAVII
 
 		private void cmb_Lot_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				btn_Confirm.Enabled = true;
 				btn_Stop.Enabled = true;
@@ -636,7 +636,7 @@ namespace PDAVII
 					txt_ItemNo.Focus();
 				}
 			}
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				if(txt_ItemNo.Text.Trim() != "")
 				{	
@@ -699,7 +699,7 @@ namespace PDAVII
 				Class_Frm.dataLayer.rePrint();
 				return;
 			}
-			if((e.KeyCode.ToString() == "Return")||(e.KeyCode.ToString() == "Right"))
+			if((e.KeyCode.ToString() == Keys.Return.ToString())||(e.KeyCode.ToString() == "Right"))
 			{
 				txt_Day.Focus();
 				txt_Day.SelectAll();
@@ -726,7 +726,7 @@ namespace PDAVII
 				Class_Frm.dataLayer.rePrint();
 				return;
 			}
-			if((e.KeyCode.ToString() == "Left")||(e.KeyCode.ToString() == "Return"))
+			if((e.KeyCode.ToString() == "Left")||(e.KeyCode.ToString() == Keys.Return.ToString()))
 			{
 				txt_Print.Focus();
 				txt_Print.SelectAll();
@@ -758,7 +758,7 @@ namespace PDAVII
 				txt_ConNum.Focus();
 				txt_ConNum.SelectAll();
 			}
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				if(txt_ConNum.Enabled)
 				{
@@ -790,7 +790,7 @@ namespace PDAVII
 				txt_Case.Focus();
 				txt_Case.SelectAll();
 			}
-			if((e.KeyCode.ToString() == "Return")||(e.KeyCode.ToString() == "Down"))
+			if((e.KeyCode.ToString() == Keys.Return.ToString())||(e.KeyCode.ToString() == "Down"))
 			{
 				txt_Print.Focus();
 				txt_Print.SelectAll();
@@ -807,7 +807,7 @@ namespace PDAVII
 				txt_ItemNo.Focus();
 			}
 
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				cf = Class_Frm.dataLayer.GetBCRData("0021", comboBox3.SelectedItem.ToString(), "21", false);
 				if((cf != null) && (cf.errCode != null) && (cf.errCode.Trim() == "121"))

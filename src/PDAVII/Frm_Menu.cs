@@ -232,7 +232,7 @@ namespace PDAVII
 
 		private void btnClose_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				//ログイン画面へ
 				Class_Frm.FLogin.Show();
@@ -248,7 +248,7 @@ namespace PDAVII
 	
 		private void btn_1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				this.SelectButtonFunction(0);
 			}
@@ -261,7 +261,7 @@ namespace PDAVII
 	
 		private void btn_2_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				this.SelectButtonFunction(1);
 			}
@@ -274,7 +274,7 @@ namespace PDAVII
 	
 		private void btn_3_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				this.SelectButtonFunction(2);
 			}
@@ -287,7 +287,7 @@ namespace PDAVII
 	
 		private void btn_4_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				this.SelectButtonFunction(3);
 			}
@@ -300,7 +300,7 @@ namespace PDAVII
 	
 		private void btn_5_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				this.SelectButtonFunction(4);
 			}
@@ -313,7 +313,7 @@ namespace PDAVII
 	
 		private void btn_6_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				this.SelectButtonFunction(5);
 			}
@@ -326,7 +326,7 @@ namespace PDAVII
 	
 		private void btn_7_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				this.SelectButtonFunction(6);
 			}
@@ -339,7 +339,7 @@ namespace PDAVII
 	
 		private void btn_8_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				this.SelectButtonFunction(7);
 			}
@@ -352,7 +352,7 @@ namespace PDAVII
 
         private void btn_9_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            if (e.KeyCode.ToString() == "Return")
+            if (e.KeyCode.ToString() == Keys.Return.ToString())
             {
                 this.SelectButtonFunction(8);
             }

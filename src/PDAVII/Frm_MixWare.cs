@@ -593,7 +593,7 @@ namespace PDAVII
 				}
 			}
 
-			if(e.KeyCode.ToString() =="Return")
+			if(e.KeyCode.ToString() ==Keys.Return.ToString())
 			{
 				if(txt_Case.Enabled)
 				{
@@ -652,7 +652,7 @@ namespace PDAVII
 				return;
 			}
 
-			if(e.KeyCode.ToString()=="Return")
+			if(e.KeyCode.ToString()==Keys.Return.ToString())
 			{
 				if(cmb_Lot.Enabled)
 				{
@@ -716,7 +716,7 @@ namespace PDAVII
 				return;
 			}
 
-			if(e.KeyCode.ToString() =="Return")
+			if(e.KeyCode.ToString() ==Keys.Return.ToString())
 			{
 				if(cmb_WareLot.Enabled && cmb_WareLot.Visible)
 				{
@@ -775,7 +775,7 @@ namespace PDAVII
 				return;
 			}
 
-			if(e.KeyCode.ToString() =="Return")
+			if(e.KeyCode.ToString() ==Keys.Return.ToString())
 			{
 				if(txt_ConNum.Enabled)
 				{

@@ -2,10 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using PDAVII.Define;
-using PDAVII.Tool;
-using PDAVII.Algo;
-using PDAVII.Log;
+using Define;
+using Tool;
 
 
 namespace PDAVII
@@ -200,7 +198,7 @@ namespace PDAVII
 		private void comboBox1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 
-			if((e.KeyCode.ToString()=="Return")||(e.KeyCode.ToString()=="LShiftKey"))
+			if((e.KeyCode.ToString()==Keys.Return.ToString())||(e.KeyCode.ToString()=="LShiftKey"))
 			{
 				this.txt_ItemNo.Focus();
 				this.txt_ItemNo.SelectAll();
@@ -266,7 +264,7 @@ namespace PDAVII
 				this.txt_Lot.SelectAll();
 			}
 
-			if ((e.KeyCode.ToString()=="Return")||(e.KeyCode.ToString()=="Down"))
+			if ((e.KeyCode.ToString()==Keys.Return.ToString())||(e.KeyCode.ToString()=="Down"))
 			{
 				if(this.txt_period.ReadOnly==false)
 				{
@@ -331,7 +329,7 @@ namespace PDAVII
 				this.txt_Lot.Focus();
 				this.txt_Lot.SelectAll();
 			}
-			if ((e.KeyCode.ToString()=="Return")||(e.KeyCode.ToString()=="Down"))
+			if ((e.KeyCode.ToString()==Keys.Return.ToString())||(e.KeyCode.ToString()=="Down"))
 			{
 				if(this.txt_period.ReadOnly==false)
 				{
@@ -391,7 +389,7 @@ namespace PDAVII
 				return;
 			}
 			//Enterでボックス更新
-			if (e.KeyCode.ToString()=="Return")
+			if (e.KeyCode.ToString()==Keys.Return.ToString())
 			{
 				if(this.txt_ConNum.Enabled==true)
 				{
@@ -470,7 +468,7 @@ namespace PDAVII
 				return;
 			}
 			//Enterでボックス更新
-			if (e.KeyCode.ToString()=="Return")
+			if (e.KeyCode.ToString()==Keys.Return.ToString())
 			{
 				if(this.txt_Lot.ReadOnly==false)
 				{
@@ -527,7 +525,7 @@ namespace PDAVII
 				this.txt_Shelf.SelectAll();
 			}
 
-			if ((e.KeyCode.ToString()=="Return") || (e.KeyCode.ToString()=="Down"))
+			if ((e.KeyCode.ToString()==Keys.Return.ToString()) || (e.KeyCode.ToString()=="Down"))
 			{
 				if(this.txt_Shelf.ReadOnly==false && this.txt_Shelf.Visible==true)//非必须输入或混包时
 				{
@@ -606,7 +604,7 @@ namespace PDAVII
 			}
 
 			//Enterでボックス更新
-			if (e.KeyCode.ToString()=="Return" || e.KeyCode.ToString()=="Down")
+			if (e.KeyCode.ToString()==Keys.Return.ToString() || e.KeyCode.ToString()=="Down")
 			{
 				if (this.txt_Case.Enabled)//箱数
 				{

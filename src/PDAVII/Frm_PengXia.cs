@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using HTdevProj;
-using PDAVII.Define;
+using Define;
 #endregion
 
 namespace PDAVII
@@ -203,7 +203,7 @@ namespace PDAVII
                     this.comboBox1.Focus();
                 }
                 else
-                    if ((e.KeyCode.ToString() == "Return") || (e.KeyCode.ToString() == "LShiftKey"))
+                    if ((e.KeyCode.ToString() == Keys.Return.ToString()) || (e.KeyCode.ToString() == "LShiftKey"))
                     {
                         this.txt_ItemNo.Focus();
                         this.txt_ItemNo.SelectAll();
@@ -262,7 +262,7 @@ namespace PDAVII
                         this.comboBox2.Focus();
                     }
                     else
-                        if (e.KeyCode.ToString() == "Return")
+                        if (e.KeyCode.ToString() == Keys.Return.ToString())
                         {
                             if (this.txt_Case.Enabled)
                             {
@@ -315,7 +315,7 @@ namespace PDAVII
                         {
                             Class_Frm.dataLayer.ReadInWrongPlace(this.txt_Lot);
                         }
-                    if ((e.KeyCode.ToString() == "Return") || (e.KeyCode.ToString() == "Down"))
+                    if ((e.KeyCode.ToString() == Keys.Return.ToString()) || (e.KeyCode.ToString() == "Down"))
                         if (this.txt_Case.Enabled)
                         {
                             this.txt_Case.Focus();
@@ -377,7 +377,7 @@ namespace PDAVII
                 this.txt_ConNum.Focus();
                 this.txt_ConNum.SelectAll();
             }
-            if (e.KeyCode.ToString() == "Return")
+            if (e.KeyCode.ToString() == Keys.Return.ToString())
                 if (this.txt_ConNum.Enabled)
                 {
                     this.txt_ConNum.Focus();
@@ -428,7 +428,7 @@ namespace PDAVII
                 this.txt_Case.Focus();
                 this.txt_Case.SelectAll();
             }
-            if (e.KeyCode.ToString() == "Return")
+            if (e.KeyCode.ToString() == Keys.Return.ToString())
                 if (this.txt_Lot.ReadOnly == false && this.txt_Lot.Visible)
                 {
                     this.txt_Lot.Focus();

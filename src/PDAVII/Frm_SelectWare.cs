@@ -220,7 +220,7 @@ namespace PDAVII {
 		private void listBox1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) {		
 			// Enter maps the selected row through wareArrList and hands back the warehouse index
 			// with mode 3; F5 asks dataLayer to reprint.
-			if( e.KeyCode.ToString().Equals("Return" ) ){
+			if( e.KeyCode.ToString().Equals(Keys.Return.ToString()) ){
 				if( type == 1){
                     Class_Frm.FNyuuko.SetWareNo(id, type, (int)wareArrList.getItem(listBox1.SelectedIndex) , 3);
 				}else{

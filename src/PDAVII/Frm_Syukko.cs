@@ -333,7 +333,7 @@ namespace PDAVII
         {
             //テキストボックス入力が出来ない時
 
-            if (e.KeyCode.ToString() == "Return" |
+            if (e.KeyCode.ToString() == Keys.Return.ToString() |
                 e.KeyCode.ToString() == "LShiftKey")
             {
                 // Return or LShiftKey moves focus to the item box; both tests are evaluated by the
@@ -394,7 +394,7 @@ namespace PDAVII
                 return;
             }
 
-            if (e.KeyCode.ToString() == "Return")
+            if (e.KeyCode.ToString() == Keys.Return.ToString())
             {
                 // Return moves to the first enabled box in the order shelf, case, txt_ConNum;
                 // txt_ConNum is the fallback and is not tested.
@@ -444,7 +444,7 @@ namespace PDAVII
                 return;
             }
 
-            if (e.KeyCode.ToString() == "Return")
+            if (e.KeyCode.ToString() == Keys.Return.ToString())
             {
                 // Return and Down behave alike: to the case box when it is enabled, otherwise to
                 // txt_ConNum.
@@ -556,7 +556,7 @@ namespace PDAVII
                 return;
             }
             //Enterキーが押された時
-            else if (e.KeyCode.ToString() == "Return")
+            else if (e.KeyCode.ToString() == Keys.Return.ToString())
             {
                 //製造Noボックスに、入力カーソルを合わせる
                 if (this.txt_ConNum.Enabled)
@@ -693,7 +693,7 @@ namespace PDAVII
                 return;
             }
             //Enterキーが押された時
-            else if (e.KeyCode.ToString() == "Return")
+            else if (e.KeyCode.ToString() == Keys.Return.ToString())
             {
                 //ロット
                 //検品画面では、ハンディで入力するためできない

@@ -471,7 +471,7 @@ namespace PDAVII
 
 		private void comboBox3_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				Define.cStruct a = new Define.cStruct();
 				a.part_code = comboBox3.SelectedItem.ToString();
@@ -552,7 +552,7 @@ namespace PDAVII
 				txt_ItemNo.Focus();
 			}
 
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				if(txt_ItemNo.Text.Trim() != "")
 				{
@@ -707,7 +707,7 @@ namespace PDAVII
 				txt_ShelfSet.Focus();
 				txt_ShelfSet.SelectAll();
 			}
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				if(txt_ConNum.Enabled == true)
 				{
@@ -736,7 +736,7 @@ namespace PDAVII
 				txt_ShelfSet.Focus();
 				txt_ShelfSet.SelectAll();
 			}
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				cmb_Shelf.Focus();
 			}
@@ -744,7 +744,7 @@ namespace PDAVII
 
 		private void cmb_WareSet_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				txt_ShelfSet.SelectAll();
 				txt_ShelfSet.Focus();
@@ -785,7 +785,7 @@ namespace PDAVII
 
 		private void txt_ShelfSet_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Down" || e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == "Down" || e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				if(txt_Case.Enabled == true && txt_Case.ReadOnly == false)
 				{
@@ -810,7 +810,7 @@ namespace PDAVII
 
 		private void cmb_Ware_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				if(txt_ItemNo.Visible)
 				{
@@ -826,7 +826,7 @@ namespace PDAVII
 
 		private void cmb_Shelf_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.KeyCode.ToString() == "Down" || e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == "Down" || e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				cmb_Lot.Focus();
 			}
@@ -839,7 +839,7 @@ namespace PDAVII
 				cmb_Shelf.Focus();
 				return;
 			}
-			if(e.KeyCode.ToString() == "Down" || e.KeyCode.ToString() == "Return")
+			if(e.KeyCode.ToString() == "Down" || e.KeyCode.ToString() == Keys.Return.ToString())
 			{
 				cmb_WareSet.Focus();
 			}
