@@ -979,7 +979,7 @@ namespace PDAVII
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
-			base.Dispose();
+			base.Dispose(disposing);
 		}
 
 		/// <summary>
