@@ -28,11 +28,17 @@
 //                                                         the slip was opened for (lines in all / done
 //                                                         count there; null/"00" = all); set overrides
 //                                                         fields by their cStruct name, values placed as
-//                                                         given, e.g. { "subNumber", Digits(done, 8) }
+//                                                         given, e.g. { "subNumber", Digits(done, 8) }.
+//                                                         Defaults: scale_no = qty, his_num = done,
+//                                                         data_no = subNumber = the item's qty on the
+//                                                         line's shelf (all lots), Lot2 = the slip's
+//                                                         destination, Lot1 (reason) blank, LM1 = line,
+//                                                         LM2 = slip, no extra data
 //   string ItemRecord(Row item, Row stock, string warehouse, string shelf)
 //                                                         sData of 1061; stock may be null (no stock)
 //   static long Qty(Row row, string column)               a cell as a long (0 when blank)
 //   static string Digits(long n, int width)               zero-padded digits, negatives as 0
+//   const int NoItem 120 (1069: unknown item), NoStock 121, NoShelf 111, ShelfNotFree 112
 using System;
 using System.Collections.Generic;
 using System.Globalization;
