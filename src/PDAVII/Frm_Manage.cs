@@ -1053,7 +1053,7 @@ namespace PDAVII
 				pP.lotNum = szLot2;
 				pP.numInShelf = szOdNo;
 				pP.orderNum = cf.part_name_div.Trim();
-				pP.period = cf.period;
+				pP.period = cf.period.Trim();
 				pP.unit = label2.Text;
 				pP.shelfNo = txt_Day.Text;
 				pP.printNum = Common.StringConvInt(txt_Print.Text);
