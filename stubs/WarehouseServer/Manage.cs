@@ -2,7 +2,9 @@
 // process management (Frm_Manage), warehouse move (Frm_WareMove) and input inspection (Frm_BatchCheck).
 // Request layouts follow PackLayer.CombineBCR / MakeDataBlock, replies PackLayer.SeparateDataBlock and
 // the screens that read them.
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace WarehouseServer
@@ -14,11 +16,18 @@ namespace WarehouseServer
         {
             On("0048", ProcessSlip);
             On("0049", ProcessMaterial);
+            On("0044", LotOut);
+            On("0043", LotIn);
+            On("0014", HistoryOut);
+            On("0012", HistoryIn);
+            On("0061", WareMove);
         }
+
+        // ---- input inspection ----
 
         /// <summary>Open [process_lines] of a slip, by line.</summary>
         List<Row> OpenProcessLines(string slip) =>
-            Data.Where("process_lines", l => l["slip"].Trim() == slip.Trim() && l["status"].Trim() != "done").OrderBy(l => l.Int("line")).ToList();
+            Data.Where("process_lines", l => Same(l["slip"], slip) && l["status"].Trim() != "done").OrderBy(l => l.Int("line")).ToList();
 
         /// <summary>0048 (mac, slip16, worker16) -> 1058: slip16 item16 name48 lines6 done6 batchLines6 rev8
         /// (no mac). batchLines = the lines of the first batch still open. A slip with no open line comes back
@@ -44,7 +53,7 @@ namespace WarehouseServer
             var slip = Data.Find("process_slips", "slip", r.Text(2, 16));
             if (slip == null) return r.Nothing();
             var open = OpenProcessLines(slip["slip"]);
-            var line = open.Where(l => l["material"].Trim() == r.Text(18, 8)).OrderBy(l => l.Int("batch")).FirstOrDefault();
+            var line = open.Where(l => Same(l["material"], r.Text(18, 8))).OrderBy(l => l.Int("batch")).FirstOrDefault();
             if (line == null) return r.Reply("1059", Sjis.Num(2, 2));
             if (open.Any(l => l.Int("batch") < line.Int("batch"))) return r.Reply("1059", Sjis.Num(1, 2));
             line["status"] = "done";
@@ -52,6 +61,96 @@ namespace WarehouseServer
             line["worker"] = r.Text(42, 16);
             Journal(r);
             return r.Reply("1059", Sjis.Num(0, 2));
+        }
+
+        // ---- stock posts ----
+        // A blank shelf is the warehouse itself, not a shelf: Frm_Manage puts converted goods into the
+        // destination warehouse without a shelf, and Frm_WareMove may move them from there onto one.
+
+        /// <summary>AddStock, or for a blank shelf the warehouse's stock without a shelf.</summary>
+        int Put(string item, string warehouse, string shelf, string lot, string period, long qty)
+        {
+            if (shelf != "") return AddStock(item, warehouse, shelf, lot, period, qty);
+            var row = Stock(item, warehouse, "", lot).FirstOrDefault(s => Same(s["period"], period))
+                ?? Data.Add("stock", new Dictionary<string, string> { { "warehouse", warehouse }, { "shelf", "" }, { "item", item },
+                    { "lot", lot }, { "period", period }, { "inputDate", DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture) }, { "qty", "0" } });
+            row["qty"] = (Qty(row, "qty") + qty).ToString(CultureInfo.InvariantCulture);
+            return 0;
+        }
+
+        /// <summary>TakeStock, or for a blank shelf from the lot's first row without a shelf (111 when none).</summary>
+        int Take(string item, string warehouse, string shelf, string lot, long qty)
+        {
+            if (shelf != "") return TakeStock(item, warehouse, shelf, lot, qty);
+            var row = Stock(item, warehouse, "", lot).FirstOrDefault();
+            if (row == null) return NoShelf;
+            row["qty"] = (Qty(row, "qty") - qty).ToString(CultureInfo.InvariantCulture);
+            return 0;
+        }
+
+        // 0043 / 0044 (MakeDataBlock; the terminal's urgent send, as Frm_Manage.SendHis makes it): mac2 item16
+        // partNo32 container16 hisDiv8 warehouse2 shelf10 lot16 count8 jscl1 flag1 worker16 period16 lot_h4
+        // qty6, then 8 spaces. The reply 1051 carries mac2 + status3 (0 ok, 111 no such shelf, 112 not free).
+
+        /// <summary>0044: takes qty of the lot off the shelf (Frm_Manage: out of the source warehouse).</summary>
+        string LotOut(Request r)
+        {
+            int code = Take(r.Text(2, 16), r.Text(74, 2), r.Text(76, 10), r.Text(86, 16), r.Int(148, 6));
+            if (code == 0) Journal(r);
+            return r.Status("1051", code);
+        }
+
+        /// <summary>0043: puts qty of the lot on the shelf (Frm_Manage: into the destination warehouse, no shelf).
+        /// An item code not known yet (Frm_Manage's converted code) becomes a new [items] row, a copy of the
+        /// item with the same part number.</summary>
+        string LotIn(Request r)
+        {
+            string item = r.Text(2, 16), partNo = r.Text(18, 32);
+            int code = Put(item, r.Text(74, 2), r.Text(76, 10), r.Text(86, 16), r.Text(128, 16), r.Int(148, 6));
+            if (code != 0) return r.Status("1051", code);
+            if (Item(item) == null)
+            {
+                var like = Data.Table("items").FirstOrDefault(i => Same(i["partNo"], partNo));
+                var copy = Data.Table("items").Columns.ToDictionary(c => c, c => like == null ? "" : like[c]);
+                copy["code"] = item;
+                copy["partNo"] = partNo;
+                Data.Add("items", copy);
+            }
+            Journal(r);
+            return r.Status("1051", 0);
+        }
+
+        // 0012 / 0014 (MakeDataBlock, no mac): the history record of the urgent send that 0043 / 0044 made:
+        // place12 item16 partNo32 printDiv1 name56 ... qty6 at [245, 251). Journaled; 0043 / 0044 move the stock.
+
+        /// <summary>0014 -> 1053 status 0 (Frm_Manage: the record of the goods out of the source).</summary>
+        string HistoryOut(Request r)
+        {
+            Journal(r);
+            return r.Status("1053", 0);
+        }
+
+        /// <summary>0012 -> 1051 status 0 (Frm_Manage: the record of the converted goods in).</summary>
+        string HistoryIn(Request r)
+        {
+            Journal(r);
+            return r.Status("1051", 0);
+        }
+
+        /// <summary>0061 (mac2 item16 partNo32, from warehouse2 shelf10, to warehouse2 shelf10, lot16 period16
+        /// qty6, 8 spaces) -> 1051 mac2 + status3: moves qty of the lot from shelf to shelf. 111 a shelf does
+        /// not exist, 112 the destination is not free and does not hold the item; nothing moves then.</summary>
+        string WareMove(Request r)
+        {
+            string item = r.Text(2, 16), from = r.Text(50, 2), fromShelf = r.Text(52, 10), lot = r.Text(74, 16);
+            long qty = r.Int(106, 6);
+            bool missing = fromShelf != "" ? Shelf(from, fromShelf) == null : Stock(item, from, "", lot).Count == 0;
+            int code = missing ? NoShelf
+                : Put(item, r.Text(62, 2), r.Text(64, 10), lot, r.Text(90, 16), qty);
+            if (code == 0)
+                code = Take(item, from, fromShelf, lot, qty);
+            if (code == 0) Journal(r);
+            return r.Status("1051", code);
         }
     }
 }

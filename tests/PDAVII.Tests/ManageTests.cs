@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using PDAVII;
@@ -27,8 +29,16 @@ namespace PDAVII.Tests
             Assert.True(Class_Frm.FLogin.Visible);
         }
 
-        static int Journaled(string id, string text) =>
-            System.IO.File.ReadAllLines(App.Server.Data.JournalPath).Count(l => l.Contains("\t" + id + "\t") && l.Contains(text));
+        /// <summary>The journal's lines so far (it outlives test runs: compare before and after).</summary>
+        static string[] Journal() =>
+            File.Exists(App.Server.Data.JournalPath) ? File.ReadAllLines(App.Server.Data.JournalPath) : new string[0];
+
+        /// <summary>The IDs and bodies journaled since before.</summary>
+        static string[] JournaledSince(string[] before) =>
+            Journal().Skip(before.Length).Select(l => l.Substring(l.IndexOf('\t') + 1)).ToArray();
+
+        static long Qty(string item, string warehouse, string shelf, string lot) =>
+            App.Server.StockQty(item, warehouse, shelf, lot);
 
         [Fact]
         public void InputInspectionCountsEachMaterialToTheSlipsEnd()
@@ -37,6 +47,7 @@ namespace PDAVII.Tests
             var form = Class_Frm.FBatchCheck;
             var slip = App.Get<TextBox>(form, "txt_OrderNo");
             var code = App.Get<TextBox>(form, "txt_ProCode");
+            var before = Journal();
             try
             {
                 Assert.Empty(App.Run(() => App.Enter(slip, "M-P0002")));
@@ -55,11 +66,123 @@ namespace PDAVII.Tests
                 var lines = App.Server.Data.Where("process_lines", "slip", "M-P0002");
                 Assert.All(lines, l => Assert.Equal("done", l["status"]));
                 Assert.Equal(new[] { "LOT1", "LOT2" }, lines.Select(l => l["lot"]));
-                Assert.Equal(1, Journaled("0049", "M-P0002         MAT00011LOT1"));
-                Assert.Equal(1, Journaled("0049", "M-P0002         MAT00012LOT2"));
-                Assert.Equal(0, Journaled("0049", "MAT00099"));
+                Assert.Equal(new[] { "0049\t01M-P0002         MAT00011LOT1            W001", "0049\t01M-P0002         MAT00012LOT2            W001" },
+                    JournaledSince(before).Select(l => l.TrimEnd()));
 
                 Assert.Equal(new[] { "指定した伝票に指示データがありません！" }, App.Run(() => App.Enter(slip, "M-P0002")));
+            }
+            finally { Leave(form, "btn_End"); }
+        }
+        [Fact]
+        public void ProcessManagementConvertsALotIntoTheSecondWarehouseAndWritesItsLabel()
+        {
+            Open("工程管理");
+            var form = Class_Frm.FManage;
+            var item = App.Get<TextBox>(form, "txt_ItemNo");
+            var before = Journal();
+            var start = System.DateTime.UtcNow.AddSeconds(-1);
+            Func<string[]> labels = () => Directory.Exists(App.Folder + "/data")
+                ? Directory.GetFiles(App.Folder + "/data").Where(f => File.GetLastWriteTimeUtc(f) >= start).ToArray() : new string[0];
+            try
+            {
+                Assert.Equal("01", App.Get<TextBox>(form, "txt_Ware").Text.Trim());
+                Assert.Equal("02", App.Get<TextBox>(form, "txt_WareSet").Text.Trim());
+                Assert.Empty(App.Run(() => App.Enter(item, "M100-01")));
+                Assert.Equal("工程部品M100", App.Get<TextBox>(form, "txt_ItemName").Text);
+                Assert.Equal(new[] { "指定したロットがありません！" }, App.Run(() => App.Enter(App.Get<TextBox>(form, "txt_Lot"), "MLOT9")));
+                Assert.Empty(App.Run(delegate
+                {
+                    App.Enter(App.Get<TextBox>(form, "txt_Lot"), "MLOT1");
+                    App.Get<TextBox>(form, "txt_Case").Text = "1";
+                    App.Get<TextBox>(form, "txt_ConNum").Text = "5";
+                    App.Get<TextBox>(form, "txt_Print").Text = "2";
+                    App.Get<TextBox>(form, "txt_Day").Text = "10";
+                }));
+                Assert.Equal("100", App.Get<TextBox>(form, "txt_sum").Text);
+                Assert.Empty(App.Run(() => App.Click(App.Get<Button>(form, "btn_Confirm"))));
+
+                Assert.Equal(85, Qty("M100-01", "01", "M-01-01", "MLOT1"));
+                Assert.Equal(15, Qty("M100-02", "02", "", null));
+                Assert.Equal("工程部品M100", App.Server.Item("M100-02")["name"]);
+                Assert.Equal(new[] { "0044", "0014", "0043", "0012" }, JournaledSince(before).Select(l => l.Substring(0, 4)));
+                Assert.Contains("01M-01-01   MLOT1", JournaledSince(before)[0]);
+                Assert.Contains("02          ", JournaledSince(before)[2]);
+
+                var label = File.ReadAllLines(labels().Single(), System.Text.Encoding.GetEncoding(932));
+                Assert.Equal("_@MG.GSF", label[0]);
+                var fields = label[1].Split(',');
+                Assert.Equal(fields[2], fields[3]);
+                Assert.Equal(new[] { "'M100-02'", "'工程部品M100'", "'1530123110M100-02'", "'2030.12.31'", "'15'", "'個'", "'10'", "'2'" },
+                    fields.Take(2).Concat(fields.Skip(4)));
+                App.Run(() => App.Key(item, Keys.F5));
+                Assert.Equal(2, labels().Length);
+            }
+            finally { Leave(form, "btn_End"); }
+        }
+
+        [Fact]
+        public void WarehouseMoveMovesAFoundItemsLotToAnotherShelf()
+        {
+            Open("倉庫移動");
+            var form = Class_Frm.FWareMove;
+            var before = Journal();
+            try
+            {
+                App.Run(delegate
+                {
+                    App.Key(App.Get<TextBox>(form, "txt_ItemNo"), Keys.F1);
+                    App.Get<TextBox>(form, "txt_ItemNo").Text = "200";
+                    App.Key(App.Get<TextBox>(form, "txt_ItemNo"), Keys.F1);
+                    App.Key(App.Get<ComboBox>(form, "comboBox3"), Keys.Return);
+                });
+                Assert.Equal("M-01-02", App.Get<TextBox>(form, "txt_ShelfSet").Text);
+                Assert.Equal("30", App.Get<TextBox>(form, "txt_sum").Text);
+                Assert.Equal("5", App.Get<TextBox>(form, "txt_Case").Text);
+                Assert.Empty(App.Run(delegate
+                {
+                    App.Get<TextBox>(form, "txt_ShelfSet").Text = "M-01-03";
+                    App.Click(App.Get<Button>(form, "btn_Confirm"));
+                }));
+
+                Assert.Equal(0, Qty("M200", "01", "M-01-02", "MLOT3"));
+                Assert.Equal(30, Qty("M200", "01", "M-01-03", "MLOT3"));
+                Assert.Equal(new[] { "0061\t01M200" + new string(' ', 44) + "01M-01-02   01M-01-03   MLOT3           20300630        000030" },
+                    JournaledSince(before).Select(l => l.TrimEnd()));
+                Assert.True(App.Get<TextBox>(form, "txt_ItemNo").Enabled);
+            }
+            finally { Leave(form, "btn_End"); }
+        }
+
+        [Fact]
+        public void WarehouseMoveOffersLikeWarehousesAndRefusesAMissingABusyOrTheSameShelf()
+        {
+            Open("倉庫移動");
+            var form = Class_Frm.FWareMove;
+            var from = App.Get<ComboBox>(form, "cmb_Ware");
+            var to = App.Get<ComboBox>(form, "cmb_WareSet");
+            var shelf = App.Get<TextBox>(form, "txt_ShelfSet");
+            var before = Journal();
+            try
+            {
+                foreach (var w in new[] { "02", "03", "01" })
+                {
+                    App.Run(() => from.SelectedItem = w);
+                    Assert.Equal(new[] { w }, to.Items.Cast<string>());
+                }
+                App.Run(() => App.Enter(App.Get<TextBox>(form, "txt_ItemNo"), "M100-01"));
+                Assert.Equal("MLOT1", ((string)App.Get<ComboBox>(form, "cmb_Lot").SelectedItem).Trim());
+                foreach (var refusal in new[] { new[] { "M-01-99", "指定の棚番がありません！" }, new[] { "M-01-04", "指定の棚番が空いてません！" },
+                    new[] { "M-01-01", "同じ棚番へ移動することができません！" } })
+                    Assert.Equal(new[] { refusal[1] }, App.Run(delegate
+                    {
+                        shelf.Text = refusal[0];
+                        App.Click(App.Get<Button>(form, "btn_Confirm"));
+                    }));
+
+                Assert.Empty(JournaledSince(before));
+                Assert.Equal(App.Server.StockQty("M100-01", "01", "M-01-01"), App.Server.StockQty("M100-01", "01"));
+                Assert.Equal(0, App.Server.StockQty("M100-01", "01", "M-01-04"));
+                App.Run(() => App.Click(App.Get<Button>(form, "btn_Stop")));
             }
             finally { Leave(form, "btn_End"); }
         }
