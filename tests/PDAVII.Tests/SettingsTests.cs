@@ -62,8 +62,9 @@ namespace PDAVII.Tests
             App.Run(() => App.Click(App.Get<Button>(Class_Frm.FMenu, "btnClose")));
 
             App.Exit();
-            Assert.Contains("<FUNCTION>010010000</FUNCTION>", File.ReadAllText(App.Folder + "/APP.XML"));
-            Global.function = "111111111";
+            string settings = File.ReadAllText(App.Folder + "/APP.XML");
+            Assert.Contains("<FUNCTION>010010000</FUNCTION>", settings);
+            File.WriteAllText(App.Folder + "/APP.XML", settings.Replace("010010000", "111111111"));
             App.Launch();
         }
 
