@@ -1054,7 +1054,7 @@ namespace HTdevProj
                 return "";
 
             //出荷理由情報なら出荷理由の配列に入ってるデータを使う
-            if (systemParam[2 * (type - 1) + 1].isShip == "0" || type != 2)
+            if (systemParam[2 * (type - 1)].isShip == "0" || type != 2)
             {
                 if (order >= objArr[type - 1].Length)
                     return "";
