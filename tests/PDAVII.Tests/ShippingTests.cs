@@ -78,7 +78,6 @@ namespace PDAVII.Tests
             Open();
             int journal = Journal().Length;
             long b1 = Stock("2", "S-01-03"), c1 = Stock("3", "S-01-04");
-            int labels = Directory.Exists(App.Folder + "/data") ? Directory.GetFiles(App.Folder + "/data").Length : 0;
 
             Assert.Empty(Slip("S0006"));
             Assert.Equal("S000000000002", Box("txt_ItemNo").Text);
@@ -94,8 +93,8 @@ namespace PDAVII.Tests
             Assert.Equal(new[] { "0044", "0013" }, Posted(journal));
             Assert.Equal(b1 - 4, Stock("2", "S-01-03"));
             Assert.Equal("done", Line("S0006", 1)["status"]);
-            Assert.True(Directory.GetFiles(App.Folder + "/data").Length > labels);
-            Assert.Contains("_@SH.GSF", NewestLabel());
+            Assert.StartsWith("_@SH.GSF", NewestLabel());
+            Assert.Contains("'S000000000002'", NewestLabel());
 
             Assert.Equal("S000000000003", Box("txt_ItemNo").Text);   // 0002: the next record
             Assert.Empty(Check("S000000000003"));
@@ -259,6 +258,30 @@ namespace PDAVII.Tests
             Assert.Equal("S000000000002", Box("txt_ItemNo").Text);  // the slip's next record
             Assert.Empty(Check("S000000000002"));
             Click(Btn("btn_Stop"));
+            Leave();
+        }
+
+        [Fact]
+        public void UrgentMixedLotsArePagedInAndTheTotalIsPostedAsAnUrgentShipment()
+        {
+            Open();
+            int journal = Journal().Length;
+            Click(Btn("btn_Urgent"));
+            Assert.Empty(App.Run(() => App.Enter(Box("txt_ItemNo"), "S000000000006")));
+            Click(Btn("btn_MendMix"));
+            Assert.Equal(12, Mix<ComboBox>("cmb_Lot").Items.Count);   // two 0045 pages of 1046
+            Assert.Equal("SLOTF01", Mix<ComboBox>("cmb_Lot").Text.Trim());
+            Assert.Empty(Click(Mix<Button>("btn_Next")));
+            Assert.Equal("SLOTF02", Mix<ComboBox>("cmb_Lot").Text.Trim());
+            Assert.Empty(Click(Mix<Button>("btn_Next")));
+            Assert.Equal(0, Stock("6", "S-01-06", "SLOTF01") + Stock("6", "S-01-06", "SLOTF02"));
+
+            Assert.Empty(Click(Mix<Button>("btn_Confirm")));
+            Assert.False(Class_Frm.FMixWare.Visible);
+            Assert.Equal(new[] { "0044", "0044", "0014" }, Posted(journal));
+            Assert.Equal("000004", LastBody("0014", 245, 6));
+            Assert.True(Box("txt_ItemNo").Enabled);
+            Click(Btn("btn_Urgent"));
             Leave();
         }
 
