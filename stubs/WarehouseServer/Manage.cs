@@ -16,9 +16,7 @@ namespace WarehouseServer
         {
             On("0048", ProcessSlip);
             On("0049", ProcessMaterial);
-            On("0044", LotOut);
             On("0043", LotIn);
-            On("0014", HistoryOut);
             On("0012", HistoryIn);
             On("0061", WareMove);
         }
@@ -92,14 +90,6 @@ namespace WarehouseServer
         // partNo32 container16 hisDiv8 warehouse2 shelf10 lot16 count8 jscl1 flag1 worker16 period16 lot_h4
         // qty6, then 8 spaces. The reply 1051 carries mac2 + status3 (0 ok, 111 no such shelf, 112 not free).
 
-        /// <summary>0044: takes qty of the lot off the shelf (Frm_Manage: out of the source warehouse).</summary>
-        string LotOut(Request r)
-        {
-            int code = Take(r.Text(2, 16), r.Text(74, 2), r.Text(76, 10), r.Text(86, 16), r.Int(148, 6));
-            if (code == 0) Journal(r);
-            return r.Status("1051", code);
-        }
-
         /// <summary>0043: puts qty of the lot on the shelf (Frm_Manage: into the destination warehouse, no shelf).
         /// An item code not known yet (Frm_Manage's converted code) becomes a new [items] row, a copy of the
         /// item with the same part number.</summary>
@@ -122,13 +112,6 @@ namespace WarehouseServer
 
         // 0012 / 0014 (MakeDataBlock, no mac): the history record of the urgent send that 0043 / 0044 made:
         // place12 item16 partNo32 printDiv1 name56 ... qty6 at [245, 251). Journaled; 0043 / 0044 move the stock.
-
-        /// <summary>0014 -> 1053 status 0 (Frm_Manage: the record of the goods out of the source).</summary>
-        string HistoryOut(Request r)
-        {
-            Journal(r);
-            return r.Status("1053", 0);
-        }
 
         /// <summary>0012 -> 1051 status 0 (Frm_Manage: the record of the converted goods in).</summary>
         string HistoryIn(Request r)
