@@ -689,7 +689,7 @@ namespace PDAVII
 				{
 					cLotDetailData cldd=new cLotDetailData();
 					cldd=(cLotDetailData)clot.LotArray.getItem(i);
-					sum=sum+cldd.itemNum;
+					sum=sum+cldd.itemNum/Math.Pow(10,Class_Frm.dataLayer.systemParam[0].point);
 				}
 
 				txt_sum.Text=sum.ToString("F"+Class_Frm.dataLayer.systemParam[0].point.ToString());
