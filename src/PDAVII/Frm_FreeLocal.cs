@@ -1531,6 +1531,7 @@ namespace PDAVII
 			}
 			else
 			{
+				Class_Frm.FNyuuko.isWorking=false;
 				Class_Frm.FNyuuko.GetNext("0001",1);
 			}
 			#endregion

@@ -139,6 +139,7 @@ namespace PDAVII.Tests
             Check(B);
             App.Run(() => App.Click(N<Button>("btn_MendMix")));
             Assert.True(Class_Frm.FFreeLocal.Visible);
+            mark = Mark();
             var texts = App.Run(delegate
             {
                 F<TextBox>("txt_Lot").Text = "LB";
@@ -148,6 +149,7 @@ namespace PDAVII.Tests
                 App.Click(F<Button>("btn_FreeConfirm"));
             });
             Assert.Equal(new[] { Done }, texts);
+            Assert.Equal(new[] { "0043", "0011" }, Posts(mark).Select(p => p[0]));
             Assert.False(Class_Frm.FFreeLocal.Visible);
             Assert.Equal("done", Line("R1001", 2)["status"]);
             Assert.Equal(10, S.StockQty(B, "02", "R-F-01", "LB"));
