@@ -16,8 +16,6 @@ namespace WarehouseServer
         {
             On("0048", ProcessSlip);
             On("0049", ProcessMaterial);
-            On("0043", LotIn);
-            On("0012", HistoryIn);
             On("0061", WareMove);
         }
 
@@ -86,38 +84,16 @@ namespace WarehouseServer
             return 0;
         }
 
-        // 0043 / 0044 (MakeDataBlock; the terminal's urgent send, as Frm_Manage.SendHis makes it): mac2 item16
-        // partNo32 container16 hisDiv8 warehouse2 shelf10 lot16 count8 jscl1 flag1 worker16 period16 lot_h4
-        // qty6, then 8 spaces. The reply 1051 carries mac2 + status3 (0 ok, 111 no such shelf, 112 not free).
-
-        /// <summary>0043: puts qty of the lot on the shelf (Frm_Manage: into the destination warehouse, no shelf).
-        /// An item code not known yet (Frm_Manage's converted code) becomes a new [items] row, a copy of the
-        /// item with the same part number.</summary>
-        string LotIn(Request r)
+        /// <summary>An item code not known yet (Frm_Manage's converted code, posted by 0043) becomes a new
+        /// [items] row, a copy of the item with the same part number; false when there is none.</summary>
+        bool AddConvertedItem(string item, string partNo)
         {
-            string item = r.Text(2, 16), partNo = r.Text(18, 32);
-            int code = Put(item, r.Text(74, 2), r.Text(76, 10), r.Text(86, 16), r.Text(128, 16), r.Int(148, 6));
-            if (code != 0) return r.Status("1051", code);
-            if (Item(item) == null)
-            {
-                var like = Data.Table("items").FirstOrDefault(i => Same(i["partNo"], partNo));
-                var copy = Data.Table("items").Columns.ToDictionary(c => c, c => like == null ? "" : like[c]);
-                copy["code"] = item;
-                copy["partNo"] = partNo;
-                Data.Add("items", copy);
-            }
-            Journal(r);
-            return r.Status("1051", 0);
-        }
-
-        // 0012 / 0014 (MakeDataBlock, no mac): the history record of the urgent send that 0043 / 0044 made:
-        // place12 item16 partNo32 printDiv1 name56 ... qty6 at [245, 251). Journaled; 0043 / 0044 move the stock.
-
-        /// <summary>0012 -> 1051 status 0 (Frm_Manage: the record of the converted goods in).</summary>
-        string HistoryIn(Request r)
-        {
-            Journal(r);
-            return r.Status("1051", 0);
+            var like = Data.Table("items").FirstOrDefault(i => Same(i["partNo"], partNo));
+            if (like == null) return false;
+            var copy = Data.Table("items").Columns.ToDictionary(c => c, c => like[c]);
+            copy["code"] = item;
+            Data.Add("items", copy);
+            return true;
         }
 
         /// <summary>0061 (mac2 item16 partNo32, from warehouse2 shelf10, to warehouse2 shelf10, lot16 period16
