@@ -2313,7 +2313,7 @@ namespace PDAVII
 						this.lbl_OrderDone.Visible = true;
 						this.lbl_OrderAll.Visible = true;
 						this.lbl_OrderSeperate.Visible = true;
-						this.lbl_OrderAll.Visible = true;
+						this.label5.Visible = true;
 						this.lbl_OrderAll.Text = HTdevProj.Common.StringConvInt(tempOrderInfo.sumNum).ToString();
 						// Remaining lines are the total minus done: 12 and 5 show 7 / 12.
 						int tempInt = HTdevProj.Common.StringConvInt(tempOrderInfo.sumNum) - HTdevProj.Common.StringConvInt(tempOrderInfo.doneNum);

@@ -120,6 +120,7 @@ namespace PDAVII.Tests
                 Assert.Equal(new[] { "指定した伝票に指示データがありません！" }, Slip("K0000002", "KS004"));
                 Assert.Empty(Slip("K0000002", "KS003"));
                 Assert.Equal("2 2", Text("lbl_OrderDone") + " " + Text("lbl_OrderAll"));
+                Assert.True(C<Label>("label5").Visible);   // 件
                 Assert.Equal("3", App.Get<string>(F, "caseNo"));
                 Assert.False(Box("txt_OrderNo").Enabled);
 
