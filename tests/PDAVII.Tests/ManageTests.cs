@@ -167,7 +167,9 @@ namespace PDAVII.Tests
                 foreach (var w in new[] { "02", "03", "01" })
                 {
                     App.Run(() => from.SelectedItem = w);
-                    Assert.Equal(new[] { w }, to.Items.Cast<string>());
+                    var flags = App.Server.Data.Find("warehouses", "code", w);
+                    var like = App.Server.Data.Where("warehouses", x => x["freeLocal"] == flags["freeLocal"] && x["mix"] == flags["mix"]);
+                    Assert.Equal(like.Select(x => x["code"]), to.Items.Cast<string>());
                 }
                 App.Run(() => App.Enter(App.Get<TextBox>(form, "txt_ItemNo"), "M100-01"));
                 Assert.Equal("MLOT1", ((string)App.Get<ComboBox>(form, "cmb_Lot").SelectedItem).Trim());
