@@ -149,5 +149,71 @@ namespace PDAVII.Tests
             Assert.True(Box("txt_ItemNo").Enabled);
             Leave();
         }
+        [Fact]
+        public void StopLeavesTheSlipLineOpenAndTheSlipResumesThere()
+        {
+            Open();
+            int journal = Journal().Length;
+            long before = Stock("3", "T-01-02", "TLOT3");
+            Assert.Empty(App.Run(() => App.Enter(Box("txt_OrderNo"), "T0002")));
+            Assert.Equal("T000000000003", Box("txt_ItemNo").Text);
+            App.Run(() => Box("txt_ConNum").Text = "1");
+            Assert.Empty(Click(Btn("btn_Stop")));
+            Assert.Equal(new[] { "0051" }, Posted(journal));
+            Assert.Equal("01T0002           01000001" + "31", Body("0051", 0, 28));
+            Assert.Equal("open", Line("T0002", 1)["status"]);
+            Assert.Equal(before, Stock("3", "T-01-02", "TLOT3"));
+            Assert.True(Box("txt_OrderNo").Enabled && Btn("btn_End").Enabled);
+
+            Assert.Empty(App.Run(() => App.Enter(Box("txt_OrderNo"), "T0002")));
+            Assert.Equal("T000000000003", Box("txt_ItemNo").Text);
+            Assert.Empty(Click(Btn("btn_Stop")));
+            Leave();
+        }
+
+        [Fact]
+        public void SlipsThatAreNoCountSlipsAndItemsWithoutStockAreRefused()
+        {
+            Open();
+            int journal = Journal().Length;
+            const string noSlip = "指定した伝票に指示データがありません！";
+            Assert.Equal(new[] { noSlip }, App.Run(() => App.Enter(Box("txt_OrderNo"), "T9999")));
+            Assert.Equal(new[] { noSlip }, App.Run(() => App.Enter(Box("txt_OrderNo"), "X0001")));   // a receiving slip
+            Assert.True(Box("txt_OrderNo").Enabled);
+
+            Click(Btn("btn_Urgent"));
+            Assert.Equal(new[] { "指定部品は存在していません。" }, App.Run(() => App.Enter(Box("txt_ItemNo"), "T999999999999")));
+            Assert.Equal(new[] { "該当商品の理論在庫数がゼロのため、出庫/棚卸することができません。" },
+                App.Run(() => App.Enter(Box("txt_ItemNo"), "T000000000004")));
+            Assert.False(Btn("btn_Confirm").Enabled);
+            Assert.Empty(Posted(journal));
+            Leave();
+        }
+
+        [Fact]
+        public void UrgentCountWithLotsOffIsConfirmedOnTheMainScreen()
+        {
+            Open();
+            var slot = Class_Frm.dataLayer.systemParam[4];   // as sent by a server whose slot 5 has lotNo 0
+            slot.lotNo = "0";
+            try
+            {
+                int journal = Journal().Length;
+                Click(Btn("btn_Urgent"));
+                App.Run(() => App.Enter(Box("txt_ItemNo"), "T000000000001"));
+                Assert.Equal("TLOT1", Box("txt_Lot").Text);
+                Assert.False(Btn("btn_MendMix").Visible);
+                Assert.True(Btn("btn_Confirm").Enabled);
+                Assert.Empty(Count("48"));
+                Assert.Equal(new[] { "0016" }, Posted(journal));
+                Assert.Equal("01T-01-01   T000000000001   ", Body("0016", 0, 28));
+                Assert.Equal("3001", Body("0016", 117, 4));
+                Assert.Equal(48, Stock("1", "T-01-01", "TLOT1"));
+                Assert.True(Box("txt_ItemNo").Enabled);
+                Assert.Equal("", Box("txt_ItemNo").Text);
+            }
+            finally { slot.lotNo = "1"; }
+            Leave();
+        }
     }
 }
