@@ -582,6 +582,7 @@ namespace PDAVII
 			this.comboBox1.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
 			this.comboBox1.Location = new System.Drawing.Point(168, 20);
 			this.comboBox1.Size = new System.Drawing.Size(64, 23);
+			this.comboBox1.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.comboBox1.Visible = false;
 			this.comboBox2.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
 			this.comboBox2.Location = new System.Drawing.Point(64, 98);

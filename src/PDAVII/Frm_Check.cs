@@ -22,7 +22,6 @@ namespace PDAVII {
 			//
 			InitializeComponentEx(); 
 			this.comboBox1.Visible = false;
-			this.comboBox1.DropDownStyle = ComboBoxStyle.DropDownList;	// as on the device: a pick list, no typing
 			this.txt_Reason.Visible = true;
 			this.txt_Reason.ReadOnly = false;
 			this.btn_Urgent.Enabled = false;

@@ -44,7 +44,6 @@ namespace PDAVII
 		/// </summary>
 		private void InitializeComponentEx()
 		{
-			this.comboBox1.DropDownStyle=ComboBoxStyle.DropDownList;
 			this.comboBox1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.comboBox1_KeyDown);
 			this.comboBox3.KeyDown += new System.Windows.Forms.KeyEventHandler(this.comboBox3_KeyDown);
 			this.btn_Sel.Click += new System.EventHandler(this.btn_Sel_Click);

@@ -37,7 +37,6 @@ namespace PDAVII
         /// </summary>
         private void InitializeComponentEx()
         {
-            this.comboBox1.DropDownStyle = ComboBoxStyle.DropDownList;
             this.btn_Stop.Click += new System.EventHandler(this.btn_Stop_Click);
             this.btn_Confirm.Click += new System.EventHandler(this.btn_Confirm_Click);
             this.btn_Urgent.Click += new System.EventHandler(this.btn_Urgent_Click);
