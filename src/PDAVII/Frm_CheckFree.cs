@@ -332,7 +332,7 @@ namespace PDAVII
 			}
 
 			if (Convert.ToInt32(Common.StringConvDbl(sNum) *
-				Math.Pow(10, Class_Frm.dataLayer.systemParam[2].point)) > 999999)
+				Math.Pow(10, Class_Frm.dataLayer.systemParam[0].point)) > 999999)
 			{
 				Common.ErrorMsg("実績個数に1000Kg以下の正数を入力して下さい。");
 				txt_ConNum.Focus();
