@@ -8,6 +8,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -137,6 +138,18 @@ namespace PDAVII.Tests
         {
             foreach (Form f in Application.OpenForms)
                 yield return f;
+        }
+
+        /// <summary>The stand-in's journal lines so far (it outlives test runs: compare before and after).</summary>
+        public static string[] Journal()
+        {
+            return File.Exists(Server.Data.JournalPath) ? File.ReadAllLines(Server.Data.JournalPath) : new string[0];
+        }
+
+        /// <summary>The request IDs journaled since the given count of journal lines.</summary>
+        public static string[] Posted(int since)
+        {
+            return Journal().Skip(since).Select(l => l.Split('\t')[1]).ToArray();
         }
 
         /// <summary>Reads a private field, as the screens keep their controls private.</summary>

@@ -131,9 +131,9 @@ namespace PDAVII.Tests
                 Assert.Equal("3", Box("txt_CheckIn").Text);   // 18 at 6 a case
 
                 // 中断 on panel6 reports the stop (0051) and keeps the case number for the destination.
-                int journal = File.ReadAllLines(Data.JournalPath).Length;
+                int journal = App.Journal().Length;
                 App.Run(() => App.Click(C<Button>("btn_CheckStop")));
-                Assert.Contains("\t0051\t01KS003", File.ReadAllLines(Data.JournalPath).Skip(journal).Single());
+                Assert.Contains("\t0051\t01KS003", App.Journal().Skip(journal).Single());
                 Assert.Equal("open", Line("KS003", 1)["status"]);
                 Assert.Equal("3", CaseSetting("K0000002"));
                 Assert.True(Box("txt_Reason").Visible && Box("txt_Reason").Enabled);

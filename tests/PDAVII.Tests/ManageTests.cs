@@ -29,13 +29,9 @@ namespace PDAVII.Tests
             Assert.True(Class_Frm.FLogin.Visible);
         }
 
-        /// <summary>The journal's lines so far (it outlives test runs: compare before and after).</summary>
-        static string[] Journal() =>
-            File.Exists(App.Server.Data.JournalPath) ? File.ReadAllLines(App.Server.Data.JournalPath) : new string[0];
-
         /// <summary>The IDs and bodies journaled since before.</summary>
         static string[] JournaledSince(string[] before) =>
-            Journal().Skip(before.Length).Select(l => l.Substring(l.IndexOf('\t') + 1)).ToArray();
+            App.Journal().Skip(before.Length).Select(l => l.Substring(l.IndexOf('\t') + 1)).ToArray();
 
         static long Qty(string item, string warehouse, string shelf, string lot) =>
             App.Server.StockQty(item, warehouse, shelf, lot);
@@ -47,7 +43,7 @@ namespace PDAVII.Tests
             var form = Class_Frm.FBatchCheck;
             var slip = App.Get<TextBox>(form, "txt_OrderNo");
             var code = App.Get<TextBox>(form, "txt_ProCode");
-            var before = Journal();
+            var before = App.Journal();
             try
             {
                 Assert.Empty(App.Run(() => App.Enter(slip, "M-P0002")));
@@ -79,7 +75,7 @@ namespace PDAVII.Tests
             Open("工程管理");
             var form = Class_Frm.FManage;
             var item = App.Get<TextBox>(form, "txt_ItemNo");
-            var before = Journal();
+            var before = App.Journal();
             var start = System.DateTime.UtcNow.AddSeconds(-1);
             Func<string[]> labels = () => Directory.Exists(App.Folder + "/data")
                 ? Directory.GetFiles(App.Folder + "/data").Where(f => File.GetLastWriteTimeUtc(f) >= start).ToArray() : new string[0];
@@ -125,7 +121,7 @@ namespace PDAVII.Tests
         {
             Open("倉庫移動");
             var form = Class_Frm.FWareMove;
-            var before = Journal();
+            var before = App.Journal();
             try
             {
                 App.Run(delegate
@@ -161,7 +157,7 @@ namespace PDAVII.Tests
             var from = App.Get<ComboBox>(form, "cmb_Ware");
             var to = App.Get<ComboBox>(form, "cmb_WareSet");
             var shelf = App.Get<TextBox>(form, "txt_ShelfSet");
-            var before = Journal();
+            var before = App.Journal();
             try
             {
                 foreach (var w in new[] { "02", "03", "01" })

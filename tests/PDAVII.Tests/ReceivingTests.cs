@@ -86,9 +86,9 @@ namespace PDAVII.Tests
 
         /// <summary>The journal as (request ID, body) since the given line count.</summary>
         static List<string[]> Posts(int since) =>
-            File.ReadAllLines(S.Data.JournalPath, Encoding.UTF8).Skip(since).Select(l => l.Split('\t')).Select(c => new[] { c[1], c[2] }).ToList();
+            App.Journal().Skip(since).Select(l => l.Split('\t')).Select(c => new[] { c[1], c[2] }).ToList();
 
-        static int Mark() => File.Exists(S.Data.JournalPath) ? File.ReadAllLines(S.Data.JournalPath).Length : 0;
+        static int Mark() => App.Journal().Length;
 
         /// <summary>A Shift-JIS field of a journaled body, counted in bytes.</summary>
         static string Field(string body, int start, int length) => WarehouseServer.Sjis.Slice(body, start, length).Trim();

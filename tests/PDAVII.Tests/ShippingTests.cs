@@ -26,15 +26,9 @@ namespace PDAVII.Tests
         static WarehouseServer.Row Line(string slip, int no) =>
             App.Server.Lines(slip).First(l => l.Int("line") == no);
 
-        static string[] Journal() =>
-            File.Exists(App.Server.Data.JournalPath) ? File.ReadAllLines(App.Server.Data.JournalPath) : new string[0];
-
-        /// <summary>The request IDs journaled since the given count of journal lines.</summary>
-        static string[] Posted(int since) => Journal().Skip(since).Select(l => l.Split('\t')[1]).ToArray();
-
         /// <summary>Bytes [start, start+length) of the last journaled body of the request ID.</summary>
         static string LastBody(string id, int start, int length) =>
-            WarehouseServer.Sjis.Slice(Journal().Last(l => l.Split('\t')[1] == id).Split('\t')[2], start, length);
+            WarehouseServer.Sjis.Slice(App.Journal().Last(l => l.Split('\t')[1] == id).Split('\t')[2], start, length);
 
         /// <summary>The label file written last (format file name, then the fields).</summary>
         static string NewestLabel() =>
@@ -76,7 +70,7 @@ namespace PDAVII.Tests
         public void SlipIsShippedRecordByRecordWithCodeCheckAndLabelsToItsEnd()
         {
             Open();
-            int journal = Journal().Length;
+            int journal = App.Journal().Length;
             long b1 = Stock("2", "S-01-03"), c1 = Stock("3", "S-01-04");
 
             Assert.Empty(Slip("S0006"));
@@ -90,7 +84,7 @@ namespace PDAVII.Tests
             Assert.Equal("4", Box("txt_Case").Text);
 
             Assert.Empty(Click(Btn("btn_Confirm")));
-            Assert.Equal(new[] { "0044", "0013" }, Posted(journal));
+            Assert.Equal(new[] { "0044", "0013" }, App.Posted(journal));
             Assert.Equal(b1 - 4, Stock("2", "S-01-03"));
             Assert.Equal("done", Line("S0006", 1)["status"]);
             Assert.StartsWith("_@SH.GSF", NewestLabel());
@@ -133,7 +127,7 @@ namespace PDAVII.Tests
         public void ArrowsStopTheRecordAndShowItsNeighboursAndStopLeavesTheSlip()
         {
             Open();
-            int journal = Journal().Length;
+            int journal = App.Journal().Length;
             Assert.Empty(Slip("S0003"));
             Assert.Empty(Check("S000000000002"));
             Assert.Equal(new[] { "指定した部品が存在していません！" }, Click(Btn("btn_Former")));
@@ -155,7 +149,7 @@ namespace PDAVII.Tests
             Assert.Empty(Check("S000000000003"));
 
             Assert.Empty(Click(Btn("btn_Stop")));
-            Assert.Equal(new[] { "0051", "0051", "0051", "0051", "0051" }, Posted(journal));
+            Assert.Equal(new[] { "0051", "0051", "0051", "0051", "0051" }, App.Posted(journal));
             Assert.True(Box("txt_OrderNo").Enabled, "slip box");
             Assert.True(App.Server.Lines("S0003").All(l => !App.Server.Done(l)));
             Leave();
@@ -165,7 +159,7 @@ namespace PDAVII.Tests
         public void UrgentShipmentTakesTheItemFromItsPlaceForTheChosenDestination()
         {
             Open();
-            int journal = Journal().Length;
+            int journal = App.Journal().Length;
             long before = Stock("5", "S-01-05", "SLOTE1");
             Click(Btn("btn_Urgent"));
             var reasons = F<ComboBox>("comboBox1");
@@ -181,7 +175,7 @@ namespace PDAVII.Tests
             App.Run(delegate { Box("txt_Case").Text = "1"; Box("txt_ConNum").Text = "2"; });
             Assert.Empty(Click(Btn("btn_Confirm")));
 
-            Assert.Equal(new[] { "0044", "0014" }, Posted(journal));
+            Assert.Equal(new[] { "0044", "0014" }, App.Posted(journal));
             Assert.Equal(before - 14, Stock("5", "S-01-05", "SLOTE1"));
             Assert.Equal("D0000002", LastBody("0014", 121, 8));
             Assert.Contains("_@ES.GSF", NewestLabel());
@@ -195,7 +189,7 @@ namespace PDAVII.Tests
         public void InspectionLocksTheQuantitiesChecksTheCodePostsNoStockAndStopsAsType6()
         {
             Open("出庫検品");
-            int journal = Journal().Length;
+            int journal = App.Journal().Length;
             long before = Stock("2", "S-01-03");
             Assert.Empty(Slip("S0004"));
             Assert.False(Box("txt_Case").Enabled);
@@ -204,7 +198,7 @@ namespace PDAVII.Tests
             Assert.Empty(Check("S000000000002"));
 
             Assert.Empty(Click(Btn("btn_Confirm")));
-            Assert.Equal(new[] { "0013" }, Posted(journal));
+            Assert.Equal(new[] { "0013" }, App.Posted(journal));
             Assert.Equal("1", LastBody("0013", 60, 1));
             Assert.Equal(before, Stock("2", "S-01-03"));
             Assert.Equal("done", Line("S0004", 1)["status"]);
@@ -220,7 +214,7 @@ namespace PDAVII.Tests
         public void MixedLotScreenShipsOneLineFromTwoLotsAndGoesBackToTheSlip()
         {
             Open();
-            int journal = Journal().Length;
+            int journal = App.Journal().Length;
             long a1 = Stock("1", "S-01-01", "SLOTA1"), a2 = Stock("1", "S-01-02", "SLOTA2");
             Assert.Empty(Slip("S0001"));
             Assert.Empty(Check("S000000000001"));
@@ -253,7 +247,7 @@ namespace PDAVII.Tests
             Assert.Empty(Click(Mix<Button>("btn_Confirm")));         // 確認: 0013 with the total
             Assert.False(Class_Frm.FMixWare.Visible);
             Assert.Equal("000060", LastBody("0013", 245, 6));
-            Assert.Equal(new[] { "0044", "0044", "0044", "0044", "0013" }, Posted(journal));
+            Assert.Equal(new[] { "0044", "0044", "0044", "0044", "0013" }, App.Posted(journal));
             Assert.Equal("done", Line("S0001", 1)["status"]);
             Assert.Equal("S000000000002", Box("txt_ItemNo").Text);  // the slip's next record
             Assert.Empty(Check("S000000000002"));
@@ -265,7 +259,7 @@ namespace PDAVII.Tests
         public void UrgentMixedLotsArePagedInAndTheTotalIsPostedAsAnUrgentShipment()
         {
             Open();
-            int journal = Journal().Length;
+            int journal = App.Journal().Length;
             Click(Btn("btn_Urgent"));
             Assert.Empty(App.Run(() => App.Enter(Box("txt_ItemNo"), "S000000000006")));
             Click(Btn("btn_MendMix"));
@@ -278,7 +272,7 @@ namespace PDAVII.Tests
 
             Assert.Empty(Click(Mix<Button>("btn_Confirm")));
             Assert.False(Class_Frm.FMixWare.Visible);
-            Assert.Equal(new[] { "0044", "0044", "0014" }, Posted(journal));
+            Assert.Equal(new[] { "0044", "0044", "0014" }, App.Posted(journal));
             Assert.Equal("000004", LastBody("0014", 245, 6));
             Assert.True(Box("txt_ItemNo").Enabled);
             Click(Btn("btn_Urgent"));
@@ -289,7 +283,7 @@ namespace PDAVII.Tests
         public void ShippingMoreThanTheStockIsRefusedAndNothingLeavesTheShelf()
         {
             Open();
-            int journal = Journal().Length;
+            int journal = App.Journal().Length;
             long c1 = Stock("3", "S-01-04");
             Assert.Empty(Slip("S0005"));
             Assert.Empty(Check("S000000000003"));
@@ -308,7 +302,7 @@ namespace PDAVII.Tests
 
             Click(Btn("btn_Urgent"));
             Assert.Equal(new[] { none }, App.Run(() => App.Enter(Box("txt_ItemNo"), "S000000000004")));
-            Assert.DoesNotContain(Posted(journal), id => id != "0051");
+            Assert.DoesNotContain(App.Posted(journal), id => id != "0051");
             Click(Btn("btn_Urgent"));
             Leave();
         }

@@ -24,15 +24,9 @@ namespace PDAVII.Tests
 
         static WarehouseServer.Row Line(string slip, int no) => App.Server.Lines(slip).First(l => l.Int("line") == no);
 
-        static string[] Journal() =>
-            File.Exists(App.Server.Data.JournalPath) ? File.ReadAllLines(App.Server.Data.JournalPath) : new string[0];
-
-        /// <summary>The request IDs journaled since the given count of journal lines.</summary>
-        static string[] Posted(int since) => Journal().Skip(since).Select(l => l.Split('\t')[1]).ToArray();
-
         /// <summary>Bytes [start, start+length) of a journaled body (the last of the ID, or the n-th from the end).</summary>
         static string Body(string id, int start, int length, int fromEnd = 0) =>
-            WarehouseServer.Sjis.Slice(Journal().Where(l => l.Split('\t')[1] == id).Reverse().ElementAt(fromEnd).Split('\t')[2].Replace("\\n", "\n"), start, length);
+            WarehouseServer.Sjis.Slice(App.Journal().Where(l => l.Split('\t')[1] == id).Reverse().ElementAt(fromEnd).Split('\t')[2].Replace("\\n", "\n"), start, length);
 
         static string[] Click(Button b, params DialogResult[] answers) => App.Run(() => App.Click(b), answers).ToArray();
 
@@ -70,7 +64,7 @@ namespace PDAVII.Tests
         public void SlipOfTwoLinesIsCountedLineByLineToItsEnd()
         {
             Open();
-            int journal = Journal().Length;
+            int journal = App.Journal().Length;
             Assert.Empty(App.Run(() => App.Enter(Box("txt_OrderNo"), "T0001")));
             Assert.Equal("T000000000001", Box("txt_ItemNo").Text);
             Assert.Equal("T-01-01", Box("txt_Shelf").Text);
@@ -99,7 +93,7 @@ namespace PDAVII.Tests
             // A count below the instruction is a difference the user confirms.
             var texts = Count("7");
             Assert.Equal(new[] { "入力された実績数は指示数より少ないですが、確定してよろしいですか？", "指定した伝票番号の作業が完了しました。" }, texts);
-            Assert.Equal(new[] { "0015", "0015" }, Posted(journal));
+            Assert.Equal(new[] { "0015", "0015" }, App.Posted(journal));
             Assert.Equal("000007", Body("0015", 245, 6));
             Assert.Equal(50, Stock("1", "T-01-01", "TLOT1"));
             Assert.Equal(7, Stock("3", "T-01-02", "TLOT3"));
@@ -114,7 +108,7 @@ namespace PDAVII.Tests
         public void UrgentCountOverTwoLotsPostsEachLotFromTheMixedLotScreen()
         {
             Open();
-            int journal = Journal().Length;
+            int journal = App.Journal().Length;
             Click(Btn("btn_Urgent"));
             Assert.Equal("予約", Btn("btn_Urgent").Text);
             var reasons = F<ComboBox>("comboBox1");
@@ -141,7 +135,7 @@ namespace PDAVII.Tests
             Assert.Empty(Click(Mix<Button>("btn_Confirm")));
             Assert.False(Class_Frm.FMixWare.Visible);
 
-            Assert.Equal(new[] { "0016", "0016" }, Posted(journal));
+            Assert.Equal(new[] { "0016", "0016" }, App.Posted(journal));
             Assert.Equal("TLOT-A", Body("0016", 254, 16, 1).Trim());
             Assert.Equal("3002", Body("0016", 117, 4));
             Assert.Equal(18, Stock("2", "T-01-03", "TLOT-A"));
@@ -153,13 +147,13 @@ namespace PDAVII.Tests
         public void StopLeavesTheSlipLineOpenAndTheSlipResumesThere()
         {
             Open();
-            int journal = Journal().Length;
+            int journal = App.Journal().Length;
             long before = Stock("3", "T-01-02", "TLOT3");
             Assert.Empty(App.Run(() => App.Enter(Box("txt_OrderNo"), "T0002")));
             Assert.Equal("T000000000003", Box("txt_ItemNo").Text);
             App.Run(() => Box("txt_ConNum").Text = "1");
             Assert.Empty(Click(Btn("btn_Stop")));
-            Assert.Equal(new[] { "0051" }, Posted(journal));
+            Assert.Equal(new[] { "0051" }, App.Posted(journal));
             Assert.Equal("01T0002           01000001" + "31", Body("0051", 0, 28));
             Assert.Equal("open", Line("T0002", 1)["status"]);
             Assert.Equal(before, Stock("3", "T-01-02", "TLOT3"));
@@ -175,7 +169,7 @@ namespace PDAVII.Tests
         public void SlipsThatAreNoCountSlipsAndItemsWithoutStockAreRefused()
         {
             Open();
-            int journal = Journal().Length;
+            int journal = App.Journal().Length;
             const string noSlip = "指定した伝票に指示データがありません！";
             Assert.Equal(new[] { noSlip }, App.Run(() => App.Enter(Box("txt_OrderNo"), "T9999")));
             Assert.Equal(new[] { noSlip }, App.Run(() => App.Enter(Box("txt_OrderNo"), "X0001")));   // a receiving slip
@@ -186,7 +180,7 @@ namespace PDAVII.Tests
             Assert.Equal(new[] { "該当商品の理論在庫数がゼロのため、出庫/棚卸することができません。" },
                 App.Run(() => App.Enter(Box("txt_ItemNo"), "T000000000004")));
             Assert.False(Btn("btn_Confirm").Enabled);
-            Assert.Empty(Posted(journal));
+            Assert.Empty(App.Posted(journal));
             Leave();
         }
 
@@ -198,14 +192,14 @@ namespace PDAVII.Tests
             slot.lotNo = "0";
             try
             {
-                int journal = Journal().Length;
+                int journal = App.Journal().Length;
                 Click(Btn("btn_Urgent"));
                 App.Run(() => App.Enter(Box("txt_ItemNo"), "T000000000001"));
                 Assert.Equal("TLOT1", Box("txt_Lot").Text);
                 Assert.False(Btn("btn_MendMix").Visible);
                 Assert.True(Btn("btn_Confirm").Enabled);
                 Assert.Empty(Count("48"));
-                Assert.Equal(new[] { "0016" }, Posted(journal));
+                Assert.Equal(new[] { "0016" }, App.Posted(journal));
                 Assert.Equal("01T-01-01   T000000000001   ", Body("0016", 0, 28));
                 Assert.Equal("3001", Body("0016", 117, 4));
                 Assert.Equal(48, Stock("1", "T-01-01", "TLOT1"));
