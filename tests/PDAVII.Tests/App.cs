@@ -32,8 +32,8 @@ namespace PDAVII.Tests
                 return;
             if (Server == null)
             {
-                string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.txt");
-                Server = new WarehouseServer.Server(data, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "journal.txt"));
+                string data = Path.Combine(Path.GetDirectoryName(typeof(App).Assembly.Location), "data.txt");
+                Server = new WarehouseServer.Server(data, Path.Combine(Path.GetDirectoryName(typeof(App).Assembly.Location), "journal.txt"));
                 Server.Start(0);
                 Directory.CreateDirectory(Folder);
                 File.WriteAllText(Folder + "/APP.XML", "<ITMATEXII><SETTING><MACNO>01</MACNO><IP>127.0.0.1</IP><PORT>"

@@ -76,9 +76,9 @@ namespace PDAVII.Tests
             var form = Class_Frm.FManage;
             var item = App.Get<TextBox>(form, "txt_ItemNo");
             var before = App.Journal();
-            var start = System.DateTime.UtcNow.AddSeconds(-1);
-            Func<string[]> labels = () => Directory.Exists(App.Folder + "/data")
-                ? Directory.GetFiles(App.Folder + "/data").Where(f => File.GetLastWriteTimeUtc(f) >= start).ToArray() : new string[0];
+            Func<string[]> files = () => Directory.Exists(App.Folder + "/data") ? Directory.GetFiles(App.Folder + "/data") : new string[0];
+            var old = files().ToDictionary(f => f, File.GetLastWriteTimeUtc);
+            Func<string[]> labels = () => files().Where(f => !old.ContainsKey(f) || old[f] != File.GetLastWriteTimeUtc(f)).ToArray();
             try
             {
                 Assert.Equal("01", App.Get<TextBox>(form, "txt_Ware").Text.Trim());
