@@ -124,9 +124,8 @@ namespace WarehouseServer
             if (Item(row.Item) == null && !AddConvertedItem(row.Item, r.Text(18, 32))) return r.NotFound(NoItem);
             if (edit != "2" && row.Shelf != "")
             {
-                var place = Shelf(row.Warehouse, row.Shelf);
-                if (place == null) return r.Status("1051", NoShelf);
-                if (place["free"].Trim() != "1" && Stock(row.Item, row.Warehouse, row.Shelf).Count == 0) return r.Status("1051", ShelfNotFree);
+                int code = PlaceCode(row.Item, row.Warehouse, row.Shelf);
+                if (code != 0) return r.Status("1051", code);
             }
             List<ReceivedRow> rows;
             if (!receivedRows.TryGetValue(r.Mac, out rows) || (edit == "0" && row.Index == 1))
@@ -175,9 +174,8 @@ namespace WarehouseServer
                     Lot = "", Period = period, Qty = qty });
             foreach (var x in rows.Where(x => x.Shelf != ""))
             {
-                var place1 = Shelf(x.Warehouse, x.Shelf);
-                if (place1 == null) return NoShelf;
-                if (place1["free"].Trim() != "1" && Stock(x.Item, x.Warehouse, x.Shelf).Count == 0) return ShelfNotFree;
+                int code = PlaceCode(x.Item, x.Warehouse, x.Shelf);
+                if (code != 0) return code;
             }
             foreach (var x in rows)
                 Put(x.Item, x.Warehouse, x.Shelf, x.Lot, x.Period, x.Qty);

@@ -10,6 +10,7 @@
 //                                                         [stock] rows, null = any; in 0026 warehouse
 //                                                         order, then inputDate, shelf, lot (FIFO)
 //   long StockQty(string item, string warehouse = null, string shelf = null, string lot = null)
+//   int PlaceCode(item, warehouse, shelf)                  0, 111 or 112 as AddStock would answer
 //   int AddStock(item, warehouse, shelf, lot, period, long qty)   0 ok, 111 no such shelf,
 //                                                         112 shelf not free (free 0 and the item not on it)
 //   int TakeStock(item, warehouse, shelf, lot, long qty)  0 ok, 111 no such shelf; takes FIFO from the
@@ -96,12 +97,20 @@ namespace WarehouseServer
         public long StockQty(string item, string warehouse = null, string shelf = null, string lot = null) =>
             Stock(item, warehouse, shelf, lot).Sum(s => Qty(s, "qty"));
 
-        public int AddStock(string item, string warehouse, string shelf, string lot, string period, long qty)
+        /// <summary>Whether the item may be put on the shelf: 0, 111 no such shelf, 112 a shelf that is not
+        /// free and does not hold the item yet.</summary>
+        public int PlaceCode(string item, string warehouse, string shelf)
         {
             var place = Shelf(warehouse, shelf);
             if (place == null) return NoShelf;
+            return place["free"].Trim() != "1" && Stock(item, warehouse, shelf).Count == 0 ? ShelfNotFree : 0;
+        }
+
+        public int AddStock(string item, string warehouse, string shelf, string lot, string period, long qty)
+        {
+            int code = PlaceCode(item, warehouse, shelf);
+            if (code != 0) return code;
             var here = Stock(item, warehouse, shelf);
-            if (place["free"].Trim() != "1" && here.Count == 0) return ShelfNotFree;
             var row = here.FirstOrDefault(s => Same(s["lot"], lot) && Same(s["period"], period));
             if (row == null)
                 row = Data.Add("stock", new Dictionary<string, string> {
