@@ -441,7 +441,7 @@ namespace PDAVII
 			this.label16.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Bold);
 			this.label16.ForeColor = System.Drawing.SystemColors.Window;
 			this.label16.Location = new System.Drawing.Point(6, 5);
-			this.label16.Size = new System.Drawing.Size(74, 16);
+			this.label16.Size = new System.Drawing.Size(74, 17);
 			this.label16.Text = "予約棚卸";
 			this.panel2.Controls.Add(this.txt_period);
 			this.panel2.Controls.Add(this.label11);
@@ -684,16 +684,16 @@ namespace PDAVII
 			this.label23.Text = "ケース";
 			this.lbl_indexNo.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Bold);
 			this.lbl_indexNo.Location = new System.Drawing.Point(160, 152);
-			this.lbl_indexNo.Size = new System.Drawing.Size(40, 16);
+			this.lbl_indexNo.Size = new System.Drawing.Size(40, 17);
 			this.lbl_indexNo.Text = "8888";
 			this.lbl_indexNo.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			this.txt_numInCase.Font = new System.Drawing.Font("MS UI Gothic", 14.25F, System.Drawing.FontStyle.Bold);
 			this.txt_numInCase.Location = new System.Drawing.Point(53, 196);
-			this.txt_numInCase.Size = new System.Drawing.Size(60, 16);
+			this.txt_numInCase.Size = new System.Drawing.Size(60, 20);
 			this.txt_numInCase.Text = "label1";
 			this.txt_itemNum.Font = new System.Drawing.Font("MS UI Gothic", 14.25F, System.Drawing.FontStyle.Bold);
 			this.txt_itemNum.Location = new System.Drawing.Point(152, 196);
-			this.txt_itemNum.Size = new System.Drawing.Size(60, 16);
+			this.txt_itemNum.Size = new System.Drawing.Size(60, 20);
 			this.txt_itemNum.Text = "label11";
 			this.panel5.BackColor = System.Drawing.Color.Silver;
 			this.panel5.Controls.Add(this.lbl_check_LotNo);
@@ -733,7 +733,7 @@ namespace PDAVII
 			this.label26.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Bold);
 			this.label26.ForeColor = System.Drawing.SystemColors.Window;
 			this.label26.Location = new System.Drawing.Point(6, 6);
-			this.label26.Size = new System.Drawing.Size(98, 16);
+			this.label26.Size = new System.Drawing.Size(98, 17);
 			this.label26.Text = "入出庫照合";
 			this.txt_Check.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
 			this.txt_Check.Location = new System.Drawing.Point(72, 32);
@@ -826,7 +826,7 @@ namespace PDAVII
 			this.lbl_checkNum.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Bold);
 			this.lbl_checkNum.ForeColor = System.Drawing.SystemColors.Window;
 			this.lbl_checkNum.Location = new System.Drawing.Point(176, 4);
-			this.lbl_checkNum.Size = new System.Drawing.Size(56, 16);
+			this.lbl_checkNum.Size = new System.Drawing.Size(56, 17);
 			this.lbl_checkNum.Text = "3333";
 			this.lbl_checkNum.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			this.label15.ForeColor = System.Drawing.SystemColors.Window;
@@ -835,7 +835,7 @@ namespace PDAVII
 			this.label18.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Bold);
 			this.label18.ForeColor = System.Drawing.SystemColors.Window;
 			this.label18.Location = new System.Drawing.Point(6, 5);
-			this.label18.Size = new System.Drawing.Size(98, 16);
+			this.label18.Size = new System.Drawing.Size(98, 17);
 			this.label18.Text = "出庫検品";
 			this.txt_CheckOut.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
 			this.txt_CheckOut.Location = new System.Drawing.Point(72, 56);
@@ -935,7 +935,7 @@ namespace PDAVII
 			this.label38.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Bold);
 			this.label38.ForeColor = System.Drawing.SystemColors.Window;
 			this.label38.Location = new System.Drawing.Point(6, 6);
-			this.label38.Size = new System.Drawing.Size(98, 16);
+			this.label38.Size = new System.Drawing.Size(98, 17);
 			this.label38.Text = "製品マスタ";
 			this.btn_MasterYes.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Bold);
 			this.btn_MasterYes.Location = new System.Drawing.Point(8, 192);
@@ -1003,7 +1003,7 @@ namespace PDAVII
 				label[i] = new System.Windows.Forms.Label();
 				this.panel1.Controls.Add(this.label[i]);
 				this.label[i].Location = new System.Drawing.Point(8, 8 + 39*i);
-				this.label[i].Size = new System.Drawing.Size(218, 12);
+				this.label[i].Size = new System.Drawing.Size(218, 14);
 				this.label[i].Text = "";
 				this.label[i].Font = new System.Drawing.Font("MS UI Gothic", 9.75f, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Regular))));
 			}

@@ -128,7 +128,7 @@ namespace PDAVII
 			this.label16.Font					= new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Bold);
 			this.label16.ForeColor				= System.Drawing.SystemColors.Window;
 			this.label16.Location				= new System.Drawing.Point(6,6);
-			this.label16.Size					= new System.Drawing.Size(74,16);
+			this.label16.Size					= new System.Drawing.Size(74,17);
 			this.label16.Text					= "投入検品";
 			//
 			// btn_End

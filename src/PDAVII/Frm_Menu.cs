@@ -92,7 +92,7 @@ namespace PDAVII
             this.label2.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Bold);
             this.label2.ForeColor = System.Drawing.SystemColors.Window;
             this.label2.Location = new System.Drawing.Point(2, 4);
-            this.label2.Size = new System.Drawing.Size(200, 16);
+            this.label2.Size = new System.Drawing.Size(200, 17);
             this.label2.Text = "ITMatex II (V1.32)";
             // 
             // btn_5

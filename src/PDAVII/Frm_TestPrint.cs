@@ -63,7 +63,7 @@ namespace PDAVII
             this.label1.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Bold);
             this.label1.ForeColor = System.Drawing.SystemColors.Window;
             this.label1.Location = new System.Drawing.Point(6, 6);
-            this.label1.Size = new System.Drawing.Size(160, 16);
+            this.label1.Size = new System.Drawing.Size(160, 17);
             this.label1.Text = "テスト印字";
             // 
             // btnMenu
