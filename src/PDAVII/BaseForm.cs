@@ -534,6 +534,7 @@ namespace PDAVII
 			this.lbl_OrderAll.Visible = false;
 			this.cmb_Shelf.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
 			this.cmb_Shelf.Location = new System.Drawing.Point(65, 125);
+			this.cmb_Shelf.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cmb_Shelf.Size = new System.Drawing.Size(94, 23);
 			this.cmb_Shelf.Visible = false;
 			this.btn_Master.Font = new System.Drawing.Font("MS UI Gothic", 9.75F, System.Drawing.FontStyle.Bold);
@@ -557,6 +558,7 @@ namespace PDAVII
 			this.btn_Former.Visible = false;
 			this.comboBox3.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
 			this.comboBox3.Location = new System.Drawing.Point(65, 46);
+			this.comboBox3.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.comboBox3.Size = new System.Drawing.Size(159, 23);
 			this.comboBox3.Visible = false;
 			this.txt_LastYear.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
@@ -586,6 +588,7 @@ namespace PDAVII
 			this.comboBox1.Visible = false;
 			this.comboBox2.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
 			this.comboBox2.Location = new System.Drawing.Point(64, 98);
+			this.comboBox2.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.comboBox2.Size = new System.Drawing.Size(160, 23);
 			this.label3.Font = new System.Drawing.Font("MS UI Gothic", 9.75F, System.Drawing.FontStyle.Regular);
 			this.label3.Location = new System.Drawing.Point(216, 223);

@@ -282,6 +282,7 @@ namespace PDAVII
 			// 
 			this.cmb_Shelf.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
 			this.cmb_Shelf.Location = new System.Drawing.Point(78, 28);
+			this.cmb_Shelf.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cmb_Shelf.Size = new System.Drawing.Size(95, 23);
 			this.cmb_Shelf.Visible = false;
 			this.cmb_Shelf.KeyDown += new System.Windows.Forms.KeyEventHandler(this.cmb_Shelf_KeyDown);

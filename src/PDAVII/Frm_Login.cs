@@ -84,6 +84,7 @@ namespace PDAVII
             // 
             this.comboBox1.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
             this.comboBox1.Location = new System.Drawing.Point(21, 120);
+            this.comboBox1.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBox1.Size = new System.Drawing.Size(196, 23);
             this.comboBox1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.comboBox1_KeyDown);
             // 

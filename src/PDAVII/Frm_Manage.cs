@@ -302,6 +302,7 @@ namespace PDAVII
             // 
             this.cmb_Lot.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
             this.cmb_Lot.Location = new System.Drawing.Point(50, 91);
+            this.cmb_Lot.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmb_Lot.Size = new System.Drawing.Size(184, 23);
             this.cmb_Lot.KeyDown += new System.Windows.Forms.KeyEventHandler(this.cmb_Lot_KeyDown);
             this.cmb_Lot.SelectedIndexChanged += new System.EventHandler(this.cmb_Lot_SelectedIndexChanged);
@@ -324,6 +325,7 @@ namespace PDAVII
             // 
             this.comboBox3.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
             this.comboBox3.Location = new System.Drawing.Point(80, 32);
+            this.comboBox3.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBox3.Size = new System.Drawing.Size(152, 23);
             this.comboBox3.Visible = false;
             this.comboBox3.KeyDown += new System.Windows.Forms.KeyEventHandler(this.comboBox3_KeyDown);

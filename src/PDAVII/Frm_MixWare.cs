@@ -294,6 +294,7 @@ namespace PDAVII
             // 
             this.cmb_Lot.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
             this.cmb_Lot.Location = new System.Drawing.Point(57, 30);
+            this.cmb_Lot.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmb_Lot.Size = new System.Drawing.Size(132, 23);
             this.cmb_Lot.KeyDown += new System.Windows.Forms.KeyEventHandler(this.cmb_Lot_KeyDown);
             this.cmb_Lot.SelectedIndexChanged += new System.EventHandler(this.cmb_Lot_SelectedIndexChanged);
@@ -335,6 +336,7 @@ namespace PDAVII
             // 
             this.cmb_WareLot.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
             this.cmb_WareLot.Location = new System.Drawing.Point(57, 4);
+            this.cmb_WareLot.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmb_WareLot.Size = new System.Drawing.Size(132, 23);
             this.cmb_WareLot.KeyDown += new System.Windows.Forms.KeyEventHandler(this.cmb_WareLot_KeyDown);
             this.cmb_WareLot.SelectedIndexChanged += new System.EventHandler(this.cmb_WareLot_SelectedIndexChanged);

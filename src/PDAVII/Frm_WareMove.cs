@@ -223,6 +223,7 @@ namespace PDAVII
 			// 
 			this.cmb_WareSet.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
 			this.cmb_WareSet.Location = new System.Drawing.Point(80, 165);
+			this.cmb_WareSet.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cmb_WareSet.Size = new System.Drawing.Size(56, 23);
 			this.cmb_WareSet.SelectedIndexChanged += new System.EventHandler(this.cmb_WareSet_SelectedIndexChanged);
 			this.cmb_WareSet.KeyDown += new System.Windows.Forms.KeyEventHandler(this.cmb_WareSet_KeyDown);
@@ -231,6 +232,7 @@ namespace PDAVII
 			// 
 			this.cmb_Ware.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
 			this.cmb_Ware.Location = new System.Drawing.Point(80, 5);
+			this.cmb_Ware.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cmb_Ware.Size = new System.Drawing.Size(56, 23);
 			this.cmb_Ware.SelectedIndexChanged += new System.EventHandler(this.cmb_Ware_SelectedIndexChanged);
 			this.cmb_Ware.KeyDown += new System.Windows.Forms.KeyEventHandler(this.cmb_Ware_KeyDown);
@@ -255,6 +257,7 @@ namespace PDAVII
 			// 
 			this.cmb_Lot.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
 			this.cmb_Lot.Location = new System.Drawing.Point(50, 112);
+			this.cmb_Lot.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cmb_Lot.Size = new System.Drawing.Size(86, 23);
 			this.cmb_Lot.SelectedIndexChanged += new System.EventHandler(this.cmb_Lot_SelectedIndexChanged);
 			this.cmb_Lot.KeyDown += new System.Windows.Forms.KeyEventHandler(this.cmb_Lot_KeyDown);
@@ -277,6 +280,7 @@ namespace PDAVII
 			// 
 			this.comboBox3.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
 			this.comboBox3.Location = new System.Drawing.Point(80, 32);
+			this.comboBox3.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.comboBox3.Size = new System.Drawing.Size(152, 23);
 			this.comboBox3.Visible = false;
 			this.comboBox3.KeyDown += new System.Windows.Forms.KeyEventHandler(this.comboBox3_KeyDown);
@@ -379,6 +383,7 @@ namespace PDAVII
 			this.cmb_Shelf.Enabled = false;
 			this.cmb_Shelf.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Bold);
 			this.cmb_Shelf.Location = new System.Drawing.Point(50, 85);
+			this.cmb_Shelf.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cmb_Shelf.Size = new System.Drawing.Size(109, 23);
 			this.cmb_Shelf.SelectedIndexChanged += new System.EventHandler(this.cmb_Shelf_SelectedIndexChanged);
 			this.cmb_Shelf.KeyDown += new System.Windows.Forms.KeyEventHandler(this.cmb_Shelf_KeyDown);

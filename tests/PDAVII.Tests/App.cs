@@ -171,6 +171,21 @@ namespace PDAVII.Tests
                 .Invoke(control, new object[] { new KeyEventArgs(key) });
         }
 
+        /// <summary>
+        /// Types keys (SendKeys codes) into the focused control as the X keyboard does. Mono's SendKeys
+        /// sends only to an active window, and Xvfb has no window manager to make one active.
+        /// </summary>
+        public static void Type(string keys)
+        {
+            const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Static;
+            Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+            typeof(SendKeys).GetMethod("Parse", hidden).Invoke(null, new object[] { keys });
+            var queue = (System.Collections.Queue)typeof(SendKeys).GetField("keys", hidden).GetValue(null);
+            xplat.GetMethod("SendInput", hidden).Invoke(null, new object[] { xplat.GetMethod("GetFocus", hidden).Invoke(null, null), queue });
+            queue.Clear();
+            Application.DoEvents();
+        }
+
         /// <summary>Types text into a box and presses Enter.</summary>
         public static void Enter(Control control, string text)
         {

@@ -76,6 +76,7 @@ namespace PDAVII.Tests
             var form = Class_Frm.FManage;
             var item = App.Get<TextBox>(form, "txt_ItemNo");
             var before = App.Journal();
+            long converted = Qty("M100-02", "02", "", null);
             Func<string[]> files = () => Directory.Exists(App.Folder + "/data") ? Directory.GetFiles(App.Folder + "/data") : new string[0];
             var old = files().ToDictionary(f => f, File.GetLastWriteTimeUtc);
             Func<string[]> labels = () => files().Where(f => !old.ContainsKey(f) || old[f] != File.GetLastWriteTimeUtc(f)).ToArray();
@@ -98,7 +99,7 @@ namespace PDAVII.Tests
                 Assert.Empty(App.Run(() => App.Click(App.Get<Button>(form, "btn_Confirm"))));
 
                 Assert.Equal(85, Qty("M100-01", "01", "M-01-01", "MLOT1"));
-                Assert.Equal(15, Qty("M100-02", "02", "", null));
+                Assert.Equal(converted + 15, Qty("M100-02", "02", "", null));
                 Assert.Equal("工程部品M100", App.Server.Item("M100-02")["name"]);
                 Assert.Equal(new[] { "0044", "0014", "0043", "0012" }, JournaledSince(before).Select(l => l.Substring(0, 4)));
                 Assert.Contains("01M-01-01   MLOT1", JournaledSince(before)[0]);
@@ -112,6 +113,31 @@ namespace PDAVII.Tests
                     fields.Take(2).Concat(fields.Skip(4)));
                 App.Run(() => App.Key(item, Keys.F5));
                 Assert.Equal(2, labels().Length);
+            }
+            finally { Leave(form, "btn_End"); }
+        }
+
+        [Fact]
+        public void ProcessManagementConvertsALotPickedFromTheListByKey()
+        {
+            Open("工程管理");
+            var form = Class_Frm.FManage;
+            long had = Qty("M100-01", "01", "M-01-01", "MLOT2");
+            try
+            {
+                Assert.Empty(App.Run(delegate
+                {
+                    App.Enter(App.Get<TextBox>(form, "txt_ItemNo"), "M100-01");
+                    App.Key(App.Get<TextBox>(form, "txt_Lot"), Keys.F1);
+                    App.Type("{DOWN}{ENTER}");
+                }));
+                Assert.Empty(App.Run(delegate
+                {
+                    App.Get<TextBox>(form, "txt_Case").Text = "1";
+                    App.Get<TextBox>(form, "txt_Day").Text = "10";
+                    App.Click(App.Get<Button>(form, "btn_Confirm"));
+                }));
+                Assert.Equal(had - 10, Qty("M100-01", "01", "M-01-01", "MLOT2"));
             }
             finally { Leave(form, "btn_End"); }
         }
