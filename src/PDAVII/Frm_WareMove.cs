@@ -651,7 +651,7 @@ namespace PDAVII
 
 				if(inNum > 0)
 				{
-					caseNum = Convert.ToInt32(sum / inNum);
+					caseNum = (int)(sum / inNum);
 					comNum = Convert.ToInt32(sum - (inNum * caseNum));
 				}
 				else

@@ -176,6 +176,28 @@ namespace PDAVII.Tests
         }
 
         [Fact]
+        public void WarehouseMoveSplitsTheStockIntoWholeCasesAndTheRest()
+        {
+            Open("倉庫移動");
+            var form = Class_Frm.FWareMove;
+            var lot = App.Server.Stock("M100-01", "01", "M-01-01", "MLOT1").Single();
+            string had = lot["qty"];
+            lot["qty"] = "37";
+            try
+            {
+                App.Run(() => App.Enter(App.Get<TextBox>(form, "txt_ItemNo"), "M100-01"));
+                Assert.Equal("3", App.Get<TextBox>(form, "txt_Case").Text);
+                Assert.Equal("7", App.Get<TextBox>(form, "txt_ConNum").Text);
+                App.Run(() => App.Click(App.Get<Button>(form, "btn_Stop")));
+            }
+            finally
+            {
+                lot["qty"] = had;
+                Leave(form, "btn_End");
+            }
+        }
+
+        [Fact]
         public void WarehouseMoveOffersLikeWarehousesAndRefusesAMissingABusyOrTheSameShelf()
         {
             Open("倉庫移動");
