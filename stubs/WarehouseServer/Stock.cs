@@ -35,8 +35,9 @@
 //                                                         line's shelf (all lots), Lot2 = the slip's
 //                                                         destination, Lot1 (reason) blank, LM1 = line,
 //                                                         LM2 = slip, no extra data
-//   string ItemRecord(Row item, Row stock, string warehouse, string shelf)
-//                                                         sData of 1061; stock may be null (no stock)
+//   string ItemRecord(Row item, Row stock, string warehouse, string shelf, bool spare = false)
+//                                                         sData of 1061; stock may be null (no stock);
+//                                                         spare: div_no "1", the item has a 予備 place
 //   static long Qty(Row row, string column)               a cell as a long (0 when blank)
 //   static string Digits(long n, int width)               zero-padded digits, negatives as 0
 //   const int NoItem 120 (1069: unknown item), NoStock 121, NoShelf 111, ShelfNotFree 112
@@ -51,6 +52,9 @@ namespace WarehouseServer
     {
         /// <summary>1069 code for an unknown item (121 = no stock, per the client).</summary>
         public const int NoItem = 120, NoStock = 121, NoShelf = 111, ShelfNotFree = 112;
+
+        /// <summary>Terminals (mac) whose last 0021 answer was the item's place in its next warehouse (予備).</summary>
+        readonly HashSet<string> spareShown = new HashSet<string>();
 
         [Handlers]
         void StockHandlers()
@@ -197,14 +201,14 @@ namespace WarehouseServer
             return Build(RecordFields, values, set);
         }
 
-        public string ItemRecord(Row item, Row stock, string warehouse, string shelf)
+        public string ItemRecord(Row item, Row stock, string warehouse, string shelf, bool spare = false)
         {
             long qty = StockQty(item["code"], warehouse, shelf);
             var values = new Dictionary<string, string> {
                 { "self_no", item["code"] }, { "part_code", item["partNo"] }, { "part_no", "0" }, { "part_name_div", item["name"] },
                 { "Lot1", Sjis.Left(warehouse, 2) + shelf }, { "unit_weight", Digits(qty, 8) },
                 { "data_no", "    " + Sjis.Left(item["caseUnit"], 4) + Sjis.Left(item["looseUnit"], 4) },
-                { "part_rs", Digits(Math.Max(1, Qty(item, "perCase")), 8) }, { "true_weight", "0" }, { "div_no", "0" },
+                { "part_rs", Digits(Math.Max(1, Qty(item, "perCase")), 8) }, { "true_weight", "0" }, { "div_no", spare ? "1" : "0" },
                 { "space1", Digits(0, 8) }, { "period", stock?["period"] }, { "subLot", stock?["lot"] }, { "subNumber", Digits(qty, 8) },
                 { "data_div", "0" },
             };
@@ -217,30 +221,29 @@ namespace WarehouseServer
         /// order, then oldest inputDate). Kinds 1 / 4 (receive, receive inspection) take any place the item
         /// has a stock row (qty 0 included), else the first free-location warehouse with a blank shelf;
         /// the other kinds (2 ship, 3 stocktake, 5 ship inspection) need qty > 0, else 1069 121.
-        /// Unknown item: 1069 120.</summary>
+        /// Unknown item: 1069 120. div_no is "1" (the client shows 予備) when the item also has a place in
+        /// a later warehouse. 予備 and 稼動 ask the same 0021 again (the client sends one byte of the mode
+        /// "12" / "11"): a 0021 that repeats the terminal's previous request with a new seq answers that
+        /// place, and the next one the first place again.</summary>
         string ItemLookup(Request r)
         {
             var item = Item(r.Text(2, 16));
             if (item == null) return r.NotFound(NoItem);
             string kind = r.Slice(18, 1);
-            var rows = Stock(item["code"]);
-            Row at;
-            if (kind == "1" || kind == "4")
+            bool receive = kind == "1" || kind == "4";
+            var rows = Stock(item["code"]).Where(s => receive || Qty(s, "qty") > 0).ToList();
+            if (rows.Count == 0)
             {
-                at = rows.FirstOrDefault();
-                if (at == null)
-                {
-                    var w = Data.Table("warehouses").FirstOrDefault(x => x["freeLocal"].Trim() == "1") ?? Data.Table("warehouses").FirstOrDefault();
-                    if (w == null) return r.NotFound(NoStock);
-                    return r.Reply("1061", ItemRecord(item, null, w["code"].Trim(), ""));
-                }
+                var w = Data.Table("warehouses").FirstOrDefault(x => x["freeLocal"].Trim() == "1") ?? Data.Table("warehouses").FirstOrDefault();
+                if (!receive || w == null) return r.NotFound(NoStock);
+                return r.Reply("1061", ItemRecord(item, null, w["code"].Trim(), ""));
             }
-            else
-            {
-                at = rows.FirstOrDefault(s => Qty(s, "qty") > 0);
-                if (at == null) return r.NotFound(NoStock);
-            }
-            return r.Reply("1061", ItemRecord(item, at, at["warehouse"].Trim(), at["shelf"].Trim()));
+            var spare = rows.FirstOrDefault(s => !Same(s["warehouse"], rows[0]["warehouse"]));
+            KeyValuePair<string, string> prev;
+            bool again = last.TryGetValue(r.Mac, out prev) && prev.Key.Substring(4) == r.Raw.Substring(4);
+            var at = again && !spareShown.Contains(r.Mac) ? spare ?? rows[0] : rows[0];
+            if (at == spare) spareShown.Add(r.Mac); else spareShown.Remove(r.Mac);
+            return r.Reply("1061", ItemRecord(item, at, at["warehouse"].Trim(), at["shelf"].Trim(), spare != null));
         }
 
         /// <summary>0009 (mac, text16) -> 0020: mac2, count2, item codes of 16 bytes (items whose code or

@@ -186,6 +186,24 @@ namespace PDAVII.Tests
         }
 
         [Fact]
+        public void SpareShowsTheItemsPlaceInItsNextWarehouseAndWorkingGoesBack()
+        {
+            Open();
+            Click(Btn("btn_Urgent"));
+            App.Run(() => App.Enter(Box("txt_ItemNo"), "S000000000005"));
+            Assert.True(Btn("btn_Sel").Visible);
+            foreach (var place in new[] { "稼動 03 S-M-01 SLOTE2", "予備 01 S-01-05 SLOTE1" })
+            {
+                Assert.Empty(Click(Btn("btn_Sel")));
+                Assert.Equal(place, string.Join(" ", Btn("btn_Sel").Text, Box("txt_Ware").Text, Box("txt_Shelf").Text, Box("txt_Lot").Text));
+                Assert.Equal(App.Server.StockQty("S000000000005", place.Split(' ')[1]).ToString(), F<Label>("txt_sum").Text);
+            }
+            Click(Btn("btn_Stop"));
+            Click(Btn("btn_Urgent"));
+            Leave();
+        }
+
+        [Fact]
         public void InspectionLocksTheQuantitiesChecksTheCodePostsNoStockAndStopsAsType6()
         {
             Open("出庫検品");
