@@ -100,8 +100,8 @@ namespace WarehouseServer
         /// <summary>0044 (mac, item16, partNo32, slip16, line8, warehouse2 shelf10, lot16, index8, change1,
         /// kind1, worker16, period16, reason4, qty6) -> 1051 status. change 0 takes qty from the shelf and lot
         /// (lot blank: any lot on the shelf), 1 replaces what the same entry took, 2 gives it back; kind 1 =
-        /// slip, 2 = urgent. More than the stock there: 112 (the client says the shelf has none free), unknown
-        /// shelf 111; neither is journaled.</summary>
+        /// slip, 2 = urgent. More than the stock there (the user confirmed it) is taken all the same: the last
+        /// row goes negative (TakeStock). Unknown shelf: 111, not journaled.</summary>
         string ShipStock(Request r)
         {
             string item = r.Text(2, 16), warehouse = r.Text(74, 2), shelf = r.Text(76, 10), lot = r.Text(86, 16);
@@ -119,8 +119,6 @@ namespace WarehouseServer
             else
             {
                 if (change != "1") before = 0;
-                long there = StockQty(item, warehouse, shelf, lot == "" ? null : lot) + before;
-                if (qty > there) return r.Status("1051", ShelfNotFree);
                 if (before > 0) AddStock(item, warehouse, shelf, lot, r.Text(128, 16), before);
                 TakeStock(item, warehouse, shelf, lot, qty);
                 shipped[key] = qty;

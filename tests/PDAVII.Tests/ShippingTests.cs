@@ -298,7 +298,7 @@ namespace PDAVII.Tests
         }
 
         [Fact]
-        public void ShippingMoreThanTheStockIsRefusedAndNothingLeavesTheShelf()
+        public void ShippingMoreThanTheStockTakesItOnlyOnceTheUserConfirms()
         {
             Open();
             int journal = App.Journal().Length;
@@ -308,11 +308,13 @@ namespace PDAVII.Tests
 
             string more = "在庫数は入力された実績数より少ないですが、確定してよろしいですか？";
             Assert.Equal(new[] { more }, Click(Btn("btn_Confirm"), DialogResult.No));
-            Assert.Equal(new[] { more, "指定の棚番が空いてません！" }, Click(Btn("btn_Confirm"), DialogResult.Yes));
             Assert.Equal(c1, Stock("3", "S-01-04"));
-            Assert.Equal("open", Line("S0005", 1)["status"]);
+            Assert.Equal(new[] { more }, Click(Btn("btn_Confirm"), DialogResult.Yes));
+            Assert.Equal(c1 - 12, Stock("3", "S-01-04"));
+            Assert.Equal("done", Line("S0005", 1)["status"]);
+            App.Server.AddStock("S000000000003", "01", "S-01-04", "SLOTC1", "20301231", 12);   // for the other tests
 
-            Assert.Empty(Click(Btn("btn_Latter")));                  // line 2: an item with no stock
+            Assert.Equal("S000000000004", Box("txt_ItemNo").Text);   // line 2: an item with no stock
             Assert.Equal("0", F<Label>("txt_sum").Text);
             string none = "該当商品の理論在庫数がゼロのため、出庫/棚卸することができません。";
             Assert.Equal(new[] { none }, Click(Btn("btn_Confirm")));
@@ -320,7 +322,7 @@ namespace PDAVII.Tests
 
             Click(Btn("btn_Urgent"));
             Assert.Equal(new[] { none }, App.Run(() => App.Enter(Box("txt_ItemNo"), "S000000000004")));
-            Assert.DoesNotContain(App.Posted(journal), id => id != "0051");
+            Assert.Equal(new[] { "0044", "0013" }, App.Posted(journal).Where(id => id != "0051"));
             Click(Btn("btn_Urgent"));
             Leave();
         }
@@ -342,7 +344,6 @@ namespace PDAVII.Tests
             Assert.Equal(a1, Stock("1", "S-01-01", "SLOTA1"));
             Assert.Equal(0, post("1", 5));
             Assert.Equal(a2 - 5, Stock("1", "S-01-02", "SLOTA2"));
-            Assert.Equal(112, post("1", a2 + 1));
             Assert.Equal(0, post("2", 5));
             Assert.Equal(a2, Stock("1", "S-01-02", "SLOTA2"));
             Leave();
