@@ -21,7 +21,8 @@
 //   Row Slip(string slip)                                 the [slips] row, or null
 //   List<Row> Lines(string slip, string warehouse = null) its [slip_lines] by line; warehouse null,
 //                                                         blank or "00" = all warehouses
-//   bool Done(Row line)                                   status is "done"
+//   bool Done(Row line)                                   status is "done", or the line's check slip
+//                                                         belongs to a destination closed by 0018 flag 1
 //   string Record(Row line, bool withCode = true, string scope = null, IDictionary<string,string> set = null)
 //                                                         sData of 1041/1042/1045 for a slip line:
 //                                                         withCode false blanks part_code (0031/0032 of
@@ -149,7 +150,8 @@ namespace WarehouseServer
             Data.Table("slip_lines").Where(l => Same(l["slip"], slip) && (AllWarehouses(warehouse) || Same(l["warehouse"], warehouse)))
                 .OrderBy(l => l.Int("line")).ToList();
 
-        public bool Done(Row line) => line["status"].Trim() == "done";
+        public bool Done(Row line) => line["status"].Trim() == "done"
+            || Slip(line["slip"])?["kind"].Trim() == "check" && DestinationClosed(Slip(line["slip"])["destination"]);
 
         /// <summary>A number in exactly width digits; negatives show as 0 (the client parses digits only).</summary>
         public static string Digits(long n, int width) => Sjis.Num(Math.Max(0, n), width);

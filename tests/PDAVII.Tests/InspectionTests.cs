@@ -258,7 +258,7 @@ namespace PDAVII.Tests
         }
 
         [Fact]
-        public void StopKeepsTheCaseNumberOverARestartAndStopWithClosingClosesTheDestination()
+        public void StopKeepsTheCaseNumberOverARestartAndStopWithClosingClosesTheDestinationAndItsSlips()
         {
             Open();
             try
@@ -285,6 +285,7 @@ namespace PDAVII.Tests
                 Assert.Equal(new[] { "KS006 4 1" }, Closes("K0000005"));
                 Assert.Null(CaseSetting("K0000005"));
                 Assert.Equal("open", Line("KS006", 1)["status"]);
+                Assert.Equal(new[] { "指定した伝票に指示データがありません！" }, Slip("K0000005", "KS006"));
             }
             finally { Close(); }
         }
