@@ -1,10 +1,12 @@
 /*
  * システム設定: shows the terminal number, server IP, port and time-out held in Define.Global.
  * 確認 stores the edited values back into Define.Global (Class_Frm.SaveSetting writes them to
- * APP.XML at exit) and returns to Class_Frm.FSet; 終了 returns without storing.
+ * APP.XML at exit) and returns to Class_Frm.FSet; 終了 returns without storing. 確認 refuses a
+ * terminal number that is not two digits and a port or time-out that is not a positive whole number.
  */
 using System;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Define;
 
@@ -126,11 +128,28 @@ namespace PDAVII
 
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
+			// Every frame carries the terminal number in two bytes; JwSocket converts the port and time-out to numbers.
+			Func<TextBox, bool> positive = box => Regex.IsMatch(box.Text.Trim(), "^[0-9]+$") && HTdevProj.Common.StringConvInt(box.Text.Trim()) > 0;
+			if (!Valid(txtMacNo, Regex.IsMatch(txtMacNo.Text, "^[0-9]{2}$"), "端末番号") || !Valid(txtPort, positive(txtPort), "ポート")
+				|| !Valid(txtTimeOut, positive(txtTimeOut), "タイムアウト"))
+				return;
 			Global.smacNo = txtMacNo.Text;
 			Global.serverIP = txtIP.Text.Trim();
 			Global.serverPort = txtPort.Text.Trim();
 			Global.waitTime = txtTimeOut.Text.Trim();
 			btnMenu_Click(sender, e);
+		}
+
+		/// <summary>Refuses a value that is not ok with the screens' message and puts the focus on its box.</summary>
+		private bool Valid(TextBox box, bool ok, string name)
+		{
+			if (!ok)
+			{
+				HTdevProj.Common.ErrorMsg("正しい" + name + "を入力してください！");
+				box.Focus();
+				box.SelectAll();
+			}
+			return ok;
 		}
 
 		private void btnMenu_Click(object sender, System.EventArgs e)

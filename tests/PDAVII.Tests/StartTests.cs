@@ -43,7 +43,7 @@ namespace PDAVII.Tests
         }
 
         [Fact]
-        public void SystemSettingsAreStoredAndSurviveExitAndRestart()
+        public void SystemSettingsAreCheckedStoredAndSurviveExitAndRestart()
         {
             App.Start();
             App.Run(delegate
@@ -53,6 +53,15 @@ namespace PDAVII.Tests
             });
             Assert.True(Class_Frm.FSys.Visible);
             Assert.Equal(Global.serverPort, App.Get<TextBox>(Class_Frm.FSys, "txtPort").Text);
+
+            string timeout = Global.waitTime;
+            Assert.Equal(new[] { "正しいタイムアウトを入力してください！" }, App.Run(delegate
+            {
+                App.Get<TextBox>(Class_Frm.FSys, "txtTimeOut").Text = "";
+                App.Click(App.Get<Button>(Class_Frm.FSys, "btnOK"));
+            }));
+            Assert.Equal(timeout, Global.waitTime);
+            Assert.True(Class_Frm.FSys.Visible);
 
             App.Run(delegate
             {
