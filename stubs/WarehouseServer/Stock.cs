@@ -151,7 +151,7 @@ namespace WarehouseServer
                 .OrderBy(l => l.Int("line")).ToList();
 
         public bool Done(Row line) => line["status"].Trim() == "done"
-            || Slip(line["slip"])?["kind"].Trim() == "check" && DestinationClosed(Slip(line["slip"])["destination"]);
+            || Slip(line["slip"]) is Row slip && slip["kind"].Trim() == "check" && DestinationClosed(slip["destination"]);
 
         /// <summary>A number in exactly width digits; negatives show as 0 (the client parses digits only).</summary>
         public static string Digits(long n, int width) => Sjis.Num(Math.Max(0, n), width);
