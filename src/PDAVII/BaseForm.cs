@@ -121,7 +121,8 @@ namespace PDAVII
 		/// <summary>
 		/// Case counter for type 4 work, held as a string. GetOrderNOProcess reads it from the
 		/// setting CASENUM/ORDER+reasonNo with "1" as the default, GetStop writes it back only when
-		/// it is not "1", and StopCheckProduct removes it and resets it to "1".
+		/// it is not "1", 満杯 (Frm_Check) writes the raised count, and StopCheckProduct removes it
+		/// and resets it to "1".
 		/// </summary>
 		internal string caseNo;
 		protected int checkCase;

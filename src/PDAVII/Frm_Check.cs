@@ -220,6 +220,7 @@ namespace PDAVII {
 			{
 				int caseInt = Common.StringConvInt(this.caseNo)+1;
 				this.caseNo = caseInt.ToString();
+				Class_Frm.xmlSetting.SetAttribute("CASENUM", "ORDER"+reasonNo.ToString().Trim(), caseNo);
 				if(k==0)
 				{
 					this.btn_Urgent.Enabled = false;

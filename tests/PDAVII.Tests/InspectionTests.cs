@@ -243,12 +243,15 @@ namespace PDAVII.Tests
                 Assert.Equal("2", App.Get<string>(F, "caseNo"));
                 Assert.False(C<Button>("btn_Urgent").Enabled);
 
+                // The next slip's loose line (0017) and the destination's close carry case 2.
                 App.Run(() => App.Enter(Box("txt_OrderNo"), "KS002"));
                 App.Run(() => App.Enter(Box("txt_ItemNo"), "K000000000001"));
                 Cases("K000000000001", 1);
-                Assert.Equal(new[] { Done }, App.Run(() => App.Click(C<Button>("btn_Confirm"))));
-                var close = Data.Where("check_closes", "destination", "K0000001").Last();
-                Assert.Equal("KS002 1", close["slip"] + " " + close["flag"]);
+                Assert.Empty(App.Run(() => App.Click(C<Button>("btn_Confirm"))));
+                App.Run(() => App.Enter(Box("txt_ItemNo"), "K000000000002"));
+                Assert.Equal(new[] { Done }, App.Run(() => App.Click(App.Get<Button>(Free, "btn_FreeConfirm"))));
+                Assert.Equal("00000002", WarehouseServer.Sjis.Slice(App.Journal().Last(l => l.Split('\t')[1] == "0017").Split('\t')[2], 129, 8));
+                Assert.Equal("KS002 2 1", Closes("K0000001").Last());
                 Assert.True(new[] { "KS001", "KS002" }.All(s => Data.Where("slip_lines", "slip", s).All(l => l["status"] == "done")));
                 Assert.Null(CaseSetting("K0000001"));
                 Assert.Equal("1", App.Get<string>(F, "caseNo"));
