@@ -146,6 +146,10 @@ namespace PDAVII.Tests
             return File.Exists(Server.Data.JournalPath) ? File.ReadAllLines(Server.Data.JournalPath) : new string[0];
         }
 
+        /// <summary>Bytes [start, start+length) of the last journaled body of the request ID.</summary>
+        public static string LastBody(string id, int start, int length) =>
+            WarehouseServer.Sjis.Slice(Journal().Last(l => l.Split('\t')[1] == id).Split('\t')[2], start, length);
+
         /// <summary>The request IDs journaled since the given count of journal lines.</summary>
         public static string[] Posted(int since)
         {

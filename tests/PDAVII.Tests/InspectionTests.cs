@@ -250,7 +250,7 @@ namespace PDAVII.Tests
                 Assert.Empty(App.Run(() => App.Click(C<Button>("btn_Confirm"))));
                 App.Run(() => App.Enter(Box("txt_ItemNo"), "K000000000002"));
                 Assert.Equal(new[] { Done }, App.Run(() => App.Click(App.Get<Button>(Free, "btn_FreeConfirm"))));
-                Assert.Equal("00000002", WarehouseServer.Sjis.Slice(App.Journal().Last(l => l.Split('\t')[1] == "0017").Split('\t')[2], 129, 8));
+                Assert.Equal("00000002", App.LastBody("0017", 129, 8));
                 Assert.Equal("KS002 2 1", Closes("K0000001").Last());
                 Assert.True(new[] { "KS001", "KS002" }.All(s => Data.Where("slip_lines", "slip", s).All(l => l["status"] == "done")));
                 Assert.Null(CaseSetting("K0000001"));

@@ -26,10 +26,6 @@ namespace PDAVII.Tests
         static WarehouseServer.Row Line(string slip, int no) =>
             App.Server.Lines(slip).First(l => l.Int("line") == no);
 
-        /// <summary>Bytes [start, start+length) of the last journaled body of the request ID.</summary>
-        static string LastBody(string id, int start, int length) =>
-            WarehouseServer.Sjis.Slice(App.Journal().Last(l => l.Split('\t')[1] == id).Split('\t')[2], start, length);
-
         /// <summary>The label file written last (format file name, then the fields).</summary>
         static string NewestLabel() =>
             File.ReadAllText(new DirectoryInfo(App.Folder + "/tmpPrt").GetFiles().OrderBy(f => f.LastWriteTimeUtc).Last().FullName);
@@ -139,7 +135,7 @@ namespace PDAVII.Tests
             Assert.Empty(Click(Btn("btn_Latter")));
             Assert.Equal("2", F<Label>("lbl_indexNo").Text);
             Assert.Equal("S000000000003", Box("txt_ItemNo").Text);
-            Assert.Equal("S0003           01000001" + "21", LastBody("0051", 2, 26));
+            Assert.Equal("S0003           01000001" + "21", App.LastBody("0051", 2, 26));
             Assert.Empty(Check("S000000000003"));
             Assert.Empty(Click(Btn("btn_Latter")));
             Assert.Equal("3", F<Label>("lbl_indexNo").Text);
@@ -177,7 +173,7 @@ namespace PDAVII.Tests
 
             Assert.Equal(new[] { "0044", "0014" }, App.Posted(journal));
             Assert.Equal(before - 14, Stock("5", "S-01-05", "SLOTE1"));
-            Assert.Equal("D0000002", LastBody("0014", 121, 8));
+            Assert.Equal("D0000002", App.LastBody("0014", 121, 8));
             Assert.Contains("_@ES.GSF", NewestLabel());
             Assert.True(Box("txt_ItemNo").Enabled);
 
@@ -217,14 +213,14 @@ namespace PDAVII.Tests
 
             Assert.Empty(Click(Btn("btn_Confirm")));
             Assert.Equal(new[] { "0013" }, App.Posted(journal));
-            Assert.Equal("1", LastBody("0013", 60, 1));
+            Assert.Equal("1", App.LastBody("0013", 60, 1));
             Assert.Equal(before, Stock("2", "S-01-03"));
             Assert.Equal("done", Line("S0004", 1)["status"]);
 
             Assert.Equal("S000000000001", Box("txt_ItemNo").Text);
             Assert.Empty(Check("S000000000001"));
             Assert.Empty(Click(Btn("btn_Stop")));
-            Assert.Equal("6", LastBody("0051", 26, 1));
+            Assert.Equal("6", App.LastBody("0051", 26, 1));
             Leave();
         }
 
@@ -264,7 +260,7 @@ namespace PDAVII.Tests
 
             Assert.Empty(Click(Mix<Button>("btn_Confirm")));         // 確認: 0013 with the total
             Assert.False(Class_Frm.FMixWare.Visible);
-            Assert.Equal("000060", LastBody("0013", 245, 6));
+            Assert.Equal("000060", App.LastBody("0013", 245, 6));
             Assert.Equal(new[] { "0044", "0044", "0044", "0044", "0013" }, App.Posted(journal));
             Assert.Equal("done", Line("S0001", 1)["status"]);
             Assert.Equal("S000000000002", Box("txt_ItemNo").Text);  // the slip's next record
@@ -291,7 +287,7 @@ namespace PDAVII.Tests
             Assert.Empty(Click(Mix<Button>("btn_Confirm")));
             Assert.False(Class_Frm.FMixWare.Visible);
             Assert.Equal(new[] { "0044", "0044", "0014" }, App.Posted(journal));
-            Assert.Equal("000004", LastBody("0014", 245, 6));
+            Assert.Equal("000004", App.LastBody("0014", 245, 6));
             Assert.True(Box("txt_ItemNo").Enabled);
             Click(Btn("btn_Urgent"));
             Leave();
