@@ -2733,8 +2733,9 @@ namespace PDAVII
 			}
 			else
 			{
-				// The candidate list showing means no record was opened, so nothing is reported.
-				if (!comboBox3.Visible)
+				// The candidate list showing, or no record (予備 found none), means nothing is
+				// reported.
+				if (!comboBox3.Visible && cf != null)
 				{
 					cf.LM2 = cf.emp_div;
 					cf.self_no = cf.Lot1;
@@ -2858,9 +2859,10 @@ namespace PDAVII
 					return -1;
 				}
                 result = "0019";
+                // The difference is taken before Confirm, which writes the case number into his_num.
+                int ConNumTemp = HTdevProj.Common.StringConvInt(cf.his_num) - HTdevProj.Common.StringConvInt(this.txt_ConNum.Text);
                 if (Confirm(result, null, 3,true) > 0)
 				{
-                    int ConNumTemp = HTdevProj.Common.StringConvInt(cf.his_num) - HTdevProj.Common.StringConvInt(this.txt_ConNum.Text);
                     // "D8" keeps the 8-digit width of the his_num field.
                     cf.his_num = ConNumTemp.ToString("D8");
                     this.txt_ConNum.Text = ConNumTemp.ToString();
@@ -3482,9 +3484,9 @@ namespace PDAVII
 							this.btn_End.Visible = false;
 							this.btn_MendMix.Visible = true;
 						}
-						// In slip mode a shipping record with stock "0" disables 修正 and skips
+						// In slip mode a shipping record with stock 0 disables 修正 and skips
 						// verification.
-						if (!urgentConfirm && this.txt_sum.Text=="0")
+						if (!urgentConfirm && HTdevProj.Common.StringConvDbl(this.txt_sum.Text) == 0)
 						{
 							this.btn_MendMix.Enabled = false;
 							return;
@@ -3790,8 +3792,8 @@ namespace PDAVII
 
 		/// <summary>
 		/// Closes the current destination. With showMsg it asks first, and a refusal only stops the
-		/// record. Otherwise it puts the slip and reason into cf, sends a whole-case finish,
-		/// deletes the saved case count and resets the screen.
+		/// record. Otherwise it puts the slip and reason into cf, sends a whole-case finish and,
+		/// once that went through, deletes the saved case count and resets the screen.
 		/// </summary>
 		protected void StopCheckProduct(int type, bool showMsg)
 		{
@@ -3823,8 +3825,12 @@ namespace PDAVII
 			{
 				cf.Lot2 = Class_Frm.dataLayer.SearchShipArray(this.comboBox1.SelectedItem.ToString(), 1);
 			}
-            // The result of the finish is not checked; the saved count is removed either way.
-            DoFullCasePress(0, "1");
+            // A failed finish goes through GetStop, which keeps the saved case count.
+            if (DoFullCasePress(0, "1") < 0)
+            {
+                GetStop(type.ToString());
+                return;
+            }
             Class_Frm.xmlSetting.RemoveAttribute("CASENUM", "ORDER" + reasonNo.ToString().Trim());
 			caseNo = "1";
 			GetStop(type.ToString());

@@ -77,7 +77,7 @@ namespace PDAVII
 			{
 				if (System.IO.Directory.Exists("\\ITMATEXII\\tmpPrt"))
 				{
-					System.IO.Directory.Delete("\\ITMATEXII\\tmpPrt");
+					System.IO.Directory.Delete("\\ITMATEXII\\tmpPrt", true);
 				}
 			}
 			catch

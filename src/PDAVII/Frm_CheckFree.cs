@@ -347,8 +347,6 @@ namespace PDAVII
 			cf.space1 = iNum.ToString("D6");
 			cf.period = txt_period.Text;
 
-			// Add up all number
-			sumI += Common.StringConvDbl(txt_ConNum.Text);
 			if (txt_ConNum.Enabled == true)
 			{
 				int iCount = Common.StringConvInt(Class_Frm.FCheck.caseNo);
@@ -375,6 +373,9 @@ namespace PDAVII
 				txt_ConNum.SelectAll();
 				return;
 			}
+
+			// Add up all number
+			sumI += Common.StringConvDbl(txt_ConNum.Text);
 
 			// Every lot confirm
 			int lot_num = Common.StringConvInt(lbl_done.Text);

@@ -296,8 +296,8 @@ namespace PDAVII
             this.txt_BaseWare.Text = CreateInfo.stdInWare.ToString();
 
             this.txt_Lot.Enabled = true;
-            this.txt_Case.Enabled = true;
-            this.txt_ConNum.Enabled = true;
+            this.txt_Case.Enabled = this.txt_Case.Visible;
+            this.txt_ConNum.Enabled = this.txt_ConNum.Visible;
             this.txt_Lot.Focus();
 
 		}
@@ -455,8 +455,8 @@ namespace PDAVII
 			if (e.KeyCode.ToString() == "Left")
 			{
 
-                this.txt_ConNum.Focus();
-                this.txt_ConNum.SelectAll();
+                this.txt_Case.Focus();
+                this.txt_Case.SelectAll();
 				return;
 			}
 		}

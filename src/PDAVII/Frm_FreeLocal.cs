@@ -1347,6 +1347,7 @@ namespace PDAVII
 
 				//カーソルの移動位置
 				btn_FreeConfirm.Enabled=true;
+				btn_FreeDelete.Enabled=false;
 				if(txt_Lot.ReadOnly==false)
 				{
 					txt_Lot.Focus();

@@ -43,6 +43,7 @@ namespace PDAVII
 
 		protected override void Dispose( bool disposing )
 		{
+			base.Dispose( disposing );
 		}
 
 		#region Windows フォーム デザイナで生成されたコード

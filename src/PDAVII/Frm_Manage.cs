@@ -833,6 +833,8 @@ namespace PDAVII
 					return;
 				}
 					
+				label23.Text = Class_Frm.dataLayer.GetUnitName(Common.SubString(cf.data_no,4,4));
+				label2.Text = Class_Frm.dataLayer.GetUnitName(Common.SubString(cf.data_no,8,4));
 				txt_ItemName.Text = cf.part_name_div.Trim();
 				comboBox3.Enabled = false;
 

@@ -851,13 +851,11 @@ namespace PDAVII
                 data.index = indexNo + 1;
                 indexNo += 1;
 			}
-			data.caseNo = txt_Case.Text ;
-			data.baraNo = txt_ConNum.Text;
-			data.itemNum = Common.StringConvDbl(data.caseNo)*caseNum +Common.StringConvDbl(data.baraNo);
+			double itemNum = Common.StringConvDbl(txt_Case.Text)*caseNum +Common.StringConvDbl(txt_ConNum.Text);
 
 			//緑の場合、在庫数を超えてはいけない
 			if(type == 2 &&
-				Common.StringConvDbl(txt_InWare.Text)< data.itemNum
+				Common.StringConvDbl(txt_InWare.Text)< itemNum
 				&& !Common.ConfirmMsg("在庫数は入力された実績数より少ないですが、確定してよろしいですか？"))
 			{
 				if(txt_ConNum.Enabled)
@@ -872,27 +870,14 @@ namespace PDAVII
 				}
 				return;
 			}
-			sum = sum + data.itemNum - orderOneBox ;	
-
-			lbl_Sum.Text = sum.ToString(("F"+Class_Frm.dataLayer.systemParam[2*(type-1)].point.ToString()));
-			
-			//緑、かつ受注番号方式の場合
-			if(type ==2 && !isUrgent )
-			{
-				double orderSig = orderSum - sum ;
-				lbl_SigSum.Text = orderSig.ToString(("F"+Class_Frm.dataLayer.systemParam[2*(type-1)].point.ToString()));;
-			}
-
-			data.inShelfNum = txt_InWare.Text;
-
-			if(ShowNo == FreeLocalItem.Length) FreeLocalItem.addItem(data);
+			sum = sum + itemNum - orderOneBox ;	
 
 			int j=0;
 
             //受注番号方式
 			if(!isUrgent)
 			{
-				int num = Convert.ToInt32(data.itemNum * Math.Pow(10,Class_Frm.dataLayer.systemParam[2*(type-1)].point));
+				int num = Convert.ToInt32(itemNum * Math.Pow(10,Class_Frm.dataLayer.systemParam[2*(type-1)].point));
 
 				cf.self_no = data.houseNo + data.wareNo;
 
@@ -959,7 +944,7 @@ namespace PDAVII
                 urgentCf.LM1 = Common.FormatString("", 16);
                 urgentCf.div_no = Common.FormatString("", 6);
 
-                int emp_num = Convert.ToInt32(data.itemNum * Math.Pow(10, Class_Frm.dataLayer.systemParam[2 * (type - 1)].point));
+                int emp_num = Convert.ToInt32(itemNum * Math.Pow(10, Class_Frm.dataLayer.systemParam[2 * (type - 1)].point));
 				urgentCf.emp_div = emp_num.ToString("D6");
 				urgentCf.period = data.period;	
 				urgentCf.space1 = "2";
@@ -983,7 +968,7 @@ namespace PDAVII
 				//緑の庫内移動出庫は出庫報告2を送る
 				else
 				{
-					emp_num = Convert.ToInt32(data.itemNum * Math.Pow(10, Class_Frm.dataLayer.systemParam[0].point));
+					emp_num = Convert.ToInt32(itemNum * Math.Pow(10, Class_Frm.dataLayer.systemParam[0].point));
 					urgentCf.inst_no = emp_num.ToString("D6");
 					urgentCf.data_div = Common.FormatString(data.lotNo , 16);
 					j = Class_Frm.dataLayer.SendHisData(urgentCf,"0016");
@@ -991,6 +976,22 @@ namespace PDAVII
 			}
 
 			if(j<0) return;
+
+			data.caseNo = txt_Case.Text ;
+			data.baraNo = txt_ConNum.Text;
+			data.itemNum = itemNum;
+			lbl_Sum.Text = sum.ToString(("F"+Class_Frm.dataLayer.systemParam[2*(type-1)].point.ToString()));
+			
+			//緑、かつ受注番号方式の場合
+			if(type ==2 && !isUrgent )
+			{
+				double orderSig = orderSum - sum ;
+				lbl_SigSum.Text = orderSig.ToString(("F"+Class_Frm.dataLayer.systemParam[2*(type-1)].point.ToString()));;
+			}
+
+			data.inShelfNum = txt_InWare.Text;
+
+			if(ShowNo == FreeLocalItem.Length) FreeLocalItem.addItem(data);
 
 			if(cmb_Lot.Visible)
 				LotDetailArray.deleteItem(cmb_Lot.SelectedIndex);
@@ -1009,6 +1010,7 @@ namespace PDAVII
 			lbl_all.Text = length.ToString();				
 			lbl_done.Text = lbl_all.Text;
 			btn_Confirm.Enabled = true;
+			btn_Delete.Enabled = false;
 			ShowNo = length;
 			if(cmb_WareLot.Enabled)
 				cmb_WareLot.SelectedIndex =0;
@@ -1408,15 +1410,6 @@ namespace PDAVII
 			item1Sum = data.itemNum;
 
 			sum = sum - item1Sum;
-			
-			lbl_Sum.Text = sum.ToString(("F"+Class_Frm.dataLayer.systemParam[2*(type-1)].point.ToString()));
-
-			double  xx;
-			if(type == 2 && !isUrgent)
-			{
-				xx = Common.StringConvDbl(lbl_SigSum.Text) + item1Sum  ;
-				lbl_SigSum.Text = xx.ToString(("F"+Class_Frm.dataLayer.systemParam[2*(type-1)].point.ToString()));
-			}
 
 			int j,k,l;
 			//緊急出庫の場合
@@ -1491,6 +1484,15 @@ namespace PDAVII
 			}	
 
 			if(l<0) return;
+
+			lbl_Sum.Text = sum.ToString(("F"+Class_Frm.dataLayer.systemParam[2*(type-1)].point.ToString()));
+
+			double  xx;
+			if(type == 2 && !isUrgent)
+			{
+				xx = Common.StringConvDbl(lbl_SigSum.Text) + item1Sum  ;
+				lbl_SigSum.Text = xx.ToString(("F"+Class_Frm.dataLayer.systemParam[2*(type-1)].point.ToString()));
+			}
 
 			FreeLocalItem.deleteItem(ShowNo);
             ResetComboBox();

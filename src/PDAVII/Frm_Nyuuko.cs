@@ -35,6 +35,7 @@ namespace PDAVII
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
+			base.Dispose( disposing );
 		}
 
 		#region Windows フォーム デザイナで生成されたコード 

@@ -28,6 +28,7 @@ namespace PDAVII
         #region 系统代码
         protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
         }
 
         #region Designer

@@ -36,6 +36,7 @@ namespace PDAVII
 
         protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
         }
 
         #region Windows Form Designer generated code

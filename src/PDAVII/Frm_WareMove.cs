@@ -638,9 +638,9 @@ namespace PDAVII
 			double sum = 0;
 			int caseNum = 0;
 			double comNum = 0;
-			int inNum = HTdevProj.Common.StringConvInt(txt_caseNo.Text);
+			int inNum = Convert.ToInt32(HTdevProj.Common.StringConvDbl(txt_caseNo.Text) * Math.Pow(10,(double)Class_Frm.dataLayer.systemParam[0].point));
 
-			if(cmb_Shelf.SelectedIndex >= 0)
+			if(cmb_Lot.SelectedIndex >= 0)
 			{
 				Define.cLotDetailData detailData = new Define.cLotDetailData();
 				detailData = (Define.cLotDetailData)LotDetailArray.getItem(cmb_Lot.SelectedIndex);

@@ -150,6 +150,13 @@ namespace PDAVII.Tests
         public static string LastBody(string id, int start, int length) =>
             WarehouseServer.Sjis.Slice(Journal().Last(l => l.Split('\t')[1] == id).Split('\t')[2], start, length);
 
+        /// <summary>Makes the stand-in refuse (1099) the next request of this ID, as a post that fails.</summary>
+        public static void RefuseOnce(string id)
+        {
+            var handler = Server.Handlers[id];
+            Server.Handlers[id] = r => { Server.Handlers[id] = handler; return r.Nothing(); };
+        }
+
         /// <summary>The request IDs journaled since the given count of journal lines.</summary>
         public static string[] Posted(int since)
         {

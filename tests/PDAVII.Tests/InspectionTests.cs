@@ -194,6 +194,9 @@ namespace PDAVII.Tests
                 Assert.Equal(18, App.Get<Tool.ObjArray>(Free, "MixWareArray").Length);
                 Assert.Equal("18", App.Get<Label>(Free, "lbl_all").Text);
                 Assert.Equal("KP01", App.Get<TextBox>(Free, "txt_Lot").Text.Trim());
+                App.RefuseOnce("0060");                              // a refused lot is confirmed again, counted once
+                Assert.Empty(App.Run(() => App.Click(App.Get<Button>(Free, "btn_FreeConfirm"))));
+                Assert.Equal("18", App.Get<Label>(Free, "lbl_done").Text);
 
                 for (int i = 1; i < 18; i++)
                     App.Run(() => App.Click(App.Get<Button>(Free, "btn_FreeConfirm")));

@@ -123,14 +123,18 @@ namespace PDAVII.Tests
             Open("工程管理");
             var form = Class_Frm.FManage;
             long had = Qty("M100-01", "01", "M-01-01", "MLOT2");
+            App.Server.Item("M100-01")["looseUnit"] = "0003";
             try
             {
                 Assert.Empty(App.Run(delegate
                 {
-                    App.Enter(App.Get<TextBox>(form, "txt_ItemNo"), "M100-01");
+                    App.Get<TextBox>(form, "txt_ItemNo").Text = "100";     // the item, too, from the F1 list
+                    App.Key(App.Get<TextBox>(form, "txt_ItemNo"), Keys.F1);
+                    App.Key(App.Get<ComboBox>(form, "comboBox3"), Keys.Return);
                     App.Key(App.Get<TextBox>(form, "txt_Lot"), Keys.F1);
                     App.Type("{DOWN}{ENTER}");
                 }));
+                Assert.Equal("箱 kg", App.Get<Label>(form, "label23").Text + " " + App.Get<Label>(form, "label2").Text);
                 Assert.Empty(App.Run(delegate
                 {
                     App.Get<TextBox>(form, "txt_Case").Text = "1";
@@ -139,7 +143,11 @@ namespace PDAVII.Tests
                 }));
                 Assert.Equal(had - 10, Qty("M100-01", "01", "M-01-01", "MLOT2"));
             }
-            finally { Leave(form, "btn_End"); }
+            finally
+            {
+                App.Server.Item("M100-01")["looseUnit"] = "0001";
+                Leave(form, "btn_End");
+            }
         }
 
         [Fact]
@@ -189,9 +197,18 @@ namespace PDAVII.Tests
                 Assert.Equal("3", App.Get<TextBox>(form, "txt_Case").Text);
                 Assert.Equal("7", App.Get<TextBox>(form, "txt_ConNum").Text);
                 App.Run(() => App.Click(App.Get<Button>(form, "btn_Stop")));
+
+                // With one decimal place the same stock is 3.7 at 1.0 a case: 3 cases and 0.7.
+                Leave(form, "btn_End");
+                App.Server.Data.Find("settings", "slot", "1")["point"] = "1";
+                Open("倉庫移動");
+                App.Run(() => App.Enter(App.Get<TextBox>(form, "txt_ItemNo"), "M100-01"));
+                Assert.Equal("3 0.7", App.Get<TextBox>(form, "txt_Case").Text + " " + App.Get<TextBox>(form, "txt_ConNum").Text);
+                App.Run(() => App.Click(App.Get<Button>(form, "btn_Stop")));
             }
             finally
             {
+                App.Server.Data.Find("settings", "slot", "1")["point"] = "0";
                 lot["qty"] = had;
                 Leave(form, "btn_End");
             }

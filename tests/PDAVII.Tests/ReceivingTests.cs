@@ -310,6 +310,7 @@ namespace PDAVII.Tests
             Assert.Equal("F2", F<TextBox>("txt_Lot").Text);
             App.Run(() => { F<TextBox>("txt_ConNum").Text = "5"; App.Click(F<Button>("btn_FreeNext")); });
             Assert.Equal("8", F<Label>("lbl_Sum").Text);
+            Assert.False(F<Button>("btn_FreeDelete").Enabled);       // the new row has nothing to delete
             App.Run(() => { App.Click(F<Button>("btn_Former")); App.Click(F<Button>("btn_FreeDelete")); });
             Assert.Equal("3", F<Label>("lbl_Sum").Text);
             Assert.Equal("1", F<Label>("lbl_all").Text);

@@ -194,6 +194,9 @@ namespace PDAVII.Tests
                 Assert.Equal(place, string.Join(" ", Btn("btn_Sel").Text, Box("txt_Ware").Text, Box("txt_Shelf").Text, Box("txt_Lot").Text));
                 Assert.Equal(App.Server.StockQty("S000000000005", place.Split(' ')[1]).ToString(), F<Label>("txt_sum").Text);
             }
+            // A refused 0021 leaves 予備 without a record; 中断 still stops.
+            App.RefuseOnce("0021");
+            Assert.Equal(new[] { "指定の部品が予備倉庫を持っていません！" }, Click(Btn("btn_Sel")));
             Click(Btn("btn_Stop"));
             Click(Btn("btn_Urgent"));
             Leave();
@@ -243,6 +246,13 @@ namespace PDAVII.Tests
             Assert.Equal(a1 - 50, Stock("1", "S-01-01", "SLOTA1"));
             Click(Mix<Button>("btn_Former"));                        // ▲ shows the first entry, ▼ a new one
             Assert.Equal("SLOTA1", Mix<TextBox>("txt_Lot").Text.Trim());
+            // Over its stock and declined, the entry keeps its 50: 継続 with 5 cases again leaves the total.
+            App.Run(() => Mix<TextBox>("txt_Case").Text = "6");
+            Assert.Equal(new[] { "在庫数は入力された実績数より少ないですが、確定してよろしいですか？" }, Click(Mix<Button>("btn_Next"), DialogResult.No));
+            App.Run(() => Mix<TextBox>("txt_Case").Text = "5");
+            Assert.Empty(Click(Mix<Button>("btn_Next")));
+            Assert.Equal("50", Mix<Label>("lbl_Sum").Text);
+            Assert.False(Mix<Button>("btn_Delete").Enabled);          // the new entry has nothing to delete
             Click(Mix<Button>("btn_Latter"));
             Assert.Equal("S-01-02", shelves.Text.Trim());
             Assert.Equal("1", Mix<TextBox>("txt_Case").Text);
@@ -251,17 +261,23 @@ namespace PDAVII.Tests
 
             Click(Mix<Button>("btn_Former"));                        // ▲ to the second entry, 削除 gives it back
             Assert.Equal("SLOTA2", Mix<TextBox>("txt_Lot").Text.Trim());
+            App.RefuseOnce("0044");                                  // a refused delete keeps the sums
+            Assert.Empty(Click(Mix<Button>("btn_Delete")));
+            Assert.Equal("60 0", Mix<Label>("lbl_Sum").Text + " " + Mix<Label>("lbl_SigSum").Text);
             Assert.Empty(Click(Mix<Button>("btn_Delete")));
             Assert.Equal(a2, Stock("1", "S-01-02", "SLOTA2"));
             Assert.Equal("50", Mix<Label>("lbl_Sum").Text);
             Assert.Equal("S-01-02", shelves.Text.Trim());
+            App.RefuseOnce("0044");                                  // a refused new entry is not counted
+            Assert.Empty(Click(Mix<Button>("btn_Next")));
+            Assert.Equal("50", Mix<Label>("lbl_Sum").Text);
             Assert.Empty(Click(Mix<Button>("btn_Next")));
             Assert.Equal(a2 - 10, Stock("1", "S-01-02", "SLOTA2"));
 
             Assert.Empty(Click(Mix<Button>("btn_Confirm")));         // 確認: 0013 with the total
             Assert.False(Class_Frm.FMixWare.Visible);
             Assert.Equal("000060", App.LastBody("0013", 245, 6));
-            Assert.Equal(new[] { "0044", "0044", "0044", "0044", "0013" }, App.Posted(journal));
+            Assert.Equal(new[] { "0044", "0044", "0044", "0044", "0044", "0013" }, App.Posted(journal));
             Assert.Equal("done", Line("S0001", 1)["status"]);
             Assert.Equal("S000000000002", Box("txt_ItemNo").Text);  // the slip's next record
             Assert.Empty(Check("S000000000002"));
