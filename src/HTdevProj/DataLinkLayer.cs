@@ -1018,7 +1018,7 @@ namespace HTdevProj
                         cMasterData tmpstruct = (cMasterData)objArr[0].getItem(i);
                         if (Common.SubString(tmpstruct.id, 0, 2) == "12")
                         {
-                            objArr[0].deleteItem(i);
+                            objArr[0].deleteItem(i--);
                         }
                     }
                 }
@@ -1554,13 +1554,14 @@ namespace HTdevProj
                         //テンポラリファイルが残ったら消す
                         ClearAllLabel(tempFileArray);
                     }
-                    else if (autoPrint)
+                    else if (autoPrint && index1 == 0)
                         //テンポラリファイルが残ったら消す
                         ClearAllLabel(tempFileArray);
                 }
 
                 //テンポラリファイルが残ったら消す
-                ClearAllLabel(tempFileArray);
+                if (index1 == 0)
+                    ClearAllLabel(tempFileArray);
 
                 //データを格納するディレクトリの確認
                 if (!Directory.Exists(@"\ITMATEXII\data"))

@@ -229,7 +229,7 @@ namespace HTdevProj
 			string etx = SubString(str,cl,1);
 			Byte[] bstx=System.Text.Encoding.Default.GetBytes(stx);
 			Byte[] betx=System.Text.Encoding.Default.GetBytes(etx);
-			if(bstx[0] != 0x2 || betx[0] !=0x3)
+			if(bstx[0] != 0x2 || betx.Length == 0 || betx[0] !=0x3)
 				return null;
 			string id = SubString(str,8,4);
 			string smacno = SubString(str,1,2);

@@ -88,6 +88,9 @@ namespace PDAVII.Tests
             Assert.Null(reply);
             Assert.False(Global.connect);
             Global.connect = true;
+
+            // A reply shorter than its length field says is no frame.
+            Assert.Null(Class_Frm.dataLayer.Analyze("\u0002" + "010" + "0030" + "1099" + "01"));
         }
     }
 }
