@@ -85,6 +85,7 @@ namespace PDAVII
 			}
 			//save the setting
 			SaveSetting();
+			xmlSetting.Dispose();
 			//閉じるよと
 			Define.COREAPI.ReleaseMutex(hMutex);
             System.Windows.Forms.Application.Exit();

@@ -81,7 +81,7 @@ namespace Tool
 		{
 			int ret=1;
 
-			int mtimeout =Convert.ToInt32(timeout) * 1000;
+			int mtimeout =Convert.ToInt32(timeout) * 1000000;
 
 			byte[] sByte= Encoding.Default.GetBytes(sStr);
 

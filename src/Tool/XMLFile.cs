@@ -33,7 +33,7 @@ namespace Tool
 					xmlDoc.Load(tr);
 				}
 			}
-			catch(ArgumentException ex )
+			catch(XmlException ex )
 			{
 				ex.ToString();
 				// ファイル削除
@@ -46,8 +46,14 @@ namespace Tool
 			if (xmlDoc != null)
 				xmlDoc.Save(FileName);			
 		}
-		private void Dispose()
+		/// <summary>
+		/// 設定を保存する（終了時）
+		/// </summary>
+		public void Dispose()
 		{
+			if (xmlDoc != null)
+				xmlDoc.Save(FileName);
+			GC.SuppressFinalize(this);
 		}
 		/// <summary>
 		/// Get Attribute

@@ -60,17 +60,11 @@ namespace PDAVII.Tests
                 throw new Exception("the program did not start", error);
         }
 
-        /// <summary>
-        /// Leaves the program as a user does (Class_Frm.CloseApp), then lets the settings file
-        /// write itself as it does when the process ends.
-        /// </summary>
+        /// <summary>Leaves the program as a user does (Class_Frm.CloseApp, which writes the settings file).</summary>
         public static void Exit()
         {
             Class_Frm.FLogin.BeginInvoke((MethodInvoker)(() => typeof(Class_Frm).GetMethod("CloseApp", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null)));
             Assert.True(ui.Join(30000));
-            Class_Frm.xmlSetting = null;
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
         }
 
         public static void Wait(Func<bool> done, string what, int seconds = 60)

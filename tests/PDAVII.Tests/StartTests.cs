@@ -76,6 +76,16 @@ namespace PDAVII.Tests
         }
 
         [Fact]
+        public void ASettingsFileThatIsNoXmlIsDroppedAndTheDefaultsServe()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "PDAVII-broken.xml");
+            File.WriteAllText(file, "<ITMATEXII><SETTING><IP>127.0.0.1</IP>");
+            var settings = new Tool.XMLFile(file, "ITMATEXII");
+            Assert.Equal("12001", settings.GetAttribute("SETTING", "PORT", "12001"));
+            Assert.False(File.Exists(file));
+        }
+
+        [Fact]
         public void SystemSettingsAreCheckedStoredAndSurviveExitAndRestart()
         {
             App.Start();
