@@ -43,8 +43,7 @@ namespace Tool
 		}
 		~XMLFile()
 		{
-			if (xmlDoc != null)
-				xmlDoc.Save(FileName);			
+			Dispose();
 		}
 		/// <summary>
 		/// 設定を保存する（終了時）
