@@ -346,6 +346,28 @@ namespace PDAVII.Tests
         }
 
         [Fact]
+        public void OnAnIssInstallationTheLoginLeavesEveryReason12OutOfTheList()
+        {
+            App.Start();
+            S.Data.Find("settings", "slot", "1")["version"] = "ISS";
+            foreach (var id in new[] { "1201", "1202" })
+                S.Data.Add("reasons", new Dictionary<string, string> { { "id", id }, { "name", "調整" + id } });
+            try
+            {
+                Open();
+                App.Run(() => App.Click(N<Button>("btn_Urgent")));
+                Assert.Equal(new[] { "通常入庫", "返品入庫" }, N<ComboBox>("comboBox1").Items.Cast<string>().Select(r => r.Trim()));
+                App.Run(() => App.Click(N<Button>("btn_Urgent")));
+                Leave();
+            }
+            finally
+            {
+                S.Data.Find("settings", "slot", "1")["version"] = "STD";
+                S.Data.Table("reasons").RemoveAll(r => r["id"].StartsWith("12"));
+            }
+        }
+
+        [Fact]
         public void F4PrintsThePendingLabelAndF5CopiesTheLastLabelAgain()
         {
             App.Start();

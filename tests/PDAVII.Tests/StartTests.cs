@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using Define;
 using PDAVII;
@@ -41,38 +40,6 @@ namespace PDAVII.Tests
 
             App.Run(() => App.Click(App.Get<Button>(Class_Frm.FMenu, "btnClose")));
             Assert.True(Class_Frm.FLogin.Visible);
-        }
-
-        [Fact]
-        public void OnAnIssInstallationTheLoginLeavesEveryReceivingReason12OutOfTheList()
-        {
-            App.Start();
-            var data = App.Server.Data;
-            data.Find("settings", "slot", "1")["version"] = "ISS";
-            foreach (var id in new[] { "1201", "1202" })
-                data.Add("reasons", new System.Collections.Generic.Dictionary<string, string> { { "id", id }, { "name", "調整" + id } });
-            try
-            {
-                Assert.Empty(App.Login(0, "1111"));
-                App.Run(delegate
-                {
-                    App.Click(App.Get<Button>(Class_Frm.FMenu, "btn_2"));
-                    App.Click(App.Get<Button>(Class_Frm.FNyuuko, "btn_Urgent"));
-                });
-                var reasons = App.Get<ComboBox>(Class_Frm.FNyuuko, "comboBox1").Items;
-                Assert.Equal(new[] { "通常入庫", "返品入庫" }, reasons.Cast<string>().Select(r => r.Trim()));
-                App.Run(delegate
-                {
-                    App.Click(App.Get<Button>(Class_Frm.FNyuuko, "btn_Urgent"));
-                    App.Click(App.Get<Button>(Class_Frm.FNyuuko, "btn_End"));
-                    App.Click(App.Get<Button>(Class_Frm.FMenu, "btnClose"));
-                });
-            }
-            finally
-            {
-                data.Find("settings", "slot", "1")["version"] = "STD";
-                data.Table("reasons").RemoveAll(r => r["id"].StartsWith("12"));
-            }
         }
 
         [Fact]
