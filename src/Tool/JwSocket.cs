@@ -201,7 +201,6 @@ namespace Tool
 			try
 			{
 				socket.Shutdown( SocketShutdown.Both );
-				socket.Close(); 
 			}
 			catch(Exception ex)
 			{
@@ -209,6 +208,7 @@ namespace Tool
 			}
             finally
             {
+				socket.Close(); 
                 //再接続
                 if (restart)
                 {
