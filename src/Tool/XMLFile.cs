@@ -71,7 +71,7 @@ namespace Tool
 			XmlNodeList xNodeList = xmlDoc.ChildNodes;
 			if ( xNodeList.Count < 1  )  
 				return defultString;
-			XmlNodeList iNodeList = xNodeList[0].ChildNodes;
+			XmlNodeList iNodeList = xmlDoc.DocumentElement.ChildNodes;
 				
 			for(int i=0; i<iNodeList.Count; i++){
 				if ((iNodeList[i].Name == section)&& (iNodeList[i].HasChildNodes))
@@ -98,7 +98,7 @@ namespace Tool
 			XmlNodeList xNodeList = xmlDoc.ChildNodes;
 			if ( xNodeList.Count < 1  )  
 				return;
-			XmlNodeList iNodeList = xNodeList[0].ChildNodes;
+			XmlNodeList iNodeList = xmlDoc.DocumentElement.ChildNodes;
 			
 			for(int i=0; i<iNodeList.Count; i++){
 				if ((iNodeList[i].Name == section)
@@ -134,7 +134,7 @@ namespace Tool
 			XmlNodeList xNodeList = xmlDoc.ChildNodes;
 			if ( xNodeList.Count < 1  )  
 				return;
-			XmlNodeList iNodeList = xNodeList[0].ChildNodes;
+			XmlNodeList iNodeList = xmlDoc.DocumentElement.ChildNodes;
 			
 			if (iNodeList.Count != 0)
 			{
@@ -163,7 +163,7 @@ namespace Tool
 			aTmp.InnerText = attribute;
 
 			sTmp.AppendChild(aTmp);
-			xNodeList[0].AppendChild(sTmp);
+			xmlDoc.DocumentElement.AppendChild(sTmp);
 		}
 		/// <summary>
 		/// create empty xml file
