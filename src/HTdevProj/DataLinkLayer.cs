@@ -69,7 +69,7 @@ namespace HTdevProj
         {
             cTime timeStruct;
             //システムタイムを確認する
-            cFrame revFrame = this.DoOneEvent("0091");
+            cFrame revFrame = this.DoOneEvent(cConst.time);
 
             if (revFrame == null)
                 return;
@@ -91,12 +91,12 @@ namespace HTdevProj
                 return -1;
 
             SetStopHead(type, sendStruct, isUrgent);
-            cFrame revFrame = this.DoOneEvent("0051");
+            cFrame revFrame = this.DoOneEvent(cConst.Pstop);
 
             if (revFrame == null)
                 return -1;
 
-            if (revFrame.sID != "1071")
+            if (revFrame.sID != cConst.Rstop)
                 return -1;
 
             return 1;
@@ -114,7 +114,7 @@ namespace HTdevProj
             SetpackHead(itemCode, "", "", "", "");
 
             //一つを送れる
-            cFrame revFrame = this.DoOneEvent("0041");
+            cFrame revFrame = this.DoOneEvent(cConst.PmasterB);
             if (revFrame == null)
                 return null;
 
@@ -131,7 +131,7 @@ namespace HTdevProj
                 return null;
 
             SetpackHead(itemCode, Global.workerID, mstHisType, masterNum, "");
-            cFrame revFrame = this.DoOneEvent("0042");
+            cFrame revFrame = this.DoOneEvent(cConst.PmasterHis);
 
             if (revFrame == null)
                 return null;
@@ -169,7 +169,7 @@ namespace HTdevProj
             //Packヘッダーをセットする
             SetpackHead(OrderNo, type, ShipNo, "", "");
 
-            cFrame revFrame = this.DoOneEvent("0052");
+            cFrame revFrame = this.DoOneEvent(cConst.Pcheck_order);
             if (revFrame == null)
                 return null;
 
@@ -199,13 +199,13 @@ namespace HTdevProj
             switch (type)
             {
                 case 0:
-                    strID = "0003";
+                    strID = cConst.Prandom_in;
                     break;
                 case 1:
-                    strID = "0004";
+                    strID = cConst.Prandom_out;
                     break;
                 case 3:
-                    strID = "0008";
+                    strID = cConst.Prandom_check;
                     break;
             }
 
@@ -290,11 +290,11 @@ namespace HTdevProj
 
             if (type == 1)
             {
-                idCode = "0033";
+                idCode = cConst.Pshow_inList;
             }
             else if (type == 2)
             {
-                idCode = "0034";
+                idCode = cConst.Pshow_outList;
             }
             else
                 return null;
@@ -349,7 +349,7 @@ namespace HTdevProj
                 //リターンデーターの受信
                 revFrame = ReceiveSockData(true);
 
-                if (revFrame == null || revFrame.sID == "1099")
+                if (revFrame == null || revFrame.sID == cConst.LMstatus)
                     return -1;
 
                 //バッファに入れる
@@ -399,7 +399,7 @@ namespace HTdevProj
                 //リターンデーターの受信
                 revFrame = ReceiveSockData(true);
 
-                if (revFrame == null || revFrame.sID == "1099")
+                if (revFrame == null || revFrame.sID == cConst.LMstatus)
                     return -1;
 
                 //バッファに入れる
@@ -423,28 +423,28 @@ namespace HTdevProj
             switch (idcode)
             {
                 //品目
-                case "0022":
+                case cConst.Preason_in:
                     objArr[0].clearAll();
                     objArr[1].clearAll();
                     objArr[2].clearAll();
                     break;
                 //倉庫
-                case "0026":
+                case cConst.Pwarehouse_in:
                     warehouseArr.clearAll();
                     break;
                 //マスタ
-                case "0024":
+                case cConst.Pleave_in:
                     masterArr.clearAll();
                     leaveNum = 0;
                     break;
                 //単位
-                case "0025":
+                case cConst.Punit_in:
                     UnitArray.clearAll();
                     break;
             }
 
             //packヘッダーのセット
-            if (idcode != "0024")
+            if (idcode != cConst.Pleave_in)
             {
                 SetpackHead(type, "", "", "", "");
                 cFrame revFrame = this.DoOneEvent(idcode);
@@ -470,7 +470,7 @@ namespace HTdevProj
 
                     if (revFrame != null)
                     {
-                        if (revFrame.sID == "1064" || revFrame.sID == "1063")
+                        if (revFrame.sID == cConst.leave_data || revFrame.sID == cConst.supplier_data)
                         {
                             InsertArray(revFrame, null);
                             continue;
@@ -504,9 +504,9 @@ namespace HTdevProj
                 return 0;
 
             //ページ数を返す
-            int reVal = sysArray[type - 1].Length / 6;
+            int reVal = sysArray[type - 1].Length / cConst.pageItemNum;
 
-            if (sysArray[type - 1].Length % 6 > 0)
+            if (sysArray[type - 1].Length % cConst.pageItemNum > 0)
                 reVal++;
 
             return reVal;
@@ -517,7 +517,7 @@ namespace HTdevProj
         /// </summary>
         public cRandomData GetRandomData(int type, int current, int item)
         {
-            return ((cRandomData)sysArray[type].getItem((current - 1) * 6 + item));
+            return ((cRandomData)sysArray[type].getItem((current - 1) * cConst.pageItemNum + item));
         }
 
         /// <summary>
@@ -677,7 +677,7 @@ namespace HTdevProj
                 return -1;
 
             //システム情報を格納
-            if (revFrame.sID == "1070")
+            if (revFrame.sID == cConst.Rsystem)
             {
                 tmpi = 0;
 
@@ -727,7 +727,7 @@ namespace HTdevProj
                 }
             }
             //倉庫情報を格納
-            else if (revFrame.sID == "1066")
+            else if (revFrame.sID == cConst.warehouse_data)
             {
                 leng = Common.GetStringLen(revFrame.sData);
 
@@ -764,7 +764,7 @@ namespace HTdevProj
 
             }
             //単位情報を格納
-            else if (revFrame.sID == "1065")
+            else if (revFrame.sID == cConst.unit_data)
             {
                 leng = Common.GetStringLen(revFrame.sData);
 
@@ -794,7 +794,7 @@ namespace HTdevProj
 
                 }
             }
-            else if (revFrame.sID == "1064")
+            else if (revFrame.sID == cConst.leave_data)
             {
                 //出荷理由を格納
                 leng = Common.GetStringLen(revFrame.sData);
@@ -827,7 +827,7 @@ namespace HTdevProj
                 }
             }
             //作業者情報を格納
-            else if (revFrame.sID == "1067")
+            else if (revFrame.sID == cConst.IDcheck_data)
             {
                 leng = Common.GetStringLen(revFrame.sData);
 
@@ -854,7 +854,7 @@ namespace HTdevProj
                 }
             }
             //表示文字列情報を格納
-            else if (revFrame.sID == "1073")
+            else if (revFrame.sID == cConst.Rlabel_name)
             {
                 leng = Common.GetStringLen(revFrame.sData);
 
@@ -865,7 +865,7 @@ namespace HTdevProj
                     labelName[i] = Common.SubString(revFrame.sData, 2 + 16 * i, 16).Trim();
             }
             //引当データを格納
-            else if (revFrame.sID == "1044")
+            else if (revFrame.sID == cConst.RCheckLotDetail)
             {
                 leng = Common.GetStringLen(revFrame.sData);
 
@@ -898,7 +898,7 @@ namespace HTdevProj
                 return iNumSendData;
             }
             //引当明細データを格納
-            else if (revFrame.sID == "1046")
+            else if (revFrame.sID == cConst.RLotDetail)
             {
                 leng = Common.GetStringLen(revFrame.sData);
 
@@ -968,14 +968,14 @@ namespace HTdevProj
 
                 return iNumSendData;
             }
-            else if (revFrame.sID != "1099")
+            else if (revFrame.sID != cConst.LMstatus)
             {
                 leng = Common.GetStringLen(revFrame.sData);
 
                 if (leng < 2)
                     return -1;
 
-                j = Common.StringConvInt(revFrame.sID) - Common.StringConvInt("1062");
+                j = Common.StringConvInt(revFrame.sID) - Common.StringConvInt(cConst.reason_data);
 
                 if (j >= 5 || j < 0)
                     return -1;
@@ -1326,39 +1326,39 @@ namespace HTdevProj
                 case 1:
                 case 3:
                     outputFile =
-                    Common.FormatPrintString(ShowTestString(3, 16), 0) + "," +
-					Common.FormatPrintString(ShowTestString(1, 16), 0) + "," +
-					Common.FormatPrintString(ShowTestString(1, 16), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 12), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 12), 0) + "," +
-					Common.FormatPrintString(ShowTestString(1, 16), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 16), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 50), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 50), 0) + "," +
-					Common.FormatPrintString(ShowTestString(1, 16), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 16), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 2), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 2), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 6), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 6), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 8), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 8), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 8), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 8), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 8), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 8), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 8), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 8), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0);
+                    Common.FormatPrintString(ShowTestString(cConst.NUMBER, 16), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.ROMAN, 16), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.ROMAN, 16), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 12), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 12), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.ROMAN, 16), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 16), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 50), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 50), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.ROMAN, 16), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 16), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 2), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 2), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 6), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 6), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 8), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 8), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 8), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 8), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 8), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 8), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 8), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 8), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0);
                     break;
 
                 case 2:
@@ -1366,35 +1366,35 @@ namespace HTdevProj
 
                     outputFile =
 
-					Common.FormatPrintString(ShowTestString(3, 16), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 12), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 12), 0) + "," +
-					Common.FormatPrintString(ShowTestString(1, 16), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 16), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 50), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 50), 0) + "," +
-					Common.FormatPrintString(ShowTestString(1, 16), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 16), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 2), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 2), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 6), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 6), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 8), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 8), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 8), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 8), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 8), 0) + "," +
-					Common.FormatPrintString(ShowTestString(3, 8), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0) + "," +
-					Common.FormatPrintString(ShowTestString(2, 32), 0);
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 16), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 12), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 12), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.ROMAN, 16), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 16), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 50), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 50), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.ROMAN, 16), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 16), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 2), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 2), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 6), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 6), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 8), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 8), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 8), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 8), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 8), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.NUMBER, 8), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0) + "," +
+					Common.FormatPrintString(ShowTestString(cConst.KANJI, 32), 0);
                     break;
             }
 
@@ -1437,15 +1437,15 @@ namespace HTdevProj
 
             switch (type)
             {
-                case 1:
+                case cConst.ROMAN:
                     baseStr = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 
                     break;
-                case 2:
+                case cConst.KANJI:
                     baseStr = "あいうえお";
 
                     break;
-                case 3:
+                case cConst.NUMBER:
                     baseStr = "1234567890";
 
                     break;
@@ -2037,7 +2037,7 @@ namespace HTdevProj
         /// </summary>
         public bool CheckItemNumber(cFrame revFrame, ComboBox itemNumBox)
         {
-            if (revFrame.sID == "1099")
+            if (revFrame.sID == cConst.LMstatus)
             {
                 Common.ErrorMsg("指定したコードが存在していません！");
                 return false;
@@ -2129,7 +2129,7 @@ namespace HTdevProj
         public cProcessInfo GetProcessInfo(string orderNo)
         {
             SetpackHead(orderNo, Global.workerID, "", "", "");
-            cFrame revFrame = this.DoOneEvent("0048");
+            cFrame revFrame = this.DoOneEvent(cConst.PAskWorkProcess);
 
             if (revFrame == null)
                 return null;
@@ -2156,12 +2156,12 @@ namespace HTdevProj
            cFrame revFrame;
 
             SetpackHead(orderNo, tmpOrderCode,tmpLotCode, "", "");
-            revFrame = this.DoOneEvent("0049");
+            revFrame = this.DoOneEvent(cConst.PSendWorkProcess);
 
             if (revFrame == null)
                 return -1;
 
-            if (revFrame.sID == "1099")
+            if (revFrame.sID == cConst.LMstatus)
                 return -1;
 
             return Common.StringConvInt(Common.SubString(revFrame.sData, 0, 2));

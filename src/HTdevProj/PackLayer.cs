@@ -62,12 +62,12 @@ namespace HTdevProj
 
 			Byte[] stx=new Byte[1];
 			Byte[] etx=new Byte[1];
-			stx[0] = 0x02;
-			etx[0] = 0x03;
+			stx[0] = cConst.STX;
+			etx[0] = cConst.ETX;
 			id = sid;
 			
 			str = System.Text.Encoding.Default.GetString(stx,0,1) + Global.smacNo + SeqNo.ToString("D1");
-			str += "0030" + id + mid + new String(' ',24);
+			str += cConst.BASE_TXT_LEN + id + mid + new String(' ',24);
 			str += System.Text.Encoding.Default.GetString(etx,0,1);
 
 			return str;
@@ -84,36 +84,36 @@ namespace HTdevProj
 			string mid = Global.smacNo;
 			Byte[] stx=new Byte[1];
 			Byte[] etx=new Byte[1];
-			stx[0] = 0x02;
-			etx[0] = 0x03;
+			stx[0] = cConst.STX;
+			etx[0] = cConst.ETX;
 
 			str = System.Text.Encoding.ASCII.GetString(stx,0,1) + Global.smacNo + SeqNo.ToString("D1");
 			//构建数据块信息
-			if (idcode == "0001" || idcode == "0002")
+			if (idcode == cConst.Pstock_in || idcode == cConst.Pstock_out)
 			{
 				cStructBCR s = (cStructBCR)cf;
-				str += "0030" + idcode + FormatString(s.mac_no,2) + new String(' ',16) + FormatString(s.date,2)
+				str += cConst.BASE_TXT_LEN + idcode + FormatString(s.mac_no,2) + new String(' ',16) + FormatString(s.date,2)
 					+ FormatString(s.div,1) + new String(' ',5);
 			}
-			if (idcode == "0031")
+			if (idcode == cConst.Pstock_inB)
 			{
 				cStructBCR s = (cStructBCR)cf;
-                str += "0032" + idcode + FormatString(s.mac_no, 2) + FormatString(s.date, 16)
+                str += cConst.BASE_ORDER_LEN + idcode + FormatString(s.mac_no, 2) + FormatString(s.date, 16)
 					+ FormatString(s.space,2) + FormatString(s.div,1) + new String(' ',7);
 			}
-			if (idcode == "0032")
+			if (idcode == cConst.Pstock_outB)
 			{
 				cStructBCR s = (cStructBCR)cf;
-				str += "0032" + idcode + FormatString(s.mac_no,2) + FormatString(s.date,16)
+				str += cConst.BASE_ORDER_LEN + idcode + FormatString(s.mac_no,2) + FormatString(s.date,16)
 					+ FormatString(s.space,2) + FormatString(s.div,1) + new String(' ',7);
 			}
-			if (idcode == "0035")
+			if (idcode == cConst.PinventB)
             {
                 cStructBCR s = (cStructBCR)cf;
-                str += "0030" + idcode + FormatString(s.mac_no, 2) + FormatString(s.date, 16)
+                str += cConst.BASE_TXT_LEN + idcode + FormatString(s.mac_no, 2) + FormatString(s.date, 16)
                     + new String(' ', 8);
             }
-            if (idcode == "0021")
+            if (idcode == cConst.parts)
             {
                 cStructBCR s = (cStructBCR)cf;
                 if (SubString(s.space, 0, 1) == "1" && s.div == "1")
@@ -124,19 +124,19 @@ namespace HTdevProj
                 {
                     s.space = "5";
                 }
-                str += "0030" + idcode + FormatString(s.mac_no, 2) + FormatString(s.date, 16)
+                str += cConst.BASE_TXT_LEN + idcode + FormatString(s.mac_no, 2) + FormatString(s.date, 16)
                      + FormatString(s.space, 1) + new String(' ', 7);
             }
 
-            if (idcode == "0050")
+            if (idcode == cConst.Psystem)
             {
                 cStructBCR s = (cStructBCR)cf;
-                str += "0030" + idcode + FormatString(s.mac_no, 2) + FormatString(s.date, 1)
+                str += cConst.BASE_TXT_LEN + idcode + FormatString(s.mac_no, 2) + FormatString(s.date, 1)
                     + new String(' ', 23);
             }
-            if (idcode == "0051")
+            if (idcode == cConst.Pstop)
             {
-                if (idcode == "0051")
+                if (idcode == cConst.Pstop)
                 {
                     cStructBCR s = (cStructBCR)cf;
                     str += "0032" + idcode + FormatString(mid, 2) + FormatString(s.mac_no, 16) 
@@ -144,69 +144,69 @@ namespace HTdevProj
                         + FormatString(s.space, 1) + FormatString(s.res1, 1);
                 }
             }
-			if (idcode == "0003" || idcode == "0004")
+			if (idcode == cConst.Prandom_in || idcode == cConst.Prandom_out)
 			{
 				cStructBCR s = (cStructBCR)cf;
 				str += "0046" + idcode + FormatString(mid,2) + FormatString(s.space,16) + FormatString(s.date,16)
                     + FormatString(s.res1, 2) + FormatString(s.wareNO, 1) + new String(' ', 5);
 			}
-			if (idcode == "0008")
+			if (idcode == cConst.Prandom_check)
 			{
 				cStructBCR s = (cStructBCR)cf;
 				str += "0050" + idcode + FormatString(mid,2) + FormatString(s.space,16)+ FormatString(s.date,16) 
                     + FormatString(s.div,8)+ new String(' ',4);
 			}
-			if (idcode == "0018")
+			if (idcode == cConst.Pcheck_comFil)
 			{
 				cStructBCR s = (cStructBCR)cf;
 				str += "0046" + idcode + FormatString(mid,2) + FormatString(s.date,16) + FormatInt(s.space,2)
                     + FormatInt(s.res1,6) + FormatString(s.div,9) + new String(' ',7);
 			}
-			if(idcode == "0024")
+			if(idcode == cConst.Pleave_in)
 			{
 				cStructBCR s = (cStructBCR)cf;
-				str += "0030" + idcode + FormatString(mid,2) + FormatInt(s.date,4) + new String(' ',20);
+				str += cConst.BASE_TXT_LEN + idcode + FormatString(mid,2) + FormatInt(s.date,4) + new String(' ',20);
 			}
-            if (idcode == "0052")
+            if (idcode == cConst.Pcheck_order)
 			{
 				cStructBCR s = (cStructBCR)cf;
                 str += "0038" + idcode + FormatString(mid, 2) + FormatString(s.date, 16) + FormatString(s.div, 8)
                     + FormatString(s.space, 1) + new String(' ', 7);
 			}
-			if (idcode == "0009")
+			if (idcode == cConst.PsearchItem)
 			{
 				cStructBCR s = (cStructBCR)cf;
-				str += "0030" + idcode + FormatString(mid,2) + FormatString(s.date,16) + new String(' ',8);
+				str += cConst.BASE_TXT_LEN + idcode + FormatString(mid,2) + FormatString(s.date,16) + new String(' ',8);
 			}
-			if (idcode == "0033" || idcode == "0034")
+			if (idcode == cConst.Pshow_inList || idcode == cConst.Pshow_outList)
 			{
 				cStructBCR s = (cStructBCR)cf;
                 str += "0054" + idcode + FormatString(mid, 2) + FormatString(s.date, 16) + FormatString(s.space, 16)
                     + FormatInt(s.div, 8) + FormatInt(s.res1, 1) + FormatString(s.wareNO, 3) + new String(' ', 4);
 			}
-			if (idcode == "0041")
+			if (idcode == cConst.PmasterB)
 			{
 				cStructBCR s = (cStructBCR)cf;
-				str += "0030" + idcode + FormatString(mid,2) + FormatString(s.date,16) + new String(' ',8);
+				str += cConst.BASE_TXT_LEN + idcode + FormatString(mid,2) + FormatString(s.date,16) + new String(' ',8);
             }
-            if (idcode == "0042")
+            if (idcode == cConst.PmasterHis)
 			{
 				cStructBCR s = (cStructBCR)cf;
                 str += "0052" + idcode + FormatString(mid, 2) + FormatString(s.date, 16) + FormatString(s.space, 16)
                      + FormatInt(s.div, 1) + FormatInt(s.res1, 6) + new String(' ', 7);
 			}
-            if (idcode == "0054")
+            if (idcode == cConst.PMaster_info)
 			{
 				cStructBCR s = (cStructBCR)cf;
-				str += "0030" + idcode + FormatString(mid,2) + FormatString(s.date,8) + new String(' ',16);
+				str += cConst.BASE_TXT_LEN + idcode + FormatString(mid,2) + FormatString(s.date,8) + new String(' ',16);
 			}
-            if (idcode == "0048")
+            if (idcode == cConst.PAskWorkProcess)
 			{
 				cStructBCR s = (cStructBCR)cf;
 				str += "0046" + idcode + FormatString(mid,2) + FormatString(s.date,16) + FormatString(s.space,16)
 					 + new String(' ',8);
 			}
-            if (idcode == "0049")
+            if (idcode == cConst.PSendWorkProcess)
 			{
 				cStructBCR s = (cStructBCR)cf;
                 str += "0070" + idcode + FormatString(mid, 2) + FormatString(s.date, 16) + FormatString(s.space, 8)
@@ -229,7 +229,7 @@ namespace HTdevProj
 			string etx = SubString(str,cl,1);
 			Byte[] bstx=System.Text.Encoding.Default.GetBytes(stx);
 			Byte[] betx=System.Text.Encoding.Default.GetBytes(etx);
-			if(bstx[0] != 0x2 || betx.Length == 0 || betx[0] !=0x3)
+			if(bstx[0] != cConst.STX || betx.Length == 0 || betx[0] !=cConst.ETX)
 				return null;
 			string id = SubString(str,8,4);
 			string smacno = SubString(str,1,2);
@@ -237,32 +237,32 @@ namespace HTdevProj
 			int length = StringConvInt(l);
 			string sdata = "";
             cFrame cfrm = new cFrame();
-			if (id == "1096" || id == "1049" || id == "1099"
-                || id == "1048" || id == "1047")
+			if (id == cConst.timeans || id == cConst.stockin_dataN || id == cConst.LMstatus
+                || id == cConst.stockout_dataN || id == cConst.invent_dataN)
 			{
 				if(GetStringLen(str) < 37)
 					return null;
 				sdata = SubString(str,12,26);
 			}
-            else if (id == "1041" || id == "1042" || id == "1045")
+            else if (id == cConst.stockin_data || id == cConst.stockout_data || id == cConst.invent_data)
 			{
 				if(GetStringLen(str) < 262)
 					return null;
 				sdata = SubString(str,12,length-4);
 			}
-            else if (id == "1061")
+            else if (id == cConst.emparts_data)
 			{
 				if(GetStringLen(str) < 244)
 					return null;
 				sdata = SubString(str,12,length-4);
 			}
-            else if (id == "1069")
+            else if (id == cConst.no_data)
 			{
 				if(GetStringLen(str) < 14)
 					return null;
 				sdata = SubString(str,14,3);
 			}
-            else if (id == "0020")
+            else if (id == cConst.RresearchItem)
 			{
 				if(GetStringLen(str) < 15)
 					return null;
@@ -296,8 +296,8 @@ namespace HTdevProj
 			if(cf == null)
 				return "";
 
-            if (Id == "0011" || Id == "0013"
-                || Id == "0015" || Id == "0017" || Id == "0019")
+            if (Id == cConst.Pstockin_data || Id == cConst.Pstockout_data
+                || Id == cConst.Pinvent_data || Id == cConst.Pcheck_data || Id == cConst.Pcheck_sptFil)
             {
                 cStruct scf = (cStruct)cf;
                 string xiangyingCode1 = FormatString(scf.self_no, 12);
@@ -335,7 +335,7 @@ namespace HTdevProj
                 leng = 258 + GetStringLen(emp3) + GetStringLen(data);
                 length = leng.ToString("D4");
             }
-            if (Id == "0012" || Id == "0014" || Id == "0016")
+            if (Id == cConst.emPstockin_data || Id == cConst.emPstockout_data || Id == cConst.emPinvent_data)
             {
                 cStruct scf = (cStruct)cf;
                 string xiangyingCode1 = FormatString(scf.self_no, 12);
@@ -371,7 +371,7 @@ namespace HTdevProj
                 leng = 258 + GetStringLen(data) + GetStringLen(data2);
                 length = leng.ToString("D4");
             }
-            if (Id == "0043" || Id == "0044")
+            if (Id == cConst.PLotHis || Id == cConst.PMixHis)
             {
                 cStruct s = (cStruct)cf;
                 string partCode = FormatString(s.part_code, 16);
@@ -393,7 +393,7 @@ namespace HTdevProj
                 leng = 166;
                 length = leng.ToString("D4");
             }
-            if (Id == "0060")
+            if (Id == cConst.PCheckLotHis)
             {
                 cStruct s = (cStruct)cf;
                 string partCode = FormatString(s.part_code, 16);
@@ -414,7 +414,7 @@ namespace HTdevProj
                 leng = 165;
                 length = leng.ToString("D4");
             }
-            if (Id == "0045")
+            if (Id == cConst.PLotDetail)
             {
                 cStruct s = (cStruct)cf;
                 string str_partCode = FormatString(s.part_code, 16);
@@ -429,7 +429,7 @@ namespace HTdevProj
                 leng = 122;
                 length = leng.ToString("D4");
             }
-            if (Id == "0047")
+            if (Id == cConst.PCheckLotDetail)
             {
                 cStruct s = (cStruct)cf;
                 string str_partCode = FormatString(s.part_code, 16);
@@ -443,7 +443,7 @@ namespace HTdevProj
                 leng = 96;
                 length = leng.ToString("D4");
             }
-            if (Id == "0061")
+            if (Id == cConst.PWareMove)
             {
                 cStruct s = (cStruct)cf;
                 string str_partCode = FormatString(s.part_code, 16);
@@ -462,8 +462,8 @@ namespace HTdevProj
             }
             Byte[] stx=new Byte[1];
 			Byte[] etx=new Byte[1];
-			stx[0] = 0x02;
-			etx[0] = 0x03;
+			stx[0] = cConst.STX;
+			etx[0] = cConst.ETX;
 			str = System.Text.Encoding.Default.GetString(stx,0,1) + Global.smacNo + 
                 SeqNo.ToString("D1") + length + Id + str1 + System.Text.Encoding.Default.GetString(etx,0,1);
             
@@ -479,9 +479,9 @@ namespace HTdevProj
 			string str = cfrm.sData;
 			int length = GetStringLen(str);
 
-            if (cfrm.sID == "1041" || cfrm.sID == "1042" || cfrm.sID == "1045")
+            if (cfrm.sID == cConst.stockin_data || cfrm.sID == cConst.stockout_data || cfrm.sID == cConst.invent_data)
             {
-                if (length < 254)
+                if (length < cConst.HISTORY_DATA_LEN)
                     return null;
                 cStruct scf1 = new cStruct();
                 scf1.ID = cfrm.sID;
@@ -514,7 +514,7 @@ namespace HTdevProj
                 scf1.data = SubString(str, 278, 745);
                 return scf1;
             }
-            if (cfrm.sID == "1061")
+            if (cfrm.sID == cConst.emparts_data)
             {
                 if (length < 260)
                     return null;
@@ -547,7 +547,7 @@ namespace HTdevProj
                 cs.data = SubString(str, 260, 772);
                 return cs;
             }
-            if (cfrm.sID == "1069")
+            if (cfrm.sID == cConst.no_data)
             {
                 if (length < 3)
                     return null;
@@ -555,7 +555,7 @@ namespace HTdevProj
                 cs.errCode = SubString(str, 0, 3);
                 return cs;
             }
-            if (cfrm.sID == "1096")
+            if (cfrm.sID == cConst.timeans)
             {
                 if (GetStringLen(str) != 26)
                     return null;
@@ -565,7 +565,7 @@ namespace HTdevProj
                 time.space = SubString(str, 14, 12);
                 return time;
             }
-            if (cfrm.sID == "1031")
+            if (cfrm.sID == cConst.RmasterB)
             {
                 if (length < 174)
                     return null;
@@ -577,7 +577,7 @@ namespace HTdevProj
                 item.MasterSepName = SubString(str, 102, 40);
                 return item;
             }
-            if (cfrm.sID == "1032")
+            if (cfrm.sID == cConst.RmasterOrd)
             {
                 if (length < 174)
                     return null;
@@ -589,14 +589,14 @@ namespace HTdevProj
                 item.MasterSepName = SubString(str, 102, 40);
                 return item;
             }
-            if (cfrm.sID == "1074" || cfrm.sID == "1072")
+            if (cfrm.sID == cConst.RMaster_info || cfrm.sID == cConst.Rcheck_order)
             {
                 if (length < 26)
                     return null;
                 cCheckOrderInfo item = new cCheckOrderInfo();
                 item.sumNum = SubString(str, 2, 6);
                 item.doneNum = SubString(str, 8, 6);
-                if (cfrm.sID == "1072")
+                if (cfrm.sID == cConst.Rcheck_order)
                 {
                     for (int i = 0; i < warehouseArr.Length; i++)
                     {
@@ -609,7 +609,7 @@ namespace HTdevProj
                 }
                 return item;
             }
-            if (cfrm.sID == "1058")
+            if (cfrm.sID == cConst.RAskWorkProcess)
             {
                 if (length < 106)
                     return null;
@@ -646,17 +646,17 @@ namespace HTdevProj
 		/// </summary>
 		public bool SendCmdData(string id)
 		{
-            if (id == "0005" || id == "0091"
-                || id == "0022" || id == "0023"
-                || id == "0025" || id == "0026"
-                || id == "0027"
-                || id == "0053")
+            if (id == cConst.Pinvent || id == cConst.time
+                || id == cConst.Preason_in || id == cConst.Psupplier_in
+                || id == cConst.Punit_in || id == cConst.Pwarehouse_in
+                || id == cConst.PIDcheck_in
+                || id == cConst.Plabel_name)
 				SendString = CombineFix(id);
 			else
 				SendString = CombineBCR(packHead,id);
 			
 			bool needRetry = true;
-            if (id == "0091" || id == "0027")
+            if (id == cConst.time || id == cConst.PIDcheck_in)
 				needRetry = false;
             if (SendSockData(needRetry))
                 Global.connect = true;
@@ -671,7 +671,7 @@ namespace HTdevProj
 		public cFrame ReceiveCmdData(string id)
 		{
 			bool needRetry = true;
-            if (id == "0027" || id == "0091")
+            if (id == cConst.PIDcheck_in || id == cConst.time)
 			{
 				needRetry = false;
 			}
@@ -699,7 +699,7 @@ namespace HTdevProj
                 return -1;
             }
             cFrame cfrm = this.ReceiveSockData(true);
-            if (cfrm == null || cfrm.sID == "1099")
+            if (cfrm == null || cfrm.sID == cConst.LMstatus)
                 return 0;
             return this.CheckFreeLocalData(cfrm.sData);
 		}
@@ -712,13 +712,13 @@ namespace HTdevProj
 			switch(idType)
 			{
 				case 0:
-					idcode = "0043";
+					idcode = cConst.PLotHis;
 					break;
 				case 1:
-					idcode = "0044";
+					idcode = cConst.PMixHis;
 					break;
                 case 3:
-                    idcode = "0060";
+                    idcode = cConst.PCheckLotHis;
                     break;
                 default:
                     return -1;
@@ -753,9 +753,9 @@ namespace HTdevProj
                 return -1;
             }
             cFrame cfrm = ReceiveSockData(true);
-            if (cfrm == null || cfrm.sID == "1099")
+            if (cfrm == null || cfrm.sID == cConst.LMstatus)
                 return -1;
-            if (cfrm.sID == "1051")
+            if (cfrm.sID == cConst.Rstockin_data)
                 return CheckFreeLocalData(cfrm.sData);
             else
                 return 0;
@@ -765,10 +765,10 @@ namespace HTdevProj
 		/// </summary>
         public int SendHisData(cStruct scf, string idcode)
         {
-            if (idcode == "0011" || idcode == "0012"
-                || idcode == "0013" || idcode == "0014"
-                || idcode == "0015" || idcode == "0016" 
-                || idcode == "0017" || idcode == "0019")
+            if (idcode == cConst.Pstockin_data || idcode == cConst.emPstockin_data
+                || idcode == cConst.Pstockout_data || idcode == cConst.emPstockout_data
+                || idcode == cConst.Pinvent_data || idcode == cConst.emPinvent_data 
+                || idcode == cConst.Pcheck_data || idcode == cConst.Pcheck_sptFil)
             {
                 SendString = MakeDataBlock(scf, idcode);
                 if (SendSockData(true))
@@ -781,7 +781,7 @@ namespace HTdevProj
                     return -1;
                 }
                 cFrame cfrm = ReceiveSockData(true);
-                if (cfrm == null || cfrm.sID == "1099")
+                if (cfrm == null || cfrm.sID == cConst.LMstatus)
                     return -1;
 
                 return CheckFreeLocalData(cfrm.sData);
@@ -851,7 +851,7 @@ namespace HTdevProj
 		{
 			cFrame cframe = null;
 
-            string revdata = sock.JwReceive(1024, Global.waitTime);
+            string revdata = sock.JwReceive(cConst.PACKAGE_LEN, Global.waitTime);
 			if(GetStringLen(revdata) >= 0)
 			{
 					cframe = Analyze(revdata);
@@ -881,7 +881,7 @@ namespace HTdevProj
             int t = sock.JwSend(SendString, GetStringLen(SendString), Global.waitTime);
             if (t > 0)
             {
-                revdata = sock.JwReceive(1024, Global.waitTime);
+                revdata = sock.JwReceive(cConst.PACKAGE_LEN, Global.waitTime);
 
                 if (GetStringLen(revdata) == 0)
                 {

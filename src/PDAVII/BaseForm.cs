@@ -236,8 +236,8 @@ namespace PDAVII
 		/// Six reusable caption/value pairs for the extra-data pages; ShowControlsArray builds them
 		/// and SetPanelData fills them.
 		/// </summary>
-		protected System.Windows.Forms.TextBox[] txtBox = new TextBox[6];
-		protected System.Windows.Forms.Label[] label = new Label[6];
+		protected System.Windows.Forms.TextBox[] txtBox = new TextBox[Define.cConst.pageItemNum];
+		protected System.Windows.Forms.Label[] label = new Label[Define.cConst.pageItemNum];
 
 		/// <summary>
 		/// Starts in slip mode with no record open and the side panels hidden. ShowControlsArray
@@ -994,7 +994,7 @@ namespace PDAVII
 		/// </summary>
 		protected void ShowControlsArray()
 		{
-			for (int i = 0; i < 6; ++i)
+			for (int i = 0; i < Define.cConst.pageItemNum; ++i)
 			{
 				txtBox[i] = new System.Windows.Forms.TextBox();
 				this.panel1.Controls.Add(this.txtBox[i]);
@@ -1027,7 +1027,7 @@ namespace PDAVII
 				this.panel1.Visible = true;
 				this.panel2.Visible = false;
 				this.panel5.Visible = false;
-				for (int i = 0; i < 6; ++i)
+				for (int i = 0; i < Define.cConst.pageItemNum; ++i)
 				{
 					this.txtBox[i].Visible = false;
 					this.label[i].Visible = false;
@@ -1082,13 +1082,13 @@ namespace PDAVII
 			}
 			int amount;
 			// A remainder of 0 means the last page is full, so 12 entries show six on page 2.
-			if (current == pageNum && (Class_Frm.dataLayer.SystemItemNum(type) % 6) > 0)
+			if (current == pageNum && (Class_Frm.dataLayer.SystemItemNum(type) % Define.cConst.pageItemNum) > 0)
 			{
-				amount = Class_Frm.dataLayer.SystemItemNum(type) % 6;
+				amount = Class_Frm.dataLayer.SystemItemNum(type) % Define.cConst.pageItemNum;
 			}
 			else
 			{
-				amount = 6;
+				amount = Define.cConst.pageItemNum;
 			}
 			for (int i = 0; i < amount; ++i)
 			{
@@ -1327,7 +1327,7 @@ namespace PDAVII
 				// on failure.
 				if (searchType == 0)
 				{
-					this.cf = Class_Frm.dataLayer.GetBCRData("0021", itemId, id, isCheck);
+					this.cf = Class_Frm.dataLayer.GetBCRData(Define.cConst.parts, itemId, id, isCheck);
 				}
 				if (searchType == 1)
 				{
@@ -1337,7 +1337,7 @@ namespace PDAVII
 				// Error code 121 from a direct lookup is reported as zero book stock, which blocks
 				// shipping or stocktaking of that item; the message appears only while
 				// Define.Global.connect is true.
-				if (cf != null && cf.errCode != null && cf.errCode.Trim() == "121" && searchType == 0)
+				if (cf != null && cf.errCode != null && cf.errCode.Trim() == Define.cConst.ERR_ZERO_DETAIL && searchType == 0)
 				{
 					this.canPrint = false;
 					if (Define.Global.connect)
@@ -1472,7 +1472,7 @@ namespace PDAVII
 					mainShe = false;
 					if (searchType == 0)
 					{
-						this.cf = Class_Frm.dataLayer.GetBCRData("0021", itemId, id, isCheck);
+						this.cf = Class_Frm.dataLayer.GetBCRData(Define.cConst.parts, itemId, id, isCheck);
 					}
 					// The previous self_no is saved so it can be restored into a rebuilt cf if the
 					// slip match fails.
@@ -1484,7 +1484,7 @@ namespace PDAVII
 					// On either failure the slip number, and for type 4 the reason, are written
 					// back from copies taken before the lookup, and the item box is cleared for a
 					// rescan.
-					if (cf != null && cf.errCode != null && cf.errCode.Trim() == "121" && searchType == 0)
+					if (cf != null && cf.errCode != null && cf.errCode.Trim() == Define.cConst.ERR_ZERO_DETAIL && searchType == 0)
 					{
 						this.canPrint = false;
 						if (Define.Global.connect)
@@ -1553,7 +1553,7 @@ namespace PDAVII
 					// item box so DoComBoItemNo handles the choice.
 					if (HTdevProj.Common.CheckNumberString(this.txt_ItemNo.Text.Trim(), '#', '-'))
 					{
-						Define.cFrame tempframe1 = Class_Frm.dataLayer.GetSearchData("0009", this.txt_ItemNo.Text.Trim());
+						Define.cFrame tempframe1 = Class_Frm.dataLayer.GetSearchData(Define.cConst.PsearchItem, this.txt_ItemNo.Text.Trim());
 						if (tempframe1 == null)
 						{
 							this.txt_ItemNo.Focus();
@@ -2083,13 +2083,13 @@ namespace PDAVII
 							this.panel2.Enabled=false;
 							this.panel3.Enabled=false;
 							Class_Frm.FSelectWare.Show();
-							if (id == "0001")
+							if (id == Define.cConst.Pstock_in)
 							{
-								Class_Frm.FSelectWare.LoadIn("0031", type);
+								Class_Frm.FSelectWare.LoadIn(Define.cConst.Pstock_inB, type);
 							}
 							else
 							{
-								Class_Frm.FSelectWare.LoadIn("0032", type);
+								Class_Frm.FSelectWare.LoadIn(Define.cConst.Pstock_outB, type);
 							}
 						}
 						else
@@ -2240,13 +2240,13 @@ namespace PDAVII
 							this.panel2.Enabled=false;
 							this.panel3.Enabled=false;
 							Class_Frm.FSelectWare.Show();
-							if (id == "0001")
+							if (id == Define.cConst.Pstock_in)
 							{
-								Class_Frm.FSelectWare.LoadIn("0031", temptype);
+								Class_Frm.FSelectWare.LoadIn(Define.cConst.Pstock_inB, temptype);
 							}
 							else
 							{
-								Class_Frm.FSelectWare.LoadIn("0032", temptype);
+								Class_Frm.FSelectWare.LoadIn(Define.cConst.Pstock_outB, temptype);
 							}
 						}
 					}
@@ -2790,11 +2790,11 @@ namespace PDAVII
 			// Both branches use request "0021" and differ only in the warehouse passed.
 			if (!mainShe)
 			{
-				cf = Class_Frm.dataLayer.GetBCRData("0021", itemId, appWare, isCheck);
+				cf = Class_Frm.dataLayer.GetBCRData(Define.cConst.parts, itemId, appWare, isCheck);
 			}
 			else
 			{
-				cf = Class_Frm.dataLayer.GetBCRData("0021", itemId, mainWare, isCheck);
+				cf = Class_Frm.dataLayer.GetBCRData(Define.cConst.parts, itemId, mainWare, isCheck);
 			}
 			// A missing record or a failed SetCaseNum is reported as no spare warehouse (予備倉庫),
 			// and the panel is cleared.
@@ -2840,7 +2840,7 @@ namespace PDAVII
             // normalType.
             if (fulltype == 0)
             {
-                result = "0018";
+                result = Define.cConst.Pcheck_comFil;
                 int tempInt = Class_Frm.dataLayer.GetFullBaseData(result, cf, caseNo, normalType);
                 this.txt_ItemNo.Focus();
                 return tempInt;
@@ -2858,7 +2858,7 @@ namespace PDAVII
 					this.txt_ConNum.SelectAll();
 					return -1;
 				}
-                result = "0019";
+                result = Define.cConst.Pcheck_sptFil;
                 // The difference is taken before Confirm, which writes the case number into his_num.
                 int ConNumTemp = HTdevProj.Common.StringConvInt(cf.his_num) - HTdevProj.Common.StringConvInt(this.txt_ConNum.Text);
                 if (Confirm(result, null, 3,true) > 0)
@@ -4048,7 +4048,7 @@ namespace PDAVII
 			}
 			else
 			{
-				cf = Class_Frm.dataLayer.GetBCRData("0032", this.cmb_Master.SelectedItem.ToString(), "", isCheck);
+				cf = Class_Frm.dataLayer.GetBCRData(Define.cConst.Pstock_outB, this.cmb_Master.SelectedItem.ToString(), "", isCheck);
 			}
 			if (cf == null)
 			{

@@ -40,7 +40,7 @@ namespace PDAVII
             if (hMutex == 0)
 			    return;
             int hogeErr = Define.COREAPI.GetLastError();
-			if(hogeErr == 183)
+			if(hogeErr == Define.cConst.ERROR_ALREADY_EXISTS)
 			{
 				HTdevProj.Common.ErrorMsg("【IT-MATEX II】が起動しました。");
 				//閉じるよと

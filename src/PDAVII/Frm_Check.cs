@@ -134,7 +134,7 @@ namespace PDAVII {
 
 		private void btn_Confirm_Click(object sender, EventArgs e)
 		{
-			if(Confirm("0017",null,(int)processIndex.shipping,false)>0&&!this.urgentConfirm)
+			if(Confirm(cConst.Pcheck_data,null,(int)processIndex.shipping,false)>0&&!this.urgentConfirm)
 			{
 				
 				GetNext(null,(int)processIndex.shipCheck);
@@ -536,7 +536,7 @@ namespace PDAVII {
 					s = Class_Frm.dataLayer.SearchShipArray(this.comboBox1.SelectedItem.ToString(),(int)serchShipArr.name);
 				}
 			}
-			cCheckOrderInfo orderInfo = Class_Frm.dataLayer.SetCheckOrderInfo("0054",s);
+			cCheckOrderInfo orderInfo = Class_Frm.dataLayer.SetCheckOrderInfo(cConst.PMaster_info,s);
 			//出庫先情報が存在していたら、その件数を表示する
 			if(orderInfo != null)
 			{

@@ -242,7 +242,7 @@ namespace PDAVII
 			sumI = 0;
 
 			// Get lot list of sender from DB
-			if (Class_Frm.dataLayer.SetCheckLot("0047", MixWareArray, cf) > 0)
+			if (Class_Frm.dataLayer.SetCheckLot(cConst.PCheckLotDetail, MixWareArray, cf) > 0)
 			{
 				cSaveMixData Data0 = new cSaveMixData();
 
@@ -389,7 +389,7 @@ namespace PDAVII
 				cf.space1 = Convert.ToInt32(sumI).ToString("D6");
 				cf.space2 = MixWareArray.Length.ToString("D2");
 
-				if (Class_Frm.dataLayer.SendHisData(cf, "0017") < 0)
+				if (Class_Frm.dataLayer.SendHisData(cf, cConst.Pcheck_data) < 0)
 				{
 					return;
 				}

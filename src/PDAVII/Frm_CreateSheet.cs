@@ -508,7 +508,7 @@ namespace PDAVII
 				Class_Frm.FSyukko.LoadIn();
 				Class_Frm.FSyukko.DoUrgentPress(2);
 				Class_Frm.FSyukko.txt_OrderNo.Text = strResult;
-				Class_Frm.FSyukko.DoOrderNo("0032",2,"Return");
+				Class_Frm.FSyukko.DoOrderNo(cConst.Pstock_outB,2,"Return");
 				Class_Frm.FSyukko.Show();
 				this.Hide();
 			}

@@ -858,7 +858,7 @@ namespace PDAVII
 					info.self_no=cf.self_no;
 				}
 
-				int num=Class_Frm.dataLayer.SetMixLot("0045",MixWareArray,info);
+				int num=Class_Frm.dataLayer.SetMixLot(cConst.PLotDetail,MixWareArray,info);
 
 				if(num>0)
 				{
@@ -1451,7 +1451,7 @@ namespace PDAVII
 			if(isUrgent==true)
 			{
 				ss.data_div=FreeLocalItem.Length.ToString("D2");
-				b=Class_Frm.dataLayer.SendHisData(ss,"0012");//分割更新、回線２
+				b=Class_Frm.dataLayer.SendHisData(ss,cConst.emPstockin_data);//分割更新、回線２
 			}
 			else
 			{
@@ -1461,7 +1461,7 @@ namespace PDAVII
 				//指示レコード件数
 				cf.space2=FreeLocalItem.Length.ToString("D2");
 				
-				b=Class_Frm.dataLayer.SendHisData(cf,"0011");//分割更新、回線１
+				b=Class_Frm.dataLayer.SendHisData(cf,cConst.Pstockin_data);//分割更新、回線１
 
 			}
 
@@ -1534,7 +1534,7 @@ namespace PDAVII
 			else
 			{
 				Class_Frm.FNyuuko.isWorking=false;
-				Class_Frm.FNyuuko.GetNext("0001",1);
+				Class_Frm.FNyuuko.GetNext(cConst.Pstock_in,1);
 			}
 			#endregion
 

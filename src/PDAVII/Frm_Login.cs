@@ -205,7 +205,7 @@ namespace PDAVII
 		private void CheckLogin()
 		{
             clickTime = 0;
-            if (txtSaGyouMei.Text == "009")
+            if (txtSaGyouMei.Text == cConst.ITMATEXSPEC)
 			{
                 //システム設定へ移行
                 Class_Frm.FSet.Show();
@@ -247,18 +247,18 @@ namespace PDAVII
             Class_Frm.dataLayer.SyncTime();
             if (Global.connect)
             {
-                Class_Frm.dataLayer.GetListData("0050", "1");
-                Class_Frm.dataLayer.GetListData("0050", "2");
-                Class_Frm.dataLayer.GetListData("0050", "3");
-                Class_Frm.dataLayer.GetListData("0050", "4");
-                Class_Frm.dataLayer.GetListData("0050", "5");
-                Class_Frm.dataLayer.GetListData("0050", "6");
+                Class_Frm.dataLayer.GetListData(cConst.Psystem, "1");
+                Class_Frm.dataLayer.GetListData(cConst.Psystem, "2");
+                Class_Frm.dataLayer.GetListData(cConst.Psystem, "3");
+                Class_Frm.dataLayer.GetListData(cConst.Psystem, "4");
+                Class_Frm.dataLayer.GetListData(cConst.Psystem, "5");
+                Class_Frm.dataLayer.GetListData(cConst.Psystem, "6");
 
-                Class_Frm.dataLayer.GetListData("0024", null);
-                Class_Frm.dataLayer.GetListData("0053", null);
-                Class_Frm.dataLayer.GetListData("0022", null);
-                Class_Frm.dataLayer.GetListData("0025", null);
-                Class_Frm.dataLayer.GetListData("0026", null);
+                Class_Frm.dataLayer.GetListData(cConst.Pleave_in, null);
+                Class_Frm.dataLayer.GetListData(cConst.Plabel_name, null);
+                Class_Frm.dataLayer.GetListData(cConst.Preason_in, null);
+                Class_Frm.dataLayer.GetListData(cConst.Punit_in, null);
+                Class_Frm.dataLayer.GetListData(cConst.Pwarehouse_in, null);
             }
         }
 	}

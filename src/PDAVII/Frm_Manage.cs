@@ -610,7 +610,7 @@ namespace PDAVII
 			{
 				if(Common.CheckNumberString(txt_ItemNo.Text.Trim(), '#', '-'))
 				{
-					cFrame f0009 = Class_Frm.dataLayer.GetSearchData("0009", txt_ItemNo.Text.Trim());
+					cFrame f0009 = Class_Frm.dataLayer.GetSearchData(cConst.PsearchItem, txt_ItemNo.Text.Trim());
 					if(f0009 == null)
 					{
 						Common.ErrorMsg("通信エラー！");
@@ -648,8 +648,8 @@ namespace PDAVII
 						szCode = Common.SubString(txt_ItemNo.Text, 10, Common.GetStringLen(txt_ItemNo.Text.Trim()));
 						txt_ItemNo.Text = szCode;
 					}
-					cf = Class_Frm.dataLayer.GetBCRData("0021", txt_ItemNo.Text.Trim(), "21", false);
-					if((cf != null) && (cf.errCode != null) && (cf.errCode.Trim() == "121"))
+					cf = Class_Frm.dataLayer.GetBCRData(cConst.parts, txt_ItemNo.Text.Trim(), "21", false);
+					if((cf != null) && (cf.errCode != null) && (cf.errCode.Trim() == cConst.ERR_ZERO_DETAIL))
 					{						
 						if(Global.connect)
 							Common.ErrorMsg("該当商品の理論在庫数がゼロのため、出庫/棚卸することができません。");
@@ -683,7 +683,7 @@ namespace PDAVII
 					strcf.part_code = cf.self_no;
 					strcf.part_no = cf.part_code;
 					strcf.self_no = cf.Lot1;
-					if(Class_Frm.dataLayer.SetMixLot("0045", MixWareArray, strcf) > 0)
+					if(Class_Frm.dataLayer.SetMixLot(cConst.PLotDetail, MixWareArray, strcf) > 0)
 					{
 						SetComboBoxWareLot(MixWareArray, cmb_Lot);
 					}		
@@ -811,8 +811,8 @@ namespace PDAVII
 
 			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
-				cf = Class_Frm.dataLayer.GetBCRData("0021", comboBox3.SelectedItem.ToString(), "21", false);
-				if((cf != null) && (cf.errCode != null) && (cf.errCode.Trim() == "121"))
+				cf = Class_Frm.dataLayer.GetBCRData(cConst.parts, comboBox3.SelectedItem.ToString(), "21", false);
+				if((cf != null) && (cf.errCode != null) && (cf.errCode.Trim() == cConst.ERR_ZERO_DETAIL))
 				{						
 					if(Global.connect)
 						Common.ErrorMsg("該当商品の理論在庫数がゼロのため、出庫/棚卸することができません。");
@@ -841,7 +841,7 @@ namespace PDAVII
 				strcf.part_code = cf.self_no;
 				strcf.part_no = cf.part_code;
 				strcf.self_no = cf.Lot1;
-				if(Class_Frm.dataLayer.SetMixLot("0045", MixWareArray, strcf) > 0)
+				if(Class_Frm.dataLayer.SetMixLot(cConst.PLotDetail, MixWareArray, strcf) > 0)
 				{
 					SetComboBoxWareLot(MixWareArray, cmb_Lot);
 				}		
@@ -1047,8 +1047,8 @@ namespace PDAVII
 			}
 			szOdNo = szOdNo+"-"+txt_WareSet.Text;
 
-			if((SendHis(1,"0014",szItemNo, txt_Ware.Text, szLot1, iSumH, szSum) > 0) &&
-				(SendHis(0,"0012",szOdNo, txt_WareSet.Text, szLot2, iSumH, szSum) > 0))
+			if((SendHis(1,cConst.emPstockout_data,szItemNo, txt_Ware.Text, szLot1, iSumH, szSum) > 0) &&
+				(SendHis(0,cConst.emPstockin_data,szOdNo, txt_WareSet.Text, szLot2, iSumH, szSum) > 0))
 			{
 				//印刷パラメータ設定
 				double d = Common.StringConvInt(szSum)/Math.Pow(10, (double)Class_Frm.dataLayer.systemParam[2].point);

@@ -521,7 +521,7 @@ namespace PDAVII
 
 			cmb_WareLot.Items.Clear();
 			cmb_Lot.Items.Clear();
-            if (Class_Frm.dataLayer.SetMixLot(@"0045", MixWareArray, strcf) > 0)
+            if (Class_Frm.dataLayer.SetMixLot(cConst.PLotDetail, MixWareArray, strcf) > 0)
 			{
                 SetComboBoxWareLot(MixWareArray, cmb_WareLot, cmb_Lot); 
 				
@@ -971,7 +971,7 @@ namespace PDAVII
 					emp_num = Convert.ToInt32(itemNum * Math.Pow(10, Class_Frm.dataLayer.systemParam[0].point));
 					urgentCf.inst_no = emp_num.ToString("D6");
 					urgentCf.data_div = Common.FormatString(data.lotNo , 16);
-					j = Class_Frm.dataLayer.SendHisData(urgentCf,"0016");
+					j = Class_Frm.dataLayer.SendHisData(urgentCf,cConst.emPinvent_data);
 				}
 			}
 
@@ -1118,14 +1118,14 @@ namespace PDAVII
 				if(type==2)
 				{
 					urgentCf.data_div = FreeLocalItem.Length.ToString("D2");
-					j = Class_Frm.dataLayer.SendHisData(urgentCf,"0014");
+					j = Class_Frm.dataLayer.SendHisData(urgentCf,cConst.emPstockout_data);
 				}
 			}
 			else
 			{
 				cf.space1 = num.ToString("D6");
 				cf.space2 = FreeLocalItem.Length.ToString("D2");
-				j = Class_Frm.dataLayer.SendHisData(cf,"0013");
+				j = Class_Frm.dataLayer.SendHisData(cf,cConst.Pstockout_data);
 			}
 				
 			if(j<0) 
@@ -1199,7 +1199,7 @@ namespace PDAVII
 			}
 			else
 			{
-				tempForm.GetNext("0002",2);
+				tempForm.GetNext(cConst.Pstock_out,2);
 			}
 		}
 
@@ -1550,7 +1550,7 @@ namespace PDAVII
 
 		private void ResetComboBox()
 		{			
-			if(Class_Frm.dataLayer.SetMixLot("0045",MixWareArray,strcf) > 0)
+			if(Class_Frm.dataLayer.SetMixLot(cConst.PLotDetail,MixWareArray,strcf) > 0)
 			{
 				SetComboBoxWareLot(MixWareArray, cmb_WareLot, cmb_Lot);
 			}

@@ -139,12 +139,12 @@ namespace PDAVII
 			int result;
 
 			//入庫1:予約入庫 2:緊急入庫 3:予約入庫検品 4:緊急入庫検品
-			result=Confirm("0011","0012",0,false);
+			result=Confirm(cConst.Pstockin_data,cConst.emPstockin_data,0,false);
 
 			//余約入庫は次ＫＢを行う
 			if(result>0&&!urgentConfirm)
 			{ 
-				GetNext("0001",1);
+				GetNext(cConst.Pstock_in,1);
 			}
 		}
 
@@ -181,7 +181,7 @@ namespace PDAVII
 		//OrderNo(EnterあるいはDownKey)
 		private void txt_OrderNo_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			DoOrderNo("0031",1,e.KeyCode.ToString());
+			DoOrderNo(cConst.Pstock_inB,1,e.KeyCode.ToString());
 		}
 
 		//製品番号(EnterあるいはDownKey)
@@ -294,7 +294,7 @@ namespace PDAVII
 					cs.part_no=cf.part_no;
 					cs.self_no=cf.self_no;
 				}
-				if(Class_Frm.dataLayer.SetMixLot("0045",this.ShelfArray,cs)>0)
+				if(Class_Frm.dataLayer.SetMixLot(cConst.PLotDetail,this.ShelfArray,cs)>0)
 				{
 					this.cmb_Shelf.Visible=true;
 					this.txt_Shelf.Visible=false;

@@ -139,7 +139,7 @@ namespace PDAVII
         /// <param name="e"></param>
         private void txt_OrderNo_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            DoOrderNo("0035", 3, e.KeyCode.ToString());
+            DoOrderNo(cConst.PinventB, 3, e.KeyCode.ToString());
         }
         /// <summary>
         /// 药品代码
@@ -168,10 +168,10 @@ namespace PDAVII
         /// <param name="e"></param>
         private void btn_Confirm_Click(object sender, System.EventArgs e)
         {
-            if (Confirm("0015", "0016", 2, false) > 0)
+            if (Confirm(cConst.Pinvent_data, cConst.emPinvent_data, 2, false) > 0)
             {
                 if (!urgentConfirm)
-                    GetNext("0005", 3);
+                    GetNext(cConst.Pinvent, 3);
                 else
                 {
                     //打包货号选择框显示

@@ -111,7 +111,7 @@ namespace PDAVII
 			// The list fetch runs only when Define.Global.connect is set; without it the forms are
 			// still built.
 			if( Define.Global.connect ) {
-				Class_Frm.dataLayer.GetListData("0027",null );
+				Class_Frm.dataLayer.GetListData(Define.cConst.PIDcheck_in,null );
 			}
 			SetProgressValue(10);
 			Class_Frm.FLogin = new Frm_Login();

@@ -298,7 +298,7 @@ namespace PDAVII
         {
             // Every key press is forwarded by its KeyCode name, not only Return, together with a
             // code string and 2; the helper decides what the key means.
-            this.DoOrderNo("0032", 2, e.KeyCode.ToString());
+            this.DoOrderNo(Define.cConst.Pstock_outB, 2, e.KeyCode.ToString());
         }
 
         //品目が入力された時の処理
@@ -321,12 +321,12 @@ namespace PDAVII
             //検品が成功している場合
             //緊急ではない場合
             //次の棚を送る
-            if (this.Confirm("0013", "0014", 1, false) > 0 && urgentConfirm == false)
+            if (this.Confirm(Define.cConst.Pstockout_data, Define.cConst.emPstockout_data, 1, false) > 0 && urgentConfirm == false)
             {
                 // GetNext runs only when Confirm returns a positive count and the screen is not in
                 // urgent mode. When urgent mode is on, or when Confirm returns zero or less, the
                 // screen stays on the current entry.
-                this.GetNext("0002", 2);
+                this.GetNext(Define.cConst.Pstock_out, 2);
             }
         }
 

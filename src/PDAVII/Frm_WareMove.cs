@@ -482,7 +482,7 @@ namespace PDAVII
 				a.part_code = comboBox3.SelectedItem.ToString();
 				a.part_no = HTdevProj.Common.FormatString("",32);
 				a.self_no = cmb_Ware.SelectedItem.ToString();
-				if(Class_Frm.dataLayer.SetMixLot("0045",MixWareArray,a) > 0)
+				if(Class_Frm.dataLayer.SetMixLot(Define.cConst.PLotDetail,MixWareArray,a) > 0)
 				{
 					comboBox3.Enabled = false;
 					txt_ItemNo.Enabled = false;
@@ -523,7 +523,7 @@ namespace PDAVII
 			{
 				if(HTdevProj.Common.CheckNumberString(txt_ItemNo.Text.Trim(),'#','-'))
 				{
-					Define.cFrame a = Class_Frm.dataLayer.GetSearchData("0009",txt_ItemNo.Text.Trim());
+					Define.cFrame a = Class_Frm.dataLayer.GetSearchData(Define.cConst.PsearchItem,txt_ItemNo.Text.Trim());
 					if(a == null)	
 					{
 						txt_ItemNo.Focus();
@@ -572,7 +572,7 @@ namespace PDAVII
 					a.part_code = txt_ItemNo.Text;
 					a.part_no = HTdevProj.Common.FormatString("",32);
 					a.self_no = cmb_Ware.SelectedItem.ToString();
-					if(Class_Frm.dataLayer.SetMixLot("0045",MixWareArray,a) > 0)
+					if(Class_Frm.dataLayer.SetMixLot(Define.cConst.PLotDetail,MixWareArray,a) > 0)
 					{
 						comboBox3.Enabled = false;
 						txt_ItemNo.Enabled = false;
@@ -906,7 +906,7 @@ namespace PDAVII
 				return;
 			}
 
-			int ret = Class_Frm.dataLayer.SendWareMoveData(a,"0061");
+			int ret = Class_Frm.dataLayer.SendWareMoveData(a,Define.cConst.PWareMove);
 			if(ret < 0)
 			{
 				return;
