@@ -456,9 +456,9 @@ namespace HTdevProj
             }
             else
             {
-                bool getStop = true;
+                bool getMore = true;
 
-                while (getStop)
+                while (getMore)
                 {
                     //packヘッダーのセット
                     SetpackHead(leaveNum.ToString(), "", "", "", "");
@@ -476,7 +476,7 @@ namespace HTdevProj
                             continue;
                         }
                     }
-                    getStop = false;
+                    getMore = false;
                 }
             }
         }
@@ -1151,14 +1151,14 @@ namespace HTdevProj
         /// <summary>
         /// コードで作業者情報を検索する
         /// </summary>
-        public String SearchWorkerName(int index, string passoword)
+        public String SearchWorkerName(int index, string password)
         {
             if (IDArray.Length == 0 || IDArray.Length <= index)
                 return null;
 
             cUser uStruct = (cUser)IDArray.getItem(index);
 
-            if (uStruct.password.Trim() == passoword)
+            if (uStruct.password.Trim() == password)
             {
                 Global.priority = uStruct.priority;
                 return uStruct.userName;

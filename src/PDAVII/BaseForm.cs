@@ -1272,7 +1272,7 @@ namespace PDAVII
 		/// </summary>
 		protected void DoComBoItemNo(string id, int type, string keyCode)
 		{
-            string myItemNo = "";
+            string savedSelfNo = "";
 			// F5 needs no pending label; rePrint is called whatever canPrint holds.
 			if (keyCode == "F5")
 			{
@@ -1331,7 +1331,7 @@ namespace PDAVII
 				}
 				if (searchType == 1)
 				{
-					myItemNo = cf.self_no;
+					savedSelfNo = cf.self_no;
 					cf = Class_Frm.dataLayer.GetPDAOrderData(temptype - 1, itemId, this.txt_OrderNo.Text.Trim(), reasonNo, cf.self_no, isCheck);
 				}
 				// Error code 121 from a direct lookup is reported as zero book stock, which blocks
@@ -1357,7 +1357,7 @@ namespace PDAVII
 						{
 							cf = new Define.cStruct();
 						}
-						cf.self_no = myItemNo;
+						cf.self_no = savedSelfNo;
 					}
 					this.canPrint = false;
 					if (Define.Global.connect)
@@ -1400,7 +1400,7 @@ namespace PDAVII
 		/// </summary>
 		protected void DoItemNo(string id, int type, string keyCode)
 		{
-            string temp = "";
+            string savedSelfNo = "";
 			if (keyCode == "F4")
 			{
 				if (this.canPrint)
@@ -1478,7 +1478,7 @@ namespace PDAVII
 					// slip match fails.
 					if (searchType == 1)
 					{
-						temp = cf.self_no;
+						savedSelfNo = cf.self_no;
 						cf = Class_Frm.dataLayer.GetPDAOrderData(temptype - 1, itemId, this.txt_OrderNo.Text.Trim(), reasonNo, cf.self_no, isCheck);
 					}
 					// On either failure the slip number, and for type 4 the reason, are written
@@ -1508,7 +1508,7 @@ namespace PDAVII
 							{
 								cf = new Define.cStruct();
 							}
-							cf.self_no = temp;
+							cf.self_no = savedSelfNo;
 						}
 						this.canPrint = false;
 						if (Define.Global.connect)
@@ -2835,13 +2835,13 @@ namespace PDAVII
         /// </summary>
         protected int DoFullCasePress(int fulltype, string normalType)
 		{
-            string result;
+            string idCode;
             // The whole-case path skips every field check; GetFullBaseData gets cf, caseNo and
             // normalType.
             if (fulltype == 0)
             {
-                result = Define.cConst.Pcheck_comFil;
-                int tempInt = Class_Frm.dataLayer.GetFullBaseData(result, cf, caseNo, normalType);
+                idCode = Define.cConst.Pcheck_comFil;
+                int tempInt = Class_Frm.dataLayer.GetFullBaseData(idCode, cf, caseNo, normalType);
                 this.txt_ItemNo.Focus();
                 return tempInt;
             }
@@ -2858,10 +2858,10 @@ namespace PDAVII
 					this.txt_ConNum.SelectAll();
 					return -1;
 				}
-                result = Define.cConst.Pcheck_sptFil;
+                idCode = Define.cConst.Pcheck_sptFil;
                 // The difference is taken before Confirm, which writes the case number into his_num.
                 int ConNumTemp = HTdevProj.Common.StringConvInt(cf.his_num) - HTdevProj.Common.StringConvInt(this.txt_ConNum.Text);
-                if (Confirm(result, null, 3,true) > 0)
+                if (Confirm(idCode, null, 3,true) > 0)
 				{
                     // "D8" keeps the 8-digit width of the his_num field.
                     cf.his_num = ConNumTemp.ToString("D8");
@@ -3021,7 +3021,7 @@ namespace PDAVII
 				}
 			}
 
-			int inputNum = 0;
+			int sendResult = 0;
 			Define.cStruct tempStruct;
 			double tempDouble;
 			
@@ -3106,16 +3106,16 @@ namespace PDAVII
 				// and 111 come with messages that the shelf is not free or does not exist.
 				if (diatype != 2)
 				{
-					inputNum = 0;
+					sendResult = 0;
 					if (!isCheck)
 					{
-						inputNum = Class_Frm.dataLayer.SendOrderData(tempStruct, temptype, urgentConfirm);
+						sendResult = Class_Frm.dataLayer.SendOrderData(tempStruct, temptype, urgentConfirm);
 					}
-					if (inputNum < 0)
+					if (sendResult < 0)
 					{
 						return -1;
 					}
-					else if (inputNum == 112)
+					else if (sendResult == 112)
 					{
 						HTdevProj.Common.ErrorMsg("指定の棚番が空いてません！");
 						if (this.txt_Shelf.Visible)
@@ -3129,7 +3129,7 @@ namespace PDAVII
 						}
 						return -1;
 					}
-					else if (inputNum == 111)
+					else if (sendResult == 111)
 					{
 						HTdevProj.Common.ErrorMsg("指定の棚番がありません！");
 						if (this.txt_Shelf.Visible)
@@ -3153,13 +3153,13 @@ namespace PDAVII
 				}
 				// A negative history result marks the terminal as offline, so later errors skip
 				// their messages.
-				inputNum = Class_Frm.dataLayer.SendHisData(tempStruct, urgenttype);
-				if (inputNum < 0)
+				sendResult = Class_Frm.dataLayer.SendHisData(tempStruct, urgenttype);
+				if (sendResult < 0)
 				{
 					Define.Global.connect = false;
 					return -1;
 				}
-				else if (inputNum == 112)
+				else if (sendResult == 112)
 				{
 					HTdevProj.Common.ErrorMsg("指定の棚番が空いてません！");
 					if (this.txt_Shelf.Visible)
@@ -3173,7 +3173,7 @@ namespace PDAVII
 					}
 					return -1;
 				}
-				else if (inputNum == 111)
+				else if (sendResult == 111)
 				{
 					HTdevProj.Common.ErrorMsg("指定の棚番がありません！");
 					if (this.txt_Shelf.Visible)
@@ -3299,16 +3299,16 @@ namespace PDAVII
 			// handling shelf codes 112 and 111 as above, then cut space2 to the count.
 			if (temptype != 2)
 			{
-				inputNum = 0;
+				sendResult = 0;
 				if (!isCheck)
 				{
-					inputNum = Class_Frm.dataLayer.SendOrderData(cf, temptype, urgentConfirm);
+					sendResult = Class_Frm.dataLayer.SendOrderData(cf, temptype, urgentConfirm);
 				}
-				if (inputNum < 0)
+				if (sendResult < 0)
 				{
 					return -1;
 				}
-				else if (inputNum == 112)
+				else if (sendResult == 112)
 				{
 					HTdevProj.Common.ErrorMsg("指定の棚番が空いてません！");
 					if (this.txt_Shelf.Visible)
@@ -3322,7 +3322,7 @@ namespace PDAVII
 					}
 					return -1;
 				}
-				else if (inputNum == 111)
+				else if (sendResult == 111)
 				{
 					HTdevProj.Common.ErrorMsg("指定の棚番がありません！");
 					if (this.txt_Shelf.Visible)
@@ -3854,18 +3854,18 @@ namespace PDAVII
 			itemId = this.txt_ItemNo.Text.Trim();
 			mainShe = false;
 			reasonNo = Class_Frm.dataLayer.GetReasonNo(this.comboBox1.SelectedIndex, type);
-			int tempType = temptype;
+			int stopType = temptype;
 			// Inspection reports its stops as types 5 and 6, as GetStop does.
 			if ((temptype == 1) && isCheck)
 			{
-				tempType = 5;
+				stopType = 5;
 			}
 			if ((temptype == 2) && isCheck)
 			{
-				tempType = 6;
+				stopType = 6;
 			}
 			// The neighbour is fetched only when the stop report succeeded.
-			i = Class_Frm.dataLayer.SendStop(tempType.ToString(), cf, urgentConfirm);
+			i = Class_Frm.dataLayer.SendStop(stopType.ToString(), cf, urgentConfirm);
 			if (i > 0)
 			{
 				cf = Class_Frm.dataLayer.GetViewData(tempOrderNo, itemId, temptype, this.lbl_indexNo.Text.Trim(), position, cf.self_no, isCheck);

@@ -8,7 +8,7 @@ namespace PDAVII {
 	/// <summary>BaseForm / DataLinkLayer の処理番号</summary>
 	public enum processIndex { shipPicking = 2, shipping = 3, shipCheck = 4 }
 	/// <summary>SearchShipArray の検索種別</summary>
-	public enum serchShipArr { name = 1, code = 2 }
+	public enum searchShipArr { name = 1, code = 2 }
 
 	/// <summary>
 	/// Frm_Check の概要の説明です。
@@ -214,14 +214,14 @@ namespace PDAVII {
 		private void btn_Urgent_Click(object sender, EventArgs e)
 		{
 			int i;
-			int k = 0;
-			i = DoFullCasePress(k,"0");
+			int fullType = 0;
+			i = DoFullCasePress(fullType,"0");
 			if(i>0)
 			{
 				int caseInt = Common.StringConvInt(this.caseNo)+1;
 				this.caseNo = caseInt.ToString();
 				Class_Frm.xmlSetting.SetAttribute("CASENUM", "ORDER"+reasonNo.ToString().Trim(), caseNo);
-				if(k==0)
+				if(fullType==0)
 				{
 					this.btn_Urgent.Enabled = false;
 				}
@@ -312,7 +312,7 @@ namespace PDAVII {
 				}
 				if(e.KeyCode.ToString()==Keys.Return.ToString())
 				{
-					if(Class_Frm.dataLayer.SearchShipArray(this.txt_Reason.Text,(int)serchShipArr.code)==null)
+					if(Class_Frm.dataLayer.SearchShipArray(this.txt_Reason.Text,(int)searchShipArr.code)==null)
 					{
 						Common.ErrorMsg("指定した出庫先コードが存在していません！正しいコードを入力してください。");
 						this.txt_Reason.Focus();
@@ -533,7 +533,7 @@ namespace PDAVII {
 				}
 				else
 				{
-					s = Class_Frm.dataLayer.SearchShipArray(this.comboBox1.SelectedItem.ToString(),(int)serchShipArr.name);
+					s = Class_Frm.dataLayer.SearchShipArray(this.comboBox1.SelectedItem.ToString(),(int)searchShipArr.name);
 				}
 			}
 			cCheckOrderInfo orderInfo = Class_Frm.dataLayer.SetCheckOrderInfo(cConst.PMaster_info,s);

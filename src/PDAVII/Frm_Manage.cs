@@ -564,8 +564,8 @@ namespace PDAVII
 					}
 					
 					//入数
-					double iConNum = (double)(Common.StringConvInt(OrderData.numInCase.Trim())) / Math.Pow(10, (double)Class_Frm.dataLayer.systemParam[0].point);
-					txt_caseNo.Text = iConNum.ToString("F"+Class_Frm.dataLayer.systemParam[0].point);
+					double dNumInCase = (double)(Common.StringConvInt(OrderData.numInCase.Trim())) / Math.Pow(10, (double)Class_Frm.dataLayer.systemParam[0].point);
+					txt_caseNo.Text = dNumInCase.ToString("F"+Class_Frm.dataLayer.systemParam[0].point);
 		
 					double dSum = lotDetail.itemNum / Math.Pow(10, (double)Class_Frm.dataLayer.systemParam[0].point);
 					txt_sum.Text = dSum.ToString("F"+Class_Frm.dataLayer.systemParam[0].point);
@@ -917,8 +917,8 @@ namespace PDAVII
 				}
 			}
 
-			double iConNum = (double)(Common.StringConvInt(OrderData.numInCase.Trim())) / Math.Pow(10, (double)Class_Frm.dataLayer.systemParam[0].point);
-			txt_caseNo.Text = iConNum.ToString("F"+Class_Frm.dataLayer.systemParam[0].point);
+			double dNumInCase = (double)(Common.StringConvInt(OrderData.numInCase.Trim())) / Math.Pow(10, (double)Class_Frm.dataLayer.systemParam[0].point);
+			txt_caseNo.Text = dNumInCase.ToString("F"+Class_Frm.dataLayer.systemParam[0].point);
 
 			double dSum = lotDetail.itemNum / Math.Pow(10, (double)Class_Frm.dataLayer.systemParam[0].point);
 			txt_sum.Text = dSum.ToString("F"+Class_Frm.dataLayer.systemParam[0].point);

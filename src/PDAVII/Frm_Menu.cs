@@ -210,7 +210,7 @@ namespace PDAVII
 
 		public void LoadIn()
 		{
-			this.ShowFunctonButton();
+			this.ShowFunctionButton();
 		}
 
 		private Button btn_1;
@@ -414,7 +414,7 @@ namespace PDAVII
 		/// <summary>
 		/// 機能ボタンを表示
 		/// </summary>
-		private void ShowFunctonButton()
+		private void ShowFunctionButton()
 		{
 			//全部隠す
 			for (int i = 0; i < 9; i++)

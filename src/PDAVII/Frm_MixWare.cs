@@ -53,7 +53,7 @@ namespace PDAVII
 		protected System.Windows.Forms.Label label7;
 		private System.Windows.Forms.Label lbl_LotNo;			
 		private System.Windows.Forms.Button btn_Delete;
-		private BaseForm tempForm;
+		private BaseForm callerForm;
         protected System.Windows.Forms.Label txt_caseNo;
         protected System.Windows.Forms.Label txt_InWare;
         protected System.Windows.Forms.TextBox txt_period;
@@ -67,7 +67,7 @@ namespace PDAVII
 			MixWareArray = new ObjArray();
 			FreeLocalItem = new ObjArray();
 			LotDetailArray = new ObjArray();
-			tempForm = new BaseForm();
+			callerForm = new BaseForm();
 			strcf = new cStruct();
             orderSum = 0;
 		}
@@ -425,9 +425,9 @@ namespace PDAVII
 
 
 
-		internal void SetDefaultNumber(int type,bool isUrgent, cStruct cf, BaseForm subForm)
+		internal void SetDefaultNumber(int type,bool isUrgent, cStruct cf, BaseForm caller)
 		{			
-			tempForm = subForm;
+			callerForm = caller;
 			this.cf = cf;
 			this.type = type ;			
 			this.isUrgent = isUrgent;
@@ -467,11 +467,11 @@ namespace PDAVII
 
 			if(isUrgent)
 			{
-                string unitScale = Common.SubString(cf.data_no, 4, 4);
-                string unitCase = Common.SubString(cf.data_no, 8, 4);
+                string caseUnit = Common.SubString(cf.data_no, 4, 4);
+                string baraUnit = Common.SubString(cf.data_no, 8, 4);
 
-                label36.Text = Class_Frm.dataLayer.GetUnitName(unitScale);
-                label35.Text = Class_Frm.dataLayer.GetUnitName(unitCase);
+                label36.Text = Class_Frm.dataLayer.GetUnitName(caseUnit);
+                label35.Text = Class_Frm.dataLayer.GetUnitName(baraUnit);
 
 				if(type==2)
 				{
@@ -492,10 +492,10 @@ namespace PDAVII
 			//受注番号方式の場合
 			else
 			{
-                string unitWeight = Common.SubString(cf.unit_weight, 0, 4);
-                string unitPartRs = Common.SubString(cf.unit_weight, 4, 4);
-				label36.Text = Class_Frm.dataLayer.GetUnitName(unitWeight);
-				label35.Text = Class_Frm.dataLayer.GetUnitName(unitPartRs);
+                string caseUnit = Common.SubString(cf.unit_weight, 0, 4);
+                string baraUnit = Common.SubString(cf.unit_weight, 4, 4);
+				label36.Text = Class_Frm.dataLayer.GetUnitName(caseUnit);
+				label35.Text = Class_Frm.dataLayer.GetUnitName(baraUnit);
 
 				pnl_Free.BackColor =  Color.FromArgb(128,255,255);
 				orderSum=Common.StringConvDbl(cf.scale_no.Trim())/Math.Pow(10,Class_Frm.dataLayer.systemParam[2*(type-1)].point);
@@ -507,7 +507,7 @@ namespace PDAVII
             txt_period.Text = "";
 			txt_ConNum.Text = "";
 			txt_Case.Text = "";
-            Class_Frm.dataLayer.SetCaseNum(tempForm.txt_Ware.Text, this.type, txt_Case, txt_ConNum);
+            Class_Frm.dataLayer.SetCaseNum(callerForm.txt_Ware.Text, this.type, txt_Case, txt_ConNum);
 			
 			caseNum = Common.StringConvDbl(cf.part_rs.Trim())/Math.Pow(10,Class_Frm.dataLayer.systemParam[2*(type-1)].point);
 			txt_caseNo.Text = caseNum.ToString(("F" + Class_Frm.dataLayer.systemParam[2*(type-1)].point.ToString()));
@@ -565,11 +565,11 @@ namespace PDAVII
 				
 			if(e.KeyCode.ToString() == "F4")
 			{
-				if(tempForm.canPrint)
+				if(callerForm.canPrint)
 				{
-					Class_Frm.dataLayer.SendPrintFile(tempForm.printContent,false,false);
+					Class_Frm.dataLayer.SendPrintFile(callerForm.printContent,false,false);
 				}
-				tempForm.canPrint = false;
+				callerForm.canPrint = false;
 				cmb_Lot.Focus();
 				return;
 			}
@@ -626,11 +626,11 @@ namespace PDAVII
 				
 			if(e.KeyCode.ToString() == "F4")
 			{
-				if(tempForm.canPrint)
+				if(callerForm.canPrint)
 				{
-					Class_Frm.dataLayer.SendPrintFile(tempForm.printContent,false,false);
+					Class_Frm.dataLayer.SendPrintFile(callerForm.printContent,false,false);
 				}
-				tempForm.canPrint = false;
+				callerForm.canPrint = false;
 				cmb_WareLot.Focus();
 				return;
 			}
@@ -688,11 +688,11 @@ namespace PDAVII
                 
 			if(e.KeyCode.ToString() == "F4")
 			{
-				if(tempForm.canPrint)
+				if(callerForm.canPrint)
 				{
-					Class_Frm.dataLayer.SendPrintFile(tempForm.printContent,false,false);
+					Class_Frm.dataLayer.SendPrintFile(callerForm.printContent,false,false);
 				}
-				tempForm.canPrint = false;
+				callerForm.canPrint = false;
 				txt_ConNum.SelectAll();
 				txt_ConNum.Focus();
 				return;
@@ -748,11 +748,11 @@ namespace PDAVII
 				
 			if(e.KeyCode.ToString() == "F4")
 			{
-				if(tempForm.canPrint)
+				if(callerForm.canPrint)
 				{
-					Class_Frm.dataLayer.SendPrintFile(tempForm.printContent,false,false);
+					Class_Frm.dataLayer.SendPrintFile(callerForm.printContent,false,false);
 				}
-				tempForm.canPrint = false;
+				callerForm.canPrint = false;
 				txt_Case.SelectAll();
 				txt_Case.Focus();
 				return;
@@ -794,17 +794,17 @@ namespace PDAVII
 		
 		private void btn_Cancel_Click(object sender, System.EventArgs e)
 		{
-		    tempForm.Show();
-            tempForm.panel1.Enabled = true;
-            tempForm.panel2.Enabled = true;
-            tempForm.panel3.Enabled = true;
+		    callerForm.Show();
+            callerForm.panel1.Enabled = true;
+            callerForm.panel2.Enabled = true;
+            callerForm.panel3.Enabled = true;
 			Hide();
-			tempForm.GetStop(type.ToString());
+			callerForm.GetStop(type.ToString());
 		}
 
 		private void btn_Next_Click(object sender, System.EventArgs e)
 		{
-			double orderOneBox=0;
+			double oldNum=0;
 			double sum = Common.StringConvDbl(lbl_Sum.Text);
 			cSaveMixData data = new cSaveMixData();
             if (cmb_WareLot.Visible && !cmb_WareLot.Enabled)
@@ -832,7 +832,7 @@ namespace PDAVII
 			if (txt_WareLot.Visible)
 			{
 				data = (cSaveMixData)FreeLocalItem.getItem(ShowNo);
-				orderOneBox = data.itemNum;
+				oldNum = data.itemNum;
 			}
 			else
 			{
@@ -870,7 +870,7 @@ namespace PDAVII
 				}
 				return;
 			}
-			sum = sum + itemNum - orderOneBox ;	
+			sum = sum + itemNum - oldNum ;	
 
 			int j=0;
 
@@ -1135,7 +1135,7 @@ namespace PDAVII
 
 			}
 			//印刷データ作成			
-			tempForm.printContent.clearAll();
+			callerForm.printContent.clearAll();
 			for(int i=0;i<FreeLocalItem.Length;i++)
 			{
 				cPrintParam pcf =new cPrintParam() ;
@@ -1173,18 +1173,18 @@ namespace PDAVII
 					pcf.cf = cf;
 				}
 				
-				tempForm.printContent.addItem(pcf);
+				callerForm.printContent.addItem(pcf);
 			}
             if (type == 2 && Class_Frm.dataLayer.systemParam[(type - 1) * 2].isPrint == "0")
             {
-                tempForm.canPrint = true;
+                callerForm.canPrint = true;
             }
 
-			Class_Frm.dataLayer.SendPrintFile(tempForm.printContent,true,false);
-			tempForm.panel1.Enabled = true;
-			tempForm.panel2.Enabled = true;
-			tempForm.panel3.Enabled = true;
-			tempForm.Show();
+			Class_Frm.dataLayer.SendPrintFile(callerForm.printContent,true,false);
+			callerForm.panel1.Enabled = true;
+			callerForm.panel2.Enabled = true;
+			callerForm.panel3.Enabled = true;
+			callerForm.Show();
 			Hide();	
 
 			//緊急の場合は確定ボタンをもどす、通常の場合は次へのメニューに進む
@@ -1195,11 +1195,11 @@ namespace PDAVII
 				{
 					t = 1;
 				}
-				tempForm.SetUrgentConfirm(t-1,this.type-1);
+				callerForm.SetUrgentConfirm(t-1,this.type-1);
 			}
 			else
 			{
-				tempForm.GetNext(cConst.Pstock_out,2);
+				callerForm.GetNext(cConst.Pstock_out,2);
 			}
 		}
 
@@ -1402,14 +1402,14 @@ namespace PDAVII
 
 		private void btn_Delete_Click(object sender, System.EventArgs e)
 		{
-			double item1Sum=0;
+			double oldNum=0;
 			double sum = Common.StringConvDbl(lbl_Sum.Text);
 			cSaveMixData data = new cSaveMixData();
 
 			data = (cSaveMixData)FreeLocalItem.getItem(ShowNo);
-			item1Sum = data.itemNum;
+			oldNum = data.itemNum;
 
-			sum = sum - item1Sum;
+			sum = sum - oldNum;
 
 			int j,k,l;
 			//緊急出庫の場合
@@ -1490,7 +1490,7 @@ namespace PDAVII
 			double  xx;
 			if(type == 2 && !isUrgent)
 			{
-				xx = Common.StringConvDbl(lbl_SigSum.Text) + item1Sum  ;
+				xx = Common.StringConvDbl(lbl_SigSum.Text) + oldNum  ;
 				lbl_SigSum.Text = xx.ToString(("F"+Class_Frm.dataLayer.systemParam[2*(type-1)].point.ToString()));
 			}
 

@@ -239,14 +239,14 @@ namespace PDAVII
                 }
                 if (i < lotArray.Length)
                 {
-                    double llDemAllScale;
-                    llDemAllScale = Common.StringConvDbl(str) / Math.Pow(10, Class_Frm.dataLayer.systemParam[4].point);
-                    this.txt_sum.Text = llDemAllScale.ToString("F" + Class_Frm.dataLayer.systemParam[4].point.ToString());
+                    double lotSum;
+                    lotSum = Common.StringConvDbl(str) / Math.Pow(10, Class_Frm.dataLayer.systemParam[4].point);
+                    this.txt_sum.Text = lotSum.ToString("F" + Class_Frm.dataLayer.systemParam[4].point.ToString());
                 }
                 else
                 {
-                    int llDemAllScale = 0;
-                    this.txt_sum.Text = llDemAllScale.ToString("F" + Class_Frm.dataLayer.systemParam[4].point.ToString());
+                    int lotSum = 0;
+                    this.txt_sum.Text = lotSum.ToString("F" + Class_Frm.dataLayer.systemParam[4].point.ToString());
                 }
             }
             else
@@ -295,14 +295,14 @@ namespace PDAVII
                     this.comboBox2.Enabled = true;
                     if (Class_Frm.dataLayer.systemParam[4].lotNo == "1")
                     {
-                        double llDemAllScale;
+                        double lotSum;
                         cMasterData mData = (cMasterData)lotArray.getItem(this.comboBox2.SelectedIndex);
                         string lotDetailValStr = mData.name;
                         if (lotDetailValStr == "")
-                            llDemAllScale = 0;
+                            lotSum = 0;
                         else
-                            llDemAllScale = Common.StringConvDbl(lotDetailValStr) / Math.Pow(10, Class_Frm.dataLayer.systemParam[4].point);
-                        this.txt_sum.Text = llDemAllScale.ToString("F" + Class_Frm.dataLayer.systemParam[4].point.ToString());
+                            lotSum = Common.StringConvDbl(lotDetailValStr) / Math.Pow(10, Class_Frm.dataLayer.systemParam[4].point);
+                        this.txt_sum.Text = lotSum.ToString("F" + Class_Frm.dataLayer.systemParam[4].point.ToString());
                     }
                 }
             }

@@ -187,7 +187,7 @@ namespace PDAVII {
 
 		private void InsertListBox(System.Windows.Forms.ListBox wareListBox ) {
 
-			int iSumWareCount,iFixWareCount,iAmmoutWareCount;
+			int iSumWareCount,iFixWareCount,iRemainWareCount;
 
 			Define.cWareHouse temp = new Define.cWareHouse();
 			string sSelList;
@@ -202,10 +202,10 @@ namespace PDAVII {
 				// give a row showing 7 remaining, while 12 and 12 are skipped.
 				if( iSumWareCount != iFixWareCount ){ //指示件数と確定済みが同じでなかったら
 
-					iAmmoutWareCount = iSumWareCount - iFixWareCount; //残余数
+					iRemainWareCount = iSumWareCount - iFixWareCount; //残余数
 
 					wareArrList.addItem((object)i);
-					sSelList = Common.FormatString(temp.code.Trim(),4) + Common.FormatNumber(iSumWareCount.ToString(),7) + Common.FormatNumber(iFixWareCount.ToString(),8) + Common.FormatNumber(iAmmoutWareCount.ToString(),6);
+					sSelList = Common.FormatString(temp.code.Trim(),4) + Common.FormatNumber(iSumWareCount.ToString(),7) + Common.FormatNumber(iFixWareCount.ToString(),8) + Common.FormatNumber(iRemainWareCount.ToString(),6);
 					wareListBox.Items.Add( sSelList );
 				}
 			}

@@ -750,15 +750,15 @@ namespace PDAVII
 
         private void txt_Check_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            bool delFlag = false;
-            // delFlag is true only when checkPro is exactly "2"; any other value, including an
+            bool needCheckLot = false;
+            // needCheckLot is true only when checkPro is exactly "2"; any other value, including an
             // empty one, leaves it false.
-            if (Class_Frm.dataLayer.systemParam[2].checkPro == "2") { delFlag = true; }
+            if (Class_Frm.dataLayer.systemParam[2].checkPro == "2") { needCheckLot = true; }
 
             // Checks the scan in txt_Check against txt_ItemNo with the last flag false. The lot
-            // check below compares txt_LotCheck with txt_Lot, with delFlag fixed at false and the
+            // check below compares txt_LotCheck with txt_Lot, with needCheckLot fixed at false and the
             // last flag true.
-            this.CheckBarcode(e.KeyCode.ToString(), this.txt_Check, this.txt_ItemNo, delFlag, false);
+            this.CheckBarcode(e.KeyCode.ToString(), this.txt_Check, this.txt_ItemNo, needCheckLot, false);
         }
 
         private void txt_LotCheck_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)

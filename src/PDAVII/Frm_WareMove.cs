@@ -478,11 +478,11 @@ namespace PDAVII
 		{
 			if(e.KeyCode.ToString() == Keys.Return.ToString())
 			{
-				Define.cStruct a = new Define.cStruct();
-				a.part_code = comboBox3.SelectedItem.ToString();
-				a.part_no = HTdevProj.Common.FormatString("",32);
-				a.self_no = cmb_Ware.SelectedItem.ToString();
-				if(Class_Frm.dataLayer.SetMixLot(Define.cConst.PLotDetail,MixWareArray,a) > 0)
+				Define.cStruct lotQuery = new Define.cStruct();
+				lotQuery.part_code = comboBox3.SelectedItem.ToString();
+				lotQuery.part_no = HTdevProj.Common.FormatString("",32);
+				lotQuery.self_no = cmb_Ware.SelectedItem.ToString();
+				if(Class_Frm.dataLayer.SetMixLot(Define.cConst.PLotDetail,MixWareArray,lotQuery) > 0)
 				{
 					comboBox3.Enabled = false;
 					txt_ItemNo.Enabled = false;
@@ -523,8 +523,8 @@ namespace PDAVII
 			{
 				if(HTdevProj.Common.CheckNumberString(txt_ItemNo.Text.Trim(),'#','-'))
 				{
-					Define.cFrame a = Class_Frm.dataLayer.GetSearchData(Define.cConst.PsearchItem,txt_ItemNo.Text.Trim());
-					if(a == null)	
+					Define.cFrame searchFrame = Class_Frm.dataLayer.GetSearchData(Define.cConst.PsearchItem,txt_ItemNo.Text.Trim());
+					if(searchFrame == null)	
 					{
 						txt_ItemNo.Focus();
 						txt_ItemNo.SelectAll();
@@ -532,7 +532,7 @@ namespace PDAVII
 					}
 					else
 					{
-						if(Class_Frm.dataLayer.CheckItemNumber(a,comboBox3) == false)
+						if(Class_Frm.dataLayer.CheckItemNumber(searchFrame,comboBox3) == false)
 						{
 							txt_ItemNo.Focus();
 							txt_ItemNo.SelectAll();
@@ -568,11 +568,11 @@ namespace PDAVII
 						txt_ItemNo.Text = temp;
 					}
 
-					Define.cStruct a = new Define.cStruct();
-					a.part_code = txt_ItemNo.Text;
-					a.part_no = HTdevProj.Common.FormatString("",32);
-					a.self_no = cmb_Ware.SelectedItem.ToString();
-					if(Class_Frm.dataLayer.SetMixLot(Define.cConst.PLotDetail,MixWareArray,a) > 0)
+					Define.cStruct lotQuery = new Define.cStruct();
+					lotQuery.part_code = txt_ItemNo.Text;
+					lotQuery.part_no = HTdevProj.Common.FormatString("",32);
+					lotQuery.self_no = cmb_Ware.SelectedItem.ToString();
+					if(Class_Frm.dataLayer.SetMixLot(Define.cConst.PLotDetail,MixWareArray,lotQuery) > 0)
 					{
 						comboBox3.Enabled = false;
 						txt_ItemNo.Enabled = false;
@@ -603,13 +603,13 @@ namespace PDAVII
 		{
 			if(cmb_Shelf.SelectedIndex >= 0)
 			{
-				Define.cMixLotData a = new Define.cMixLotData();
-				a = (Define.cMixLotData)MixWareArray.getItem(cmb_Shelf.SelectedIndex);
+				Define.cMixLotData mixLot = new Define.cMixLotData();
+				mixLot = (Define.cMixLotData)MixWareArray.getItem(cmb_Shelf.SelectedIndex);
 				txt_ShelfSet.Text = cmb_Shelf.SelectedItem.ToString().Trim();			
-				txt_ItemName.Text = a.itemName.Trim();
-				double number = HTdevProj.Common.StringConvInt(a.numInCase.Trim()) / (double)Math.Pow(10,(double)Class_Frm.dataLayer.systemParam[0].point);
+				txt_ItemName.Text = mixLot.itemName.Trim();
+				double number = HTdevProj.Common.StringConvInt(mixLot.numInCase.Trim()) / (double)Math.Pow(10,(double)Class_Frm.dataLayer.systemParam[0].point);
 				txt_caseNo.Text = number.ToString("F"+Class_Frm.dataLayer.systemParam[0].point.ToString());
-				if(HTdevProj.Common.StringConvInt(a.numInCase.Trim()) == 0)
+				if(HTdevProj.Common.StringConvInt(mixLot.numInCase.Trim()) == 0)
 				{
 					txt_Case.Enabled = false;
 					txt_ConNum.Enabled = true;
@@ -619,7 +619,7 @@ namespace PDAVII
 					txt_Case.Enabled = true;
 					txt_ConNum.Enabled = true;
 				}
-				LotDetailArray = a.LotArray;
+				LotDetailArray = mixLot.LotArray;
 				cmb_Lot.Items.Clear();
 				for(int i = 0; i < LotDetailArray.Length; i++)
 				{
@@ -876,37 +876,37 @@ namespace PDAVII
 				txt_ShelfSet.SelectAll();
 				return;
 			}
-			Define.cStruct a = new Define.cStruct();
+			Define.cStruct moveData = new Define.cStruct();
 			if(txt_ItemNo.Visible)
 			{
-				a.part_code = txt_ItemNo.Text;
+				moveData.part_code = txt_ItemNo.Text;
 			}
 			else
 			{
-				a.part_code = comboBox3.SelectedItem.ToString();
+				moveData.part_code = comboBox3.SelectedItem.ToString();
 			}
-			a.part_no = HTdevProj.Common.FormatString("",32);
-			a.part_name_div = cmb_Ware.SelectedItem.ToString();
-			a.part_name = cmb_Shelf.SelectedItem.ToString();
-			a.Lot1 = cmb_WareSet.SelectedItem.ToString();
-			a.Lot2 = txt_ShelfSet.Text;
-			a.unit_weight = cmb_Lot.SelectedItem.ToString();
-			a.period = txt_Period.Text;
+			moveData.part_no = HTdevProj.Common.FormatString("",32);
+			moveData.part_name_div = cmb_Ware.SelectedItem.ToString();
+			moveData.part_name = cmb_Shelf.SelectedItem.ToString();
+			moveData.Lot1 = cmb_WareSet.SelectedItem.ToString();
+			moveData.Lot2 = txt_ShelfSet.Text;
+			moveData.unit_weight = cmb_Lot.SelectedItem.ToString();
+			moveData.period = txt_Period.Text;
 			if(move>=0){
-				a.inst_no = move.ToString("D6");
+				moveData.inst_no = move.ToString("D6");
 			}
 			else{
-				a.inst_no = move.ToString("D5");
+				moveData.inst_no = move.ToString("D5");
 			}
 
-			if(a.part_name_div.Trim() == a.Lot1 && a.part_name.Trim() == a.Lot2)
+			if(moveData.part_name_div.Trim() == moveData.Lot1 && moveData.part_name.Trim() == moveData.Lot2)
 			{
 				HTdevProj.Common.ErrorMsg("同じ棚番へ移動することができません！");
 				cmb_WareSet.Focus();
 				return;
 			}
 
-			int ret = Class_Frm.dataLayer.SendWareMoveData(a,Define.cConst.PWareMove);
+			int ret = Class_Frm.dataLayer.SendWareMoveData(moveData,Define.cConst.PWareMove);
 			if(ret < 0)
 			{
 				return;
@@ -947,9 +947,9 @@ namespace PDAVII
 
 			for(int i = 0; i < WareArray.Length; i++)
 			{
-				Define.cMixLotData a = new Define.cMixLotData();
-				a = (Define.cMixLotData)WareArray.getItem(i);
-				wareCMB.Items.Add(a.wareNo);
+				Define.cMixLotData mixLot = new Define.cMixLotData();
+				mixLot = (Define.cMixLotData)WareArray.getItem(i);
+				wareCMB.Items.Add(mixLot.wareNo);
 			}
 		}
 	}

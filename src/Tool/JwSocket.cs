@@ -135,7 +135,7 @@ namespace Tool
 		public string JwReceive(int iLen,string timeout)
 		{
 			
-			byte[] str= new byte[2048];
+			byte[] buffer= new byte[2048];
 			string recv = "";
 			int len = 0;
 			int mtimeout = Convert.ToInt32(timeout) * 1000000;
@@ -156,7 +156,7 @@ namespace Tool
                     
                     if (socket.Available > 0)
 					{
-						len = socket.Receive( str, 0, iLen, SocketFlags.None ) ;
+						len = socket.Receive( buffer, 0, iLen, SocketFlags.None ) ;
 					}
 					else
 					{
@@ -182,7 +182,7 @@ namespace Tool
 			{
 				return recv;
 			}
-            recv = Encoding.GetEncoding("shift-jis").GetString(str,0,len);
+            recv = Encoding.GetEncoding("shift-jis").GetString(buffer,0,len);
 			if (recv.Length == 0)
 			{
 				Define.Log.WriteLog("JwReceive:Remote host shuts down" + "\r\n" + recv ); 

@@ -59,18 +59,18 @@ namespace Tool
 		/// </summary>
 		/// <param name="section">セクション</param>
 		/// <param name="node">アトリビュート</param>
-		/// <param name="defultString">デフォルト値 </param>
+		/// <param name="defaultString">デフォルト値 </param>
 		/// <returns>Attribute</returns>
-		public string GetAttribute(string section ,string node,string defultString)
+		public string GetAttribute(string section ,string node,string defaultString)
 		{
 			if (xmlDoc == null)
 			{
-				return defultString;
+				return defaultString;
 			}
 
 			XmlNodeList xNodeList = xmlDoc.ChildNodes;
 			if ( xNodeList.Count < 1  )  
-				return defultString;
+				return defaultString;
 			XmlNodeList iNodeList = xmlDoc.DocumentElement.ChildNodes;
 				
 			for(int i=0; i<iNodeList.Count; i++){
@@ -84,10 +84,10 @@ namespace Tool
 							return tmpNodeList[i].InnerText;
 						}
 					}
-					return defultString;
+					return defaultString;
 				}
 			}
-			return defultString;
+			return defaultString;
 		}
 		public void RemoveAttribute(string section ,string node)
 		{
