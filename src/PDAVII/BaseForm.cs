@@ -1002,14 +1002,14 @@ namespace PDAVII
 				this.txtBox[i].Size = new System.Drawing.Size(218, 22);
 				this.txtBox[i].Text = "";
 				this.txtBox[i].ReadOnly = true;
-				this.txtBox[i].Font = new System.Drawing.Font("MS UI Gothic", 11.25f, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold))));
+				this.txtBox[i].Font = new System.Drawing.Font("MS UI Gothic", 11.25f, System.Drawing.FontStyle.Bold);
 				
 				label[i] = new System.Windows.Forms.Label();
 				this.panel1.Controls.Add(this.label[i]);
 				this.label[i].Location = new System.Drawing.Point(8, 8 + 39*i);
 				this.label[i].Size = new System.Drawing.Size(218, 14);
 				this.label[i].Text = "";
-				this.label[i].Font = new System.Drawing.Font("MS UI Gothic", 9.75f, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Regular))));
+				this.label[i].Font = new System.Drawing.Font("MS UI Gothic", 9.75f, System.Drawing.FontStyle.Regular);
 			}
 		}
 
@@ -3987,7 +3987,7 @@ namespace PDAVII
 		{
 			// The result of GetMasterHis is cast to cFrame so CheckItemNumber can load it into the
 			// combo.
-			Define.cFrame tempframe1 = (Define.cFrame)(object)Class_Frm.dataLayer.GetMasterHis(this.txt_MasterCode.Text, "0", "1");
+			Define.cFrame tempframe1 = (Define.cFrame)Class_Frm.dataLayer.GetMasterHis(this.txt_MasterCode.Text, "0", "1");
 			if (tempframe1 != null)
 			{
 				if (!Class_Frm.dataLayer.CheckItemNumber(tempframe1, this.cmb_Master))
@@ -4044,7 +4044,7 @@ namespace PDAVII
 			// the slip list.
 			if (this.txt_MasterNum.Visible)
 			{
-				cf = (Define.cStruct)(object)Class_Frm.dataLayer.GetMasterHis(this.txt_MasterCode.Text, temp.Trim(), "0");
+				cf = (Define.cStruct)Class_Frm.dataLayer.GetMasterHis(this.txt_MasterCode.Text, temp.Trim(), "0");
 			}
 			else
 			{

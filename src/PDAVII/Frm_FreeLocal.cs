@@ -1176,7 +1176,7 @@ namespace PDAVII
 			}
 			else
 			{
-				data.wareNo=((object)cmb_Shelf.SelectedItem).ToString();
+				data.wareNo=cmb_Shelf.SelectedItem.ToString();
 			}
 			
 			data.caseNo=txt_Case.Text;

@@ -204,7 +204,7 @@ namespace PDAVII {
 
 					iRemainWareCount = iSumWareCount - iFixWareCount; //残余数
 
-					wareArrList.addItem((object)i);
+					wareArrList.addItem(i);
 					sSelList = Common.FormatString(temp.code.Trim(),4) + Common.FormatNumber(iSumWareCount.ToString(),7) + Common.FormatNumber(iFixWareCount.ToString(),8) + Common.FormatNumber(iRemainWareCount.ToString(),6);
 					wareListBox.Items.Add( sSelList );
 				}

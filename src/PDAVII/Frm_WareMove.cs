@@ -607,7 +607,7 @@ namespace PDAVII
 				mixLot = (Define.cMixLotData)MixWareArray.getItem(cmb_Shelf.SelectedIndex);
 				txt_ShelfSet.Text = cmb_Shelf.SelectedItem.ToString().Trim();			
 				txt_ItemName.Text = mixLot.itemName.Trim();
-				double number = HTdevProj.Common.StringConvInt(mixLot.numInCase.Trim()) / (double)Math.Pow(10,(double)Class_Frm.dataLayer.systemParam[0].point);
+				double number = HTdevProj.Common.StringConvInt(mixLot.numInCase.Trim()) / Math.Pow(10,(double)Class_Frm.dataLayer.systemParam[0].point);
 				txt_caseNo.Text = number.ToString("F"+Class_Frm.dataLayer.systemParam[0].point.ToString());
 				if(HTdevProj.Common.StringConvInt(mixLot.numInCase.Trim()) == 0)
 				{
@@ -645,7 +645,7 @@ namespace PDAVII
 				Define.cLotDetailData detailData = new Define.cLotDetailData();
 				detailData = (Define.cLotDetailData)LotDetailArray.getItem(cmb_Lot.SelectedIndex);
 				sum = detailData.itemNum;
-				double number = sum / (double)Math.Pow(10,(double)Class_Frm.dataLayer.systemParam[0].point);
+				double number = sum / Math.Pow(10,(double)Class_Frm.dataLayer.systemParam[0].point);
 				txt_sum.Text = number.ToString("F"+Class_Frm.dataLayer.systemParam[0].point.ToString());
 				txt_Period.Text = detailData.period;
 
@@ -664,7 +664,7 @@ namespace PDAVII
 				if(txt_Case.Enabled == false && txt_ConNum.Enabled == true)
 				{
 					txt_Case.Text = "0";
-					double number1 = sum / (double)Math.Pow(10,(double)Class_Frm.dataLayer.systemParam[0].point);
+					double number1 = sum / Math.Pow(10,(double)Class_Frm.dataLayer.systemParam[0].point);
 					txt_ConNum.Text = number1.ToString("F"+Class_Frm.dataLayer.systemParam[0].point.ToString());
 				}
 				else if(txt_Case.Enabled == true && txt_ConNum.Enabled == false)
@@ -676,7 +676,7 @@ namespace PDAVII
 				else
 				{
 					txt_Case.Text = caseNum.ToString().Trim();
-					double number1 = comNum / (double)Math.Pow(10,(double)Class_Frm.dataLayer.systemParam[0].point);
+					double number1 = comNum / Math.Pow(10,(double)Class_Frm.dataLayer.systemParam[0].point);
 					txt_ConNum.Text = number1.ToString("F"+Class_Frm.dataLayer.systemParam[0].point.ToString());
 				}
 				if(txt_Case.Enabled == true && txt_Case.ReadOnly == false)
