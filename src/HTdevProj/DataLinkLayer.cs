@@ -118,8 +118,7 @@ namespace HTdevProj
             if (revFrame == null)
                 return null;
 
-            cMasterItem masteritem = (cMasterItem)SeparateDataBlock(revFrame);
-            return masteritem;
+            return (cMasterItem)SeparateDataBlock(revFrame);
         }
 
         /// <summary>
@@ -142,8 +141,7 @@ namespace HTdevProj
             }
             else
             {
-                cStruct sendstruct = (cStruct)SeparateDataBlock(revFrame);
-                return sendstruct;
+                return (cStruct)SeparateDataBlock(revFrame);
             }
         }
 
@@ -173,8 +171,7 @@ namespace HTdevProj
             if (revFrame == null)
                 return null;
 
-            cCheckOrderInfo checkorderInfo = (cCheckOrderInfo)SeparateDataBlock(revFrame);
-            return checkorderInfo;
+            return (cCheckOrderInfo)SeparateDataBlock(revFrame);
         }
 
         /// <summary>
@@ -233,9 +230,7 @@ namespace HTdevProj
             SetpackHead(searchStr, "", "", "", "");
 
             //受信したデータ
-            cFrame revFrame = this.DoOneEvent(idcode);
-
-            return revFrame;
+            return this.DoOneEvent(idcode);
         }
 
         /// <summary>
@@ -2107,9 +2102,7 @@ namespace HTdevProj
             if (revFrame == null)
                 return null;
 
-            cCheckOrderInfo checkorderInfo = (cCheckOrderInfo)SeparateDataBlock(revFrame);
-
-            return checkorderInfo;
+            return (cCheckOrderInfo)SeparateDataBlock(revFrame);
         }
 
         /// <summary>
@@ -2134,9 +2127,7 @@ namespace HTdevProj
             if (revFrame == null)
                 return null;
 
-            cProcessInfo processinfo = (cProcessInfo)SeparateDataBlock(revFrame);
-
-            return processinfo;
+            return (cProcessInfo)SeparateDataBlock(revFrame);
         }
 
         /// <summary>

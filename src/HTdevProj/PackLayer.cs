@@ -57,17 +57,15 @@ namespace HTdevProj
 		public string CombineFix(string sid)
 		{
 			string str = "";
-			string id = "";
 			string mid = Global.smacNo;
 
 			Byte[] stx=new Byte[1];
 			Byte[] etx=new Byte[1];
 			stx[0] = cConst.STX;
 			etx[0] = cConst.ETX;
-			id = sid;
 			
 			str = System.Text.Encoding.Default.GetString(stx,0,1) + Global.smacNo + SeqNo.ToString("D1");
-			str += cConst.BASE_TXT_LEN + id + mid + new String(' ',24);
+			str += cConst.BASE_TXT_LEN + sid + mid + new String(' ',24);
 			str += System.Text.Encoding.Default.GetString(etx,0,1);
 
 			return str;
@@ -793,9 +791,7 @@ namespace HTdevProj
 		/// </summary>
 		private int CheckFreeLocalData(string revData)
 		{
-			int result;
-			result = StringConvInt(SubString(revData,2,3));
-            return result;
+			return StringConvInt(SubString(revData,2,3));
 		}
 		/// <summary>
 		/// 设置中止指令帧头

@@ -1095,8 +1095,7 @@ namespace PDAVII
 				this.txtBox[i].Visible = true;
 				this.label[i].Visible = true;
 				Define.cRandomData tempRandomData = Class_Frm.dataLayer.GetRandomData(type, current, i);
-				string tempData = Class_Frm.dataLayer.ChangeName(tempRandomData.name, type + 1);
-				this.label[i].Text = tempData;
+				this.label[i].Text = Class_Frm.dataLayer.ChangeName(tempRandomData.name, type + 1);
 				this.txtBox[i].Text = tempRandomData.data;
 			}
 		}
@@ -1629,10 +1628,9 @@ namespace PDAVII
 
 				this.txt_LastYear.Text = lastYear.ToString();
 				this.txt_ItemName.Text = cInput.part_name_div.Trim();
-				int num = 0;
 				// The actual quantity starts at zero with the type's decimals, so point 2 shows
 				// "0.00".
-				this.txt_ConNum.Text = num.ToString("F" + Class_Frm.dataLayer.systemParam[2 * (type - 1)].point.ToString());
+				this.txt_ConNum.Text = 0.ToString("F" + Class_Frm.dataLayer.systemParam[2 * (type - 1)].point.ToString());
 
 				// part_rs is scaled by the decimal setting: with point 2, "1250" shows as "12.50"
 				// per case.
@@ -2111,9 +2109,7 @@ namespace PDAVII
 					// For type 4 a finished slip lowers the destination count in lbl_done. When
 					// that reaches 0 the destination is closed through StopCheckProduct without
 					// asking.
-					int temp = 0;
-					temp = HTdevProj.Common.StringConvInt(this.lbl_done.Text) - 1;
-					this.lbl_done.Text = temp.ToString();
+					this.lbl_done.Text = (HTdevProj.Common.StringConvInt(this.lbl_done.Text) - 1).ToString();
 					if (this.lbl_done.Text == "0")
 					{
 						HTdevProj.Common.AlarmMsg("指定した出庫先の作業が完了しました。");
@@ -2321,8 +2317,7 @@ namespace PDAVII
 						this.label5.Visible = true;
 						this.lbl_OrderAll.Text = HTdevProj.Common.StringConvInt(tempOrderInfo.sumNum).ToString();
 						// Remaining lines are the total minus done: 12 and 5 show 7 / 12.
-						int tempInt = HTdevProj.Common.StringConvInt(tempOrderInfo.sumNum) - HTdevProj.Common.StringConvInt(tempOrderInfo.doneNum);
-						this.lbl_OrderDone.Text = tempInt.ToString();
+						this.lbl_OrderDone.Text = (HTdevProj.Common.StringConvInt(tempOrderInfo.sumNum) - HTdevProj.Common.StringConvInt(tempOrderInfo.doneNum)).ToString();
 					}
 					// Restores the case count saved for this reason, defaulting to "1".
 					caseNo = Class_Frm.xmlSetting.GetAttribute("CASENUM", "ORDER"+reasonNo.ToString().Trim(), "1");
@@ -2852,8 +2847,7 @@ namespace PDAVII
 				if (HTdevProj.Common.StringConvInt(cf.his_num) - HTdevProj.Common.StringConvInt(this.txt_ConNum.Text) <= 0)
 				{
 					HTdevProj.Common.ErrorMsg("実績より小さい数字を入力してください。");
-                    int temp = HTdevProj.Common.StringConvInt(cf.his_num);
-					this.txt_ConNum.Text = temp.ToString();
+					this.txt_ConNum.Text = HTdevProj.Common.StringConvInt(cf.his_num).ToString();
 					this.txt_ConNum.Focus();
 					this.txt_ConNum.SelectAll();
 					return -1;
@@ -3274,8 +3268,7 @@ namespace PDAVII
 				isCheckBara = false;
 				if (this.txt_ConNum.Enabled)
 				{
-					int temp = HTdevProj.Common.StringConvInt(caseNo);
-					cf.his_num = temp.ToString("D8") + HTdevProj.Common.FormatString("", 8);
+					cf.his_num = HTdevProj.Common.StringConvInt(caseNo).ToString("D8") + HTdevProj.Common.FormatString("", 8);
 					isCheckBara = true;
 				}
 				else
@@ -3720,8 +3713,7 @@ namespace PDAVII
 				// The comparison is exact after trimming, so case and inner spaces count.
 				if (tempStr != OriTextBox.Text.Trim())
 				{
-					string tempstr1 = "読んだバーコード【" + CheckTextBox.Text.Trim() + "】は正しいコードと一致しません！";
-					HTdevProj.Common.ErrorMsg(tempstr1);
+					HTdevProj.Common.ErrorMsg("読んだバーコード【" + CheckTextBox.Text.Trim() + "】は正しいコードと一致しません！");
 					CheckTextBox.Text = "";
 					CheckTextBox.Focus();
 				}
@@ -3785,8 +3777,7 @@ namespace PDAVII
 		{
 			if (Class_Frm.dataLayer.CheckVersion("IWAI") && HTdevProj.Common.GetStringLen(barcodeText.Text.Trim()) == 12)
 			{
-				string tempstr1 = barcodeText.Text.Trim();
-				barcodeText.Text = "0" + tempstr1;
+				barcodeText.Text = "0" + barcodeText.Text.Trim();
 			}
 		}
 
@@ -3801,8 +3792,7 @@ namespace PDAVII
 			// can resume.
 			if (showMsg)
 			{
-				string tempstr = "指定した出庫先強制的に検品終了しますか？";
-				if (!HTdevProj.Common.ConfirmMsg(tempstr))
+				if (!HTdevProj.Common.ConfirmMsg("指定した出庫先強制的に検品終了しますか？"))
 				{
 
 					GetStop(type.ToString());
@@ -3929,8 +3919,7 @@ namespace PDAVII
 		{
 			if (e.KeyCode.ToString() == Keys.Return.ToString())
 			{
-				string tempCode = this.txt_MasterCode.Text.Trim();
-				MasterItem = Class_Frm.dataLayer.GetMasterItem(tempCode);
+				MasterItem = Class_Frm.dataLayer.GetMasterItem(this.txt_MasterCode.Text.Trim());
 				if (MasterItem == null)
 				{
 					if (Define.Global.connect)

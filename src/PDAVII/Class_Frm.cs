@@ -39,8 +39,7 @@ namespace PDAVII
             hMutex = Define.COREAPI.CreateMutex(0, 1, "IT-MATEXII");
             if (hMutex == 0)
 			    return;
-            int hogeErr = Define.COREAPI.GetLastError();
-			if(hogeErr == Define.cConst.ERROR_ALREADY_EXISTS)
+			if(Define.COREAPI.GetLastError() == Define.cConst.ERROR_ALREADY_EXISTS)
 			{
 				HTdevProj.Common.ErrorMsg("【IT-MATEX II】が起動しました。");
 				//閉じるよと

@@ -545,8 +545,7 @@ namespace PDAVII {
 				this.lbl_seperate.Visible= true;
 				this.label8.Visible = true;
 				this.lbl_all.Text = Common.StringConvInt(orderInfo.sumNum).ToString();
-				int l = Common.StringConvInt(orderInfo.sumNum)-Common.StringConvInt(orderInfo.doneNum);
-				this.lbl_done.Text = l.ToString();
+				this.lbl_done.Text = (Common.StringConvInt(orderInfo.sumNum)-Common.StringConvInt(orderInfo.doneNum)).ToString();
 			}
 		}
 		#endregion

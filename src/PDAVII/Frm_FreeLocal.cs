@@ -446,7 +446,6 @@ namespace PDAVII
 		{
             double num;
             
-            int dataLength;
 
             DateTime nowTime = Common.GetSystemTime();//コントロールパネル上の時間設定を取得する
 
@@ -585,8 +584,7 @@ namespace PDAVII
 
 			//他のも初期化
 			lbl_done.Text=ShowNo.ToString();
-			dataLength=FreeLocalItem.Length;
-			lbl_all.Text=dataLength.ToString();
+			lbl_all.Text=FreeLocalItem.Length.ToString();
 
 			
 			//カーソルの移動位置の設定
@@ -1867,8 +1865,7 @@ namespace PDAVII
 				txt_ConNum.Text="";
 
 				FreeLocalItem.deleteItem(ShowNo);
-				int dataLength=FreeLocalItem.Length;
-				lbl_all.Text=dataLength.ToString();
+				lbl_all.Text=FreeLocalItem.Length.ToString();
 
 				txt_Shelf.Visible=true;
 				cmb_Shelf.Visible=false;

@@ -123,9 +123,7 @@ namespace PDAVII
 		/// <param name="e">イベント</param>
 		private void comboBox1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-            string keyEventStr = e.KeyCode.ToString();
-
-            if (keyEventStr == Keys.Return.ToString())
+            if (e.KeyCode.ToString() == Keys.Return.ToString())
             {
                 txtSaGyouMei.Focus();
                 txtSaGyouMei.SelectAll();
@@ -139,8 +137,7 @@ namespace PDAVII
 		/// <param name="e">イベント</param>
 		private void txtSaGyouMei_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-            string keyEventStr = e.KeyCode.ToString();
-            if (keyEventStr == Keys.Return.ToString())
+            if (e.KeyCode.ToString() == Keys.Return.ToString())
             {
                 CheckLogin();
             }

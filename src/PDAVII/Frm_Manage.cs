@@ -642,11 +642,9 @@ namespace PDAVII
 			{
 				if(txt_ItemNo.Text.Trim() != "")
 				{	
-					string szCode;
 					if(txt_ItemNo.Text.Length > 15)
 					{
-						szCode = Common.SubString(txt_ItemNo.Text, 10, Common.GetStringLen(txt_ItemNo.Text.Trim()));
-						txt_ItemNo.Text = szCode;
+						txt_ItemNo.Text = Common.SubString(txt_ItemNo.Text, 10, Common.GetStringLen(txt_ItemNo.Text.Trim()));
 					}
 					cf = Class_Frm.dataLayer.GetBCRData(cConst.parts, txt_ItemNo.Text.Trim(), "21", false);
 					if((cf != null) && (cf.errCode != null) && (cf.errCode.Trim() == cConst.ERR_ZERO_DETAIL))
@@ -673,10 +671,8 @@ namespace PDAVII
 						return;
 					}
 
-					string iUnitCode1 = Common.SubString(cf.data_no,4,4);
-					string iUnitCode2 = Common.SubString(cf.data_no,8,4);
-					label23.Text = Class_Frm.dataLayer.GetUnitName(iUnitCode1);
-					label2.Text = Class_Frm.dataLayer.GetUnitName(iUnitCode2);
+					label23.Text = Class_Frm.dataLayer.GetUnitName(Common.SubString(cf.data_no,4,4));
+					label2.Text = Class_Frm.dataLayer.GetUnitName(Common.SubString(cf.data_no,8,4));
 					txt_ItemName.Text = cf.part_name_div.Trim();
 					txt_ItemNo.Enabled = false;
 
@@ -1034,8 +1030,7 @@ namespace PDAVII
 
 			//部品コードの調整
 			string[] ItemArr;
-			string szTemp1 = szItemNo;
-			ItemArr=szTemp1.Split('-');
+			ItemArr=szItemNo.Split('-');
 			if(ItemArr.GetUpperBound(0)==0)
 				szOdNo=szItemNo;
 			else

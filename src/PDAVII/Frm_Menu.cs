@@ -479,8 +479,7 @@ namespace PDAVII
 				return;
 			}
 			Define.cFunction sRec = (Define.cFunction)this.MenuArray.getItem(index);
-			int _funId = sRec.id;
-			switch(_funId)
+			switch(sRec.id)
 			{
 				case 0:
 					// 入庫検品

@@ -516,8 +516,7 @@ namespace PDAVII
             indexNo = 0;
 			lbl_done.Text = ShowNo.ToString();
 
-			int length = FreeLocalItem.Length;
-			lbl_all.Text = length.ToString();
+			lbl_all.Text = FreeLocalItem.Length.ToString();
 
 			cmb_WareLot.Items.Clear();
 			cmb_Lot.Items.Clear();
@@ -1487,11 +1486,9 @@ namespace PDAVII
 
 			lbl_Sum.Text = sum.ToString(("F"+Class_Frm.dataLayer.systemParam[2*(type-1)].point.ToString()));
 
-			double  xx;
 			if(type == 2 && !isUrgent)
 			{
-				xx = Common.StringConvDbl(lbl_SigSum.Text) + oldNum  ;
-				lbl_SigSum.Text = xx.ToString(("F"+Class_Frm.dataLayer.systemParam[2*(type-1)].point.ToString()));
+				lbl_SigSum.Text = (Common.StringConvDbl(lbl_SigSum.Text) + oldNum).ToString(("F"+Class_Frm.dataLayer.systemParam[2*(type-1)].point.ToString()));
 			}
 
 			FreeLocalItem.deleteItem(ShowNo);

@@ -561,11 +561,9 @@ namespace PDAVII
 			{
 				if(txt_ItemNo.Text.Trim() != "")
 				{
-					string temp = "";
 					if(txt_ItemNo.Text.Length > 15)
 					{
-						temp = HTdevProj.Common.SubString(txt_ItemNo.Text,10,HTdevProj.Common.GetStringLen(txt_ItemNo.Text.Trim()));
-						txt_ItemNo.Text = temp;
+						txt_ItemNo.Text = HTdevProj.Common.SubString(txt_ItemNo.Text,10,HTdevProj.Common.GetStringLen(txt_ItemNo.Text.Trim()));
 					}
 
 					Define.cStruct lotQuery = new Define.cStruct();
@@ -669,9 +667,8 @@ namespace PDAVII
 				}
 				else if(txt_Case.Enabled == true && txt_ConNum.Enabled == false)
 				{
-					int num = 0;
 					txt_Case.Text = caseNum.ToString().Trim();
-					txt_ConNum.Text = num.ToString("F"+Class_Frm.dataLayer.systemParam[0].point.ToString());
+					txt_ConNum.Text = 0.ToString("F"+Class_Frm.dataLayer.systemParam[0].point.ToString());
 				}
 				else
 				{
@@ -783,8 +780,7 @@ namespace PDAVII
 				cmb_WareSet.SelectedIndex = 0;
 			}
 
-			string w = cmb_Ware.SelectedItem.ToString();	
-			lbl_Ware.Text = Class_Frm.dataLayer.SearchWareHouse(w,2).Trim();
+			lbl_Ware.Text = Class_Frm.dataLayer.SearchWareHouse(cmb_Ware.SelectedItem.ToString(),2).Trim();
 
 		}
 
