@@ -401,7 +401,7 @@ namespace PDAVII
 				Class_Frm.FCheck.panel3.Enabled = true;
 				this.Hide();
 				Class_Frm.FCheck.isWorking = false;
-				Class_Frm.FCheck.GetNext(null, 4);
+				Class_Frm.FCheck.GetNext(null, (int)processIndex.shipCheck);
 			}
 			else
 			{
