@@ -2,7 +2,7 @@
 // src/HTdevProj/DataLinkLayer.cs and src/Tool/JwSocket.cs. Where this and the client differ, the client wins.
 //
 // Each job's messages live in their own file as `partial class Server` with one method marked [Handlers]
-// that registers its request IDs with On("0031", OpenSlip); the constructor calls every such method.
+// that registers its request IDs with On("0031", OpenReceivingSlip); the constructor calls every such method.
 // Handlers run one at a time (under one lock), so they may read and change Data freely.
 using System;
 using System.Collections.Generic;

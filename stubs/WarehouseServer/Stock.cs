@@ -63,7 +63,7 @@ namespace WarehouseServer
             On("0021", ItemLookup);
             On("0009", ItemSearch);
             On("0045", ShelfLotList);
-            On("0051", Stop);
+            On("0051", StopLine);
             On("0052", SlipCounts);
         }
 
@@ -290,7 +290,7 @@ namespace WarehouseServer
 
         /// <summary>0051 stop (mac, slip16, warehouse2, line6, stopType1, mode1) -> 1071. Journaled; the
         /// slip line stays open.</summary>
-        string Stop(Request r)
+        string StopLine(Request r)
         {
             Journal(r);
             return r.Reply("1071", Sjis.Left(r.Mac, 2));
