@@ -68,8 +68,7 @@ namespace Tool
 				return defaultString;
 			}
 
-			XmlNodeList xNodeList = xmlDoc.ChildNodes;
-			if ( xNodeList.Count < 1  )  
+			if (xmlDoc.DocumentElement == null)
 				return defaultString;
 			XmlNodeList iNodeList = xmlDoc.DocumentElement.ChildNodes;
 				
@@ -95,8 +94,7 @@ namespace Tool
 			{
 				return ;
 			}
-			XmlNodeList xNodeList = xmlDoc.ChildNodes;
-			if ( xNodeList.Count < 1  )  
+			if (xmlDoc.DocumentElement == null)
 				return;
 			XmlNodeList iNodeList = xmlDoc.DocumentElement.ChildNodes;
 			
@@ -131,8 +129,7 @@ namespace Tool
 				return ;
 			}
 
-			XmlNodeList xNodeList = xmlDoc.ChildNodes;
-			if ( xNodeList.Count < 1  )  
+			if (xmlDoc.DocumentElement == null)
 				return;
 			XmlNodeList iNodeList = xmlDoc.DocumentElement.ChildNodes;
 			
